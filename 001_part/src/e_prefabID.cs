@@ -1,0 +1,10 @@
+[System.Serializable]
+public enum e_prefabID
+{
+	A,
+	B,
+	C,
+	D,
+	E,
+	F,
+}

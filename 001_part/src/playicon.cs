@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class playicon : MonoBehaviour {
+
+	public virtual void Start(){
+		DontDestroyOnLoad(this);
+		guiTexture.enabled	=	true;
+	}
+}
