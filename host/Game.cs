@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>Opens the game's first level as Unity's player would, runs frames and plays a player's commands.</summary>
+	public static class Game
+	{
+		static TextWriter output;
+		static string shownLevel = string.Empty;
+		static int shownLog;
+
+		public static int Run(string[] args, TextReader input, TextWriter writer)
+		{
+			output = writer;
+			Application.dataPath = Path.Combine(AppContext.BaseDirectory, "Data");
+			Application.persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".magiccrystals");
+			UnityEngine.Random.seed = 1;
+			for (int i = 0; i + 1 < args.Length; i += 2)
+			{
+				switch (args[i])
+				{
+					case "--data-path": Application.dataPath = Path.GetFullPath(args[i + 1]); break;
+					case "--persistent-path": Application.persistentDataPath = Path.GetFullPath(args[i + 1]); break;
+					case "--seed": UnityEngine.Random.seed = int.Parse(args[i + 1]); break;
+					default: writer.WriteLine("unknown option " + args[i]); return 2;
+				}
+			}
+			QualitySettings.names = new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic", "Extreme", "LowEnd" };
+			Engine.LevelBuilder = Levels.Build;
+			Engine.LoadLevel("TitleMenu");
+			Engine.Frame();
+			Frames(1);
+			Print();
+			string line;
+			while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+			{
+				line = line.Trim();
+				if (line.Length == 0 || line.StartsWith("#")) continue;
+				writer.WriteLine("> " + line);
+				if (!Command(line)) break;
+				Print();
+			}
+			Engine.Quit();
+			Print(false);
+			return 0;
+		}
+
+		static void Frames(int n)
+		{
+			for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame();
+		}
+
+		static bool Command(string line)
+		{
+			string[] words = line.Split(' ', 2);
+			string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+			switch (words[0])
+			{
+				case "quit": return false;
+				case "screen": return true;
+				case "wait": Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Time.FrameLength)); return true;
+				case "key":
+					Input.Press(rest);
+					Frames(1);
+					Input.Release(rest);
+					Frames(1);
+					return true;
+				case "click": Click(rest); return true;
+				case "slide":
+					string[] s = rest.Split(' ');
+					GUI.Slide(int.Parse(s[0]), float.Parse(s[1], CultureInfo.InvariantCulture));
+					Frames(2);
+					return true;
+				case "type":
+					GUI.Type(rest);
+					Frames(2);
+					return true;
+				default:
+					output.WriteLine("unknown command " + words[0]);
+					return true;
+			}
+		}
+
+		static void Click(string rest)
+		{
+			int n = 1;
+			int hash = rest.LastIndexOf(" #", StringComparison.Ordinal);
+			if (hash >= 0 && int.TryParse(rest.Substring(hash + 2), out int parsed)) { n = parsed; rest = rest.Substring(0, hash).Trim(); }
+			GUIControl target = GUI.Controls.Where(c => c.Label == rest).Skip(n - 1).FirstOrDefault();
+			if (target == null) { output.WriteLine("no control " + rest + (n > 1 ? " #" + n : string.Empty)); return; }
+			Input.mousePosition = new Vector3(target.rect.center.x, Screen.height - target.rect.center.y, 0);
+			Input.Press("mouse 0");
+			GUI.Click(rest, n);
+			Frames(1);
+			if (GUI.ClickPending) { GUI.CancelClick(); output.WriteLine("the click landed on nothing"); }
+			Input.Release("mouse 0");
+			Frames(1);
+		}
+
+		static void Print(bool controls = true)
+		{
+			if (Application.loadedLevelName != shownLevel)
+			{
+				shownLevel = Application.loadedLevelName;
+				output.WriteLine("level: " + shownLevel);
+			}
+			foreach (string l in Engine.Log.Skip(shownLog)) output.WriteLine(l);
+			shownLog = Engine.Log.Count;
+			if (controls)
+				foreach (GUIControl c in GUI.Controls) output.WriteLine(c);
+			output.Flush();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-ins for the inspector attributes of Unity's scripts; they change nothing at run time.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public class HideInInspector : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public class SerializeField : Attribute { }
+}

@@ -1,0 +1,67 @@
+// Stand-ins for the engine's built-in components: AudioSource (playing for its clip's length), Camera,
+// Animation, Renderer, Collider and Light. Nothing is rendered or heard.
+namespace UnityEngine
+{
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool mute;
+		public bool playOnAwake = true;
+		float playingUntil = -1f;
+
+		public bool isPlaying { get { return loop ? playingUntil >= 0 : Time.time < playingUntil; } }
+
+		public void Play() { playingUntil = Time.time + (clip != null ? clip.length / Mathf.Max(0.01f, Mathf.Abs(pitch)) : 0f); }
+
+		public void Stop() { playingUntil = -1f; }
+
+		public void Pause() { Stop(); }
+
+		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+
+		public void PlayOneShot(AudioClip c, float volumeScale) { playingUntil = Mathf.Max(playingUntil, Time.time + (c != null ? c.length : 0f)); }
+
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { PlayClipAtPoint(c, position, 1f); }
+
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume)
+		{
+			GameObject one = new GameObject("One shot audio");
+			one.transform.position = position;
+			AudioSource source = one.AddComponent<AudioSource>();
+			source.clip = c;
+			source.volume = volume;
+			source.Play();
+			Object.Destroy(one, c != null ? c.length : 0f);
+		}
+	}
+
+	public class Camera : Behaviour
+	{
+		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g != null ? g.GetComponent<Camera>() : null; } }
+		public float fieldOfView = 60f;
+		public Color backgroundColor = Color.black;
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material material = new Material();
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public Material[] materials = new Material[0];
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+	}
+
+	public class Light : Behaviour
+	{
+		public Color color = Color.white;
+		public float intensity = 1f;
+	}
+}

@@ -1,0 +1,106 @@
+// Stand-in for UnityEngine.Input: keys, mouse and touches as the host's commands set them, for one frame each.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position;
+		public Vector2 deltaPosition;
+		public TouchPhase phase;
+		public int tapCount;
+	}
+
+	public static class Input
+	{
+		static readonly HashSet<string> down = new HashSet<string>(), held = new HashSet<string>(), up = new HashSet<string>();
+		static readonly bool[] mouseDown = new bool[3], mouseHeld = new bool[3], mouseUp = new bool[3];
+		static readonly List<Touch> touchList = new List<Touch>();
+
+		public static Vector3 mousePosition;
+		public static bool multiTouchEnabled;
+
+		/// <summary>The host presses a key (or mouse button "mouse N"): down in this frame, held until Release.</summary>
+		public static void Press(string key)
+		{
+			key = key.ToLowerInvariant();
+			if (key.StartsWith("mouse ")) { int b = int.Parse(key.Substring(6)); mouseDown[b] = mouseHeld[b] = true; return; }
+			down.Add(key);
+			held.Add(key);
+		}
+
+		/// <summary>The host lets a key (or mouse button "mouse N") go: up in this frame.</summary>
+		public static void Release(string key)
+		{
+			key = key.ToLowerInvariant();
+			if (key.StartsWith("mouse ")) { int b = int.Parse(key.Substring(6)); mouseHeld[b] = false; mouseUp[b] = true; return; }
+			held.Remove(key);
+			up.Add(key);
+		}
+
+		public static void SetTouches(IEnumerable<Touch> touches) { touchList.Clear(); touchList.AddRange(touches); }
+
+		internal static void EndFrame()
+		{
+			down.Clear();
+			up.Clear();
+			for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
+			touchList.Clear();
+		}
+
+		static string Name(KeyCode k)
+		{
+			switch (k)
+			{
+				case KeyCode.Escape: return "escape";
+				case KeyCode.Return: return "return";
+				case KeyCode.Space: return "space";
+				case KeyCode.LeftArrow: return "left";
+				case KeyCode.RightArrow: return "right";
+				case KeyCode.UpArrow: return "up";
+				case KeyCode.DownArrow: return "down";
+				default:
+					string n = k.ToString().ToLowerInvariant();
+					return n.StartsWith("alpha") ? n.Substring(5) : n;
+			}
+		}
+
+		public static bool GetKeyDown(string key) { return down.Contains(key.ToLowerInvariant()); }
+		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(Name(key)); }
+		public static bool GetKey(string key) { return held.Contains(key.ToLowerInvariant()); }
+		public static bool GetKey(KeyCode key) { return GetKey(Name(key)); }
+		public static bool GetKeyUp(string key) { return up.Contains(key.ToLowerInvariant()); }
+		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(Name(key)); }
+		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2]; } }
+		public static bool anyKey { get { return held.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2]; } }
+
+		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
+		public static bool GetMouseButton(int button) { return mouseHeld[button]; }
+		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
+
+		public static int touchCount { get { return touchList.Count; } }
+		public static Touch[] touches { get { return touchList.ToArray(); } }
+		public static Touch GetTouch(int index) { return touchList[index]; }
+
+		public static float GetAxis(string axis)
+		{
+			switch (axis)
+			{
+				case "Horizontal": return (GetKey("right") || GetKey("d") ? 1f : 0f) - (GetKey("left") || GetKey("a") ? 1f : 0f);
+				case "Vertical": return (GetKey("up") || GetKey("w") ? 1f : 0f) - (GetKey("down") || GetKey("s") ? 1f : 0f);
+				default: return 0f;
+			}
+		}
+	}
+
+	public enum KeyCode
+	{
+		None, Escape, Return, Space, LeftArrow, RightArrow, UpArrow, DownArrow,
+		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Mouse0, Mouse1, Mouse2
+	}
+}

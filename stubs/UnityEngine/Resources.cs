@@ -1,0 +1,47 @@
+// Stand-in for UnityEngine.Resources: a text file of Application.dataPath as a TextAsset, a prefab the host
+// registered under that path, else a blank placeholder of the type asked (missing art).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+		public static Object Load(string path) { return Load(path, null); }
+
+		public static Object Load(string path, Type type)
+		{
+			string key = path + "|" + type;
+			if (cache.TryGetValue(key, out Object found)) return found;
+			string file = Path.Combine(Application.dataPath, path + ".txt");
+			if (Engine.Prefabs.TryGetValue(path, out Object prefab)) found = prefab;
+			else if ((type == null || type == typeof(TextAsset)) && File.Exists(file)) found = new TextAsset(File.ReadAllText(file));
+			else found = Placeholder(path, type);
+			found.name = Path.GetFileName(path);
+			cache[key] = found;
+			return found;
+		}
+
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+		static Object Placeholder(string path, Type type)
+		{
+			if (type == null)
+			{
+				if (path.StartsWith("Sound/") || path.StartsWith("Music/")) type = typeof(AudioClip);
+				else if (path.Contains("Materials/")) type = typeof(Material);
+				else if (path.StartsWith("GUI/GUISkin")) type = typeof(GUISkin);
+				else if (path.StartsWith("Icons/") || path.StartsWith("GUI/") || path.StartsWith("Textures/")) type = typeof(Texture2D);
+				else type = typeof(GameObject);
+			}
+			if (type == typeof(Texture)) type = typeof(Texture2D);
+			if (type == typeof(GameObject) || type == typeof(Object)) { GameObject g = new GameObject(Path.GetFileName(path)); Engine.MakeAsset(g); return g; }
+			return (Object)Activator.CreateInstance(type);
+		}
+
+		public static void UnloadUnusedAssets() { }
+	}
+}

@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
+
+namespace Tests
+{
+	/// <summary>One run of the game through the host, with a player's commands, in a load context of its own so
+	/// that every run starts with fresh static state, and with its own data and persistent folders.</summary>
+	public sealed class Play
+	{
+		sealed class Context : AssemblyLoadContext
+		{
+			public Context() : base(isCollectible: true) { }
+
+			protected override Assembly Load(AssemblyName name)
+			{
+				string file = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+				return name.Name == "Host" || name.Name == "MagicCrystals" || name.Name == "Stubs" ? LoadFromAssemblyPath(file) : null;
+			}
+		}
+
+		public readonly string DataPath, PersistentPath;
+		public string Output { get; private set; }
+		Assembly game;
+
+		public Play()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "mc-test-" + Guid.NewGuid().ToString("N"));
+			DataPath = Path.Combine(root, "data");
+			PersistentPath = Path.Combine(root, "persistent");
+			Directory.CreateDirectory(DataPath);
+			Directory.CreateDirectory(PersistentPath);
+			foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Data")))
+				File.Copy(f, Path.Combine(DataPath, Path.GetFileName(f)));
+		}
+
+		/// <summary>Starts the program, plays the commands (one a line) and returns what it printed.</summary>
+		public string Run(params string[] commands)
+		{
+			Context context = new Context();
+			Assembly host = context.LoadFromAssemblyName(new AssemblyName("Host"));
+			game = context.LoadFromAssemblyName(new AssemblyName("MagicCrystals"));
+			StringWriter output = new StringWriter();
+			host.GetType("Host.Game").GetMethod("Run").Invoke(null, new object[] { new[] { "--data-path", DataPath, "--persistent-path", PersistentPath, "--seed", "7" }, new StringReader(string.Join("\n", commands)), output });
+			Output = output.ToString();
+			return Output;
+		}
+
+		/// <summary>A static field of a game class, as the last run left it.</summary>
+		public object Static(string type, string field)
+		{
+			return game.GetType(type).GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		}
+
+		/// <summary>What the program printed after the Nth command (0 = at the start).</summary>
+		public string After(int n)
+		{
+			string[] blocks = ("\n" + Output).Split("\n> ");
+			return n < blocks.Length ? blocks[n] : string.Empty;
+		}
+
+		/// <summary>What it printed after the last command.</summary>
+		public string Last { get { string[] blocks = ("\n" + Output).Split("\n> "); return blocks[blocks.Length - 1]; } }
+
+		/// <summary>The commands that choose English on the language screen and reach the main menu.</summary>
+		public static readonly string[] ToMainMenu = { "wait 2", "click english", "wait 2" };
+
+		public static string[] Then(string[] first, params string[] more) { return first.Concat(more).ToArray(); }
+	}
+}
