@@ -71,6 +71,11 @@ namespace Host
 					Frames(1);
 					return true;
 				case "click": Click(rest); return true;
+				case "pause":
+					Engine.ApplicationPause(true);
+					Engine.ApplicationPause(false);
+					Frames(1);
+					return true;
 				case "slide":
 					string[] s = rest.Split(' ');
 					GUI.Slide(int.Parse(s[0]), float.Parse(s[1], CultureInfo.InvariantCulture));

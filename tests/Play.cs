@@ -24,6 +24,7 @@ namespace Tests
 		public readonly string DataPath, PersistentPath;
 		public string Output { get; private set; }
 		Assembly game;
+		Context context;
 
 		public Play()
 		{
@@ -39,7 +40,7 @@ namespace Tests
 		/// <summary>Starts the program, plays the commands (one a line) and returns what it printed.</summary>
 		public string Run(params string[] commands)
 		{
-			Context context = new Context();
+			context = new Context();
 			Assembly host = context.LoadFromAssemblyName(new AssemblyName("Host"));
 			game = context.LoadFromAssemblyName(new AssemblyName("MagicCrystals"));
 			StringWriter output = new StringWriter();
@@ -54,6 +55,14 @@ namespace Tests
 			return game.GetType(type).GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		}
 
+		/// <summary>A field of the game's live component of that type, as the last run left it.</summary>
+		public object Field(string type, string field)
+		{
+			System.Type t = game.GetType(type);
+			MethodInfo find = context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType("UnityEngine.Object").GetMethod("FindObjectOfType");
+			return t.GetField(field).GetValue(find.Invoke(null, new object[] { t }));
+		}
+
 		/// <summary>What the program printed after the Nth command (0 = at the start).</summary>
 		public string After(int n)
 		{
@@ -66,6 +75,9 @@ namespace Tests
 
 		/// <summary>The commands that choose English on the language screen and reach the main menu.</summary>
 		public static readonly string[] ToMainMenu = { "wait 2", "click english", "wait 2" };
+
+		/// <summary>From the main menu: a new game with the girl, until the Stable's tutorial shows.</summary>
+		public static readonly string[] NewGame = Then(ToMainMenu, "click New Game", "wait 1", "key escape", "wait 1", "click buttonGirl", "wait 8");
 
 		public static string[] Then(string[] first, params string[] more) { return first.Concat(more).ToArray(); }
 	}

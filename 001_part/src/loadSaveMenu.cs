@@ -132,7 +132,7 @@ public class loadSaveMenu : MonoBehaviour
 					seconds -= i_sec * 3600;
 					i_min = seconds / 60;
 					
-					if(seconds == 0)
+					if(i_sec == 0 && seconds == 0)
 					{
 						s_displayTime = dictionary.GetWord("M_Empty", profile.language, 2);
 					}else //набираем строку из двух значений - "чч:мм"
@@ -153,7 +153,7 @@ public class loadSaveMenu : MonoBehaviour
 					
 					if(i == 5) s_displayTime = "Auto"; //5 - автозагрузка
 					
-					if(!b_isLoad && i != 5 || b_isLoad && seconds != 0)
+					if(!b_isLoad && i != 5 || b_isLoad && (i_sec != 0 || seconds != 0))
 					GUI.enabled = true; //активация кнопки в случае активации сохранения или "загрузки" не автозагрузка
 					else
 					GUI.enabled = false; //выключение кнопки
@@ -194,7 +194,7 @@ public class loadSaveMenu : MonoBehaviour
 					seconds -= i_sec * 3600;
 					i_min = seconds / 60;
 					
-					if(seconds == 0)
+					if(i_sec == 0 && seconds == 0)
 					{
 						s_displayTime = dictionary.GetWord("M_Empty", profile.language, 2);
 					}else
@@ -214,7 +214,7 @@ public class loadSaveMenu : MonoBehaviour
 					
 					if(j == 5) s_displayTime = "Auto";
 					
-					if(!b_isLoad && j != 5 || b_isLoad && seconds != 0)
+					if(!b_isLoad && j != 5 || b_isLoad && (i_sec != 0 || seconds != 0))
 					GUI.enabled = true; //activate the button
 					else
 					GUI.enabled = false; //deactivate the button

@@ -13,27 +13,80 @@ public class profile : MonoBehaviour
 	public static bool b_isAndroid = false;
 	public static bool b_hiRes = true;
 
-	// options
-	public static string language = "english";
-	public static float f_soundVolume = 1f;
-	public static float f_musicVolume = 1f;
-	public static bool b_tutorial = true;
-	public static bool b_autoSave = true;
+	// options, kept by SaveOptions
+	public static string language = PlayerPrefs.GetString("language", "english");
+	public static float f_soundVolume = PlayerPrefs.GetFloat("f_soundVolume", 1f);
+	public static float f_musicVolume = PlayerPrefs.GetFloat("f_musicVolume", 1f);
+	public static bool b_tutorial = PlayerPrefs.GetInt("b_tutorial", 1) == 1;
+	public static bool b_autoSave = PlayerPrefs.GetInt("b_autoSave", 1) == 1;
 
-	// game state
+	// state of the session
 	public static bool b_ready = true;
 	public static bool b_newGame = false;
 	public static bool b_gui = true;
-	public static bool b_final = false;
+	public static bool b_horseAnimationsSetUp = false;
 	public static string currentBuilding = string.Empty;
+	public static Boo.Lang.Hash h_saveData = new Boo.Lang.Hash();
+	public static string[] itemProperties = new string[0];
+
+	// state of the farm, kept in the save files
+	public static bool b_final = false;
 	public static string s_season = "Spring";
 	public static string s_character = "Girl";
 	public static int i_seconds = 0;
+	public static int money = 0;
+	public static string[] horsesProperties = NewBoxes();
+
+	public int boxIdx = 1;
+	public int horseNumber = 0;
+	public int i_boxNumber = 1;
+	public int stableLevel = 1;
+	public int corralLevel = 1;
+	public int granaryLevel = 1;
+	public int blacksmithLevel = 1;
+	public int wellLevel = 1;
+	public int gateLevel = 1;
+	public string[] s_itemInventory = new string[0];
+	public int i_currentSaveIdx = PlayerPrefs.GetInt("i_currentSaveIdx");
+
+	public GameObject g_horse;
+	public GameObject go_item;
+	public Item o_currentIcon = new Item();
+	public Item o_currentItem = new Item();
+
+	// the item catalogue: one record a line, the 27 fields of charSheet
+	public TextAsset ta_itemDB;
+	public int i_startMoney = 1000;
+
+	static readonly string[] s_fieldNames = { "type", "superHorseType", "typeName", "prefab", "place", "gold", "counter", "items", "illness",
+		"illnessCounter", "illnessCounterModifier", "level", "relaxRegeneration", "relax", "mood", "strength", "speed", "stamina", "dexterity",
+		"reflex", "constitution", "temperamentum", "intelligence", "moodRegeneration", "tempData", "icon", "material" };
+	const int i_slots = 6;
+	const int i_autoSaveSlot = 5;
 
 	public void Awake()
 	{
 		DontDestroyOnLoad(this);
 		guiGlobal.Init();
+		itemProperties = ta_itemDB.text.Replace("\r", string.Empty).Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+		for (int i = 0; i < i_slots; i++)
+			ReadSummary(i);
+		InvokeRepeating("PlayTime", 1f, 1f);
+	}
+
+	static string[] NewBoxes()
+	{
+		string[] s_boxes = new string[13];
+		for (int i = 0; i < s_boxes.Length; i++)
+			s_boxes[i] = string.Empty;
+		return s_boxes;
+	}
+
+	// the play time runs in the game levels while the game is not paused
+	void PlayTime()
+	{
+		if (b_ready && currentBuilding != string.Empty)
+			i_seconds++;
 	}
 
 	public static float PlayAudioClip(string as_clip, Vector3 av_position, float af_volume)
@@ -44,11 +97,237 @@ public class profile : MonoBehaviour
 		return o_clip.length;
 	}
 
-	public void LoadGame(int ai_slot)
+	public static void ModifyMoney(int ai_value)
 	{
+		money += ai_value;
+	}
+
+	public string[] GetItemProperties(string as_name)
+	{
+		foreach (string s_item in itemProperties)
+		{
+			string[] s_fields = s_item.Split(',');
+			if (s_fields.Length > 2 && s_fields[2] == as_name) return s_fields;
+		}
+		return new string[s_fieldNames.Length];
+	}
+
+	public string GetItemProperty(string as_name, string as_field)
+	{
+		return GetItemProperties(as_name)[System.Array.IndexOf(s_fieldNames, as_field)];
+	}
+
+	// the horse's record with the bonuses of the items it owns; the stats stay within its level
+	public string[] GetHorsePropertiesWithItems(string[] as_horse)
+	{
+		string[] s_result = (string[])as_horse.Clone();
+		if (s_result.Length < s_fieldNames.Length) return s_result;
+		int[] i_stats = { 15, 16, 17, 18, 19, 22 };
+		string[] s_items = as_horse[7].Split(';');
+		int i_level = ParseInt(as_horse[11]);
+		foreach (int i in i_stats)
+		{
+			int i_value = ParseInt(as_horse[i]);
+			for (int j = 1; j < s_items.Length; j++)
+				i_value += ParseInt(GetItemProperties(s_items[j])[i]);
+			s_result[i] = Mathf.Min(i_value, i == 22 ? 100 : i_level * 100).ToString();
+		}
+		return s_result;
+	}
+
+	static int ParseInt(string as_value)
+	{
+		float f_value;
+		float.TryParse(as_value, NumberStyles.Float, CultureInfo.InvariantCulture, out f_value);
+		return (int)f_value;
+	}
+
+	// a new farm: a colt in the first box, the buildings at level 1, the shops stocked; the game begins in the Stable
+	public void NewGame()
+	{
+		horsesProperties = NewBoxes();
+		horseNumber = 0;
+		boxIdx = 1;
+		i_boxNumber = 1;
+		stableLevel = corralLevel = granaryLevel = blacksmithLevel = wellLevel = gateLevel = 1;
+		money = i_startMoney;
+		i_seconds = 0;
+		s_season = "Spring";
+		b_final = false;
+		s_itemInventory = new string[0];
+		FillInventory("Stable");
+		FillInventory("Granary");
+		FillInventory("Blacksmith");
+		horsesProperties[1] = NewColt();
+		horseNumber = 1;
+		b_newGame = true;
+		GameObject.Find("LevelLoader").SendMessage("LoadLevelName", "Stable");
+	}
+
+	// the first colt of the catalogue, named and equipped as the shop does it for a bought colt
+	string NewColt()
+	{
+		Item o_colt = new Item();
+		foreach (string s_item in itemProperties)
+			if (s_item.StartsWith("Colt,")) { o_colt.SetProperties(s_item); break; }
+		string s_name;
+		do
+		{
+			s_name = dictionary.GetWord("HorseName" + Random.Range(0, 30).ToString("00"), language, 2);
+		} while (GetSameHorseName(s_name));
+		o_colt.typeName = s_name;
+		o_colt.items = o_colt.tempData + ";Blotter00;Feeder00;Bucket00;Lamp00;Sponge00;Groomer00;Heelbrush00;Manecomb00;Maneknife00;Henna00";
+		o_colt.mood = Random.Range(70, 91) * 100000;
+		o_colt.tempData = string.Empty;
+		o_colt.icon = string.Empty;
+		o_colt.material = "Superhorse00Diff0" + Random.Range(1, 6);
+		return o_colt.GetProperties();
+	}
+
+	public bool GetSameHorseName(string as_name)
+	{
+		foreach (string s_horse in horsesProperties)
+			if (s_horse.Split(',').Length > 2 && s_horse.Split(',')[2] == as_name) return true;
+		return false;
+	}
+
+	// the catalogue's items that the building sells at its level and that are not in stock yet
+	public void FillInventory(string as_building)
+	{
+		int i_level = BuildingLevel(as_building);
+		System.Collections.Generic.List<string> s_stock = new System.Collections.Generic.List<string>(s_itemInventory);
+		foreach (string s_item in itemProperties)
+		{
+			string[] s_fields = s_item.Split(',');
+			if (s_fields[0] == "Colt" || s_fields[4] != as_building || ParseInt(s_fields[11]) > i_level) continue;
+			if (!s_stock.Exists(s => s.Split(',')[2] == s_fields[2])) s_stock.Add(s_item);
+		}
+		s_itemInventory = s_stock.ToArray();
+	}
+
+	int BuildingLevel(string as_building)
+	{
+		switch (as_building)
+		{
+			case "Stable": return stableLevel;
+			case "Corral": return corralLevel;
+			case "Granary": return granaryLevel;
+			case "Blacksmith": return blacksmithLevel;
+			case "Well": return wellLevel;
+			case "Gate": return gateLevel;
+		}
+		return 1;
 	}
 
 	public void DoAutoSave()
 	{
+		SaveGame(i_autoSaveSlot);
+	}
+
+	// where each build keeps its save files, as the main menu looks for them
+	string SavePath(int ai_slot)
+	{
+		string s_file = "/save" + ai_slot + ".dat";
+		if (e_publisher == Publisher.Apple) return System.Environment.GetEnvironmentVariable("HOME") + "/Library/Secret of the Magic Crystals" + s_file;
+		if (e_publisher == Publisher.iOS || b_isAndroid) return Application.persistentDataPath + s_file;
+		if (e_publisher == Publisher.Steam) return Application.persistentDataPath + "/SteamCloud" + s_file;
+		return Application.dataPath + s_file;
+	}
+
+	void WriteSave(int ai_slot, string as_data)
+	{
+		if (e_publisher == Publisher.Google)
+		{
+			PlayerPrefs.SetString("save" + ai_slot + ".dat", as_data);
+			PlayerPrefs.Save();
+			return;
+		}
+		Directory.CreateDirectory(Path.GetDirectoryName(SavePath(ai_slot)));
+		File.WriteAllText(SavePath(ai_slot), as_data, new UTF8Encoding(false));
+	}
+
+	string ReadSave(int ai_slot)
+	{
+		if (e_publisher == Publisher.Google) return PlayerPrefs.GetString("save" + ai_slot + ".dat", null);
+		return File.Exists(SavePath(ai_slot)) ? File.ReadAllText(SavePath(ai_slot), Encoding.UTF8) : null;
+	}
+
+	// the play time and the character of a slot, for the load and save menus
+	void ReadSummary(int ai_slot)
+	{
+		string s_data = ReadSave(ai_slot);
+		if (s_data == null) return;
+		foreach (string s_line in s_data.Split('\n'))
+		{
+			if (s_line.StartsWith("i_seconds=")) h_saveData["i_seconds" + ai_slot] = s_line.Substring(10);
+			if (s_line.StartsWith("s_character=")) h_saveData["s_character" + ai_slot] = s_line.Substring(12);
+		}
+	}
+
+	public void SaveGame(int ai_slot)
+	{
+		StringBuilder sb = new StringBuilder();
+		sb.Append("i_seconds=").Append(i_seconds).Append('\n');
+		sb.Append("s_character=").Append(s_character).Append('\n');
+		sb.Append("currentBuilding=").Append(currentBuilding).Append('\n');
+		sb.Append("money=").Append(money).Append('\n');
+		sb.Append("s_season=").Append(s_season).Append('\n');
+		sb.Append("b_final=").Append(b_final).Append('\n');
+		sb.Append("levels=").Append(string.Join(",", new int[] { stableLevel, corralLevel, granaryLevel, blacksmithLevel, wellLevel, gateLevel })).Append('\n');
+		sb.Append("boxes=").Append(horseNumber).Append(',').Append(i_boxNumber).Append(',').Append(boxIdx).Append('\n');
+		for (int i = 1; i < horsesProperties.Length; i++)
+			sb.Append("horse").Append(i).Append('=').Append(horsesProperties[i]).Append('\n');
+		foreach (string s_item in s_itemInventory)
+			sb.Append("inventory=").Append(s_item).Append('\n');
+		WriteSave(ai_slot, sb.ToString());
+		h_saveData["i_seconds" + ai_slot] = i_seconds.ToString();
+		h_saveData["s_character" + ai_slot] = s_character;
+		SetCurrentSlot(ai_slot);
+	}
+
+	// the slot of the last game saved or loaded, which Continue loads
+	void SetCurrentSlot(int ai_slot)
+	{
+		i_currentSaveIdx = ai_slot;
+		PlayerPrefs.SetInt("i_currentSaveIdx", ai_slot);
+		PlayerPrefs.Save();
+	}
+
+	public void LoadGame(int ai_slot)
+	{
+		string s_data = ReadSave(ai_slot);
+		if (s_data == null) return;
+		string s_level = "Stable";
+		System.Collections.Generic.List<string> s_stock = new System.Collections.Generic.List<string>();
+		horsesProperties = NewBoxes();
+		foreach (string s_line in s_data.Split('\n'))
+		{
+			int i_eq = s_line.IndexOf('=');
+			if (i_eq < 0) continue;
+			string s_key = s_line.Substring(0, i_eq), s_value = s_line.Substring(i_eq + 1);
+			string[] s_values = s_value.Split(',');
+			switch (s_key)
+			{
+				case "i_seconds": i_seconds = ParseInt(s_value); break;
+				case "s_character": s_character = s_value; break;
+				case "currentBuilding": if (s_value != string.Empty) s_level = s_value; break;
+				case "money": money = ParseInt(s_value); break;
+				case "s_season": s_season = s_value; break;
+				case "b_final": b_final = s_value == "True"; break;
+				case "levels":
+					stableLevel = ParseInt(s_values[0]); corralLevel = ParseInt(s_values[1]); granaryLevel = ParseInt(s_values[2]);
+					blacksmithLevel = ParseInt(s_values[3]); wellLevel = ParseInt(s_values[4]); gateLevel = ParseInt(s_values[5]);
+					break;
+				case "boxes": horseNumber = ParseInt(s_values[0]); i_boxNumber = ParseInt(s_values[1]); boxIdx = ParseInt(s_values[2]); break;
+				case "inventory": s_stock.Add(s_value); break;
+				default:
+					if (s_key.StartsWith("horse")) horsesProperties[ParseInt(s_key.Substring(5))] = s_value;
+					break;
+			}
+		}
+		s_itemInventory = s_stock.ToArray();
+		b_newGame = false;
+		SetCurrentSlot(ai_slot);
+		GameObject.Find("LevelLoader").SendMessage("LoadLevelName", s_level);
 	}
 }

@@ -10,9 +10,65 @@ namespace Host
 		{
 			switch (level)
 			{
-				case "TitleMenu": TitleMenu(); return true;
+				case "TitleMenu": Prefabs(); TitleMenu(); return true;
+				case "Stable_ios": Stable(); return true;
 				default: return false;
 			}
+		}
+
+		/// <summary>The prefabs that the scripts load from Resources.</summary>
+		static void Prefabs()
+		{
+			GameObject clockPrefab = Engine.MakeAsset(new GameObject("Clock"));
+			Audio(clockPrefab, "ClockEnd");
+			clock clockScript = clockPrefab.AddComponent<clock>();
+			clockScript.skin = Skin("GUISkinGeneral");
+			clockScript.ac_clockEnd = new AudioClip { name = "ClockEnd" };
+			Engine.Prefabs["GUI/Clock"] = clockPrefab;
+		}
+
+		/// <summary>A load or save menu (named LoadMenu or SaveMenu), returning to its parent menu.</summary>
+		static GameObject LoadSaveMenu(string name, GameObject parent, GUISkin skin)
+		{
+			GameObject go = Obj(name, null, false);
+			loadSaveMenu menu = go.AddComponent<loadSaveMenu>();
+			menu.skin = skin;
+			menu.go_parent = parent;
+			menu.t_background = Tex("Background");
+			menu.t_headerHiRes = Tex("Header");
+			menu.t_loadHeaderIconHiRes = Tex("LoadIcon");
+			menu.t_saveHeaderIconHiRes = Tex("SaveIcon");
+			menu.t_girl = Tex("Girl");
+			menu.t_boy = Tex("Boy");
+			go.AddComponent<escapeMenu>().go_parent = parent;
+			return go;
+		}
+
+		/// <summary>What every game level holds: the camera with its sepia effect and the HUD with the in-game menu.</summary>
+		static void GameLevel(GUISkin skin)
+		{
+			GameObject camera = Obj("Main Camera");
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+			camera.AddComponent<SepiaToneEffect>();
+			camera.AddComponent<cameraSepia>();
+
+			GameObject hud = Obj("HUD");
+			GameObject farmMenuObj = Obj("FarmMenu", null, false);
+			escapeMenu hudEscape = hud.AddComponent<escapeMenu>();
+			hudEscape.e_escType = EscType.Menu;
+			hudEscape.go_childMenu = new[] { farmMenuObj };
+			hudEscape.skin = skin;
+			hud.AddComponent<escapeMenuActivate>();
+
+			farmMenu menu = farmMenuObj.AddComponent<farmMenu>();
+			menu.skin = skin;
+			menu.t_headerHiRes = Tex("Header");
+			menu.t_headerIconHiRes = Tex("HeaderIcon");
+			menu.t_texture = Tex("Black");
+			menu.go_loadMenu = LoadSaveMenu("LoadMenu", farmMenuObj, skin);
+			menu.go_saveMenu = LoadSaveMenu("SaveMenu", farmMenuObj, skin);
+			farmMenuObj.AddComponent<escapeMenu>().go_parent = hud;
 		}
 
 		static GameObject Obj(string name, GameObject parent = null, bool active = true)

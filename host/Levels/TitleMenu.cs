@@ -12,7 +12,9 @@ namespace Host
 			GUISkin skin = Skin("GUISkinMenu");
 
 			GameObject prof = Obj("profile", null, false);
-			prof.AddComponent<profile>();
+			prof.AddComponent<profile>().ta_itemDB = Text("items.txt");
+			Obj("Tutorial", prof).AddComponent<tutorial>().skin = skin;
+			Obj("AutoSave", prof).AddComponent<autoSave>();
 			levelLoader loader = Obj("LevelLoader", prof).AddComponent<levelLoader>();
 			loader.t_texture = Tex("Black");
 			loader.t_loading = Tex("Loading");
@@ -86,6 +88,13 @@ namespace Host
 			}
 			story.skin = skin;
 			story.go_childMenu = new[] { characterObj };
+
+			characterMenu character = characterObj.AddComponent<characterMenu>();
+			character.t_background = Tex("Background");
+			character.t_header = Tex("Header");
+			character.skin = skin;
+
+			menu.go_load = LoadSaveMenu("LoadMenu", mainMenuObj, skin);
 
 			escapeMenu credits = creditsObj.AddComponent<escapeMenu>();
 			credits.e_escType = EscType.Back;

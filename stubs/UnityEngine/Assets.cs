@@ -39,6 +39,8 @@ namespace UnityEngine
 		public Material() { }
 
 		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
+
+		public void SetTexture(string property, Texture texture) { if (property == "_MainTex") mainTexture = texture; }
 	}
 
 	public class Font : Object { }

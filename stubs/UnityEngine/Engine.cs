@@ -345,6 +345,12 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Live().ToList()) Call(mb, "OnLevelWasLoaded", LevelIndex, true);
 		}
 
+		/// <summary>The player leaves the game for another program (paused) or comes back to it.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour mb in Live().ToList()) Call(mb, "OnApplicationPause", paused, true);
+		}
+
 		/// <summary>Ends the game as closing the player does.</summary>
 		public static void Quit()
 		{

@@ -9,7 +9,7 @@ namespace UnityEngine
 
 	public class GUIControl
 	{
-		public string kind, text, style;
+		public string kind, text, style, image;
 		public bool enabled;
 		public Rect rect;
 		public float value;
@@ -20,6 +20,7 @@ namespace UnityEngine
 		public override string ToString()
 		{
 			string t = string.IsNullOrEmpty(text) ? "[" + kind + ":" + style + "]" : "[" + kind + "] " + text.Replace("\n", " / ");
+			if (image != null) t += " image:" + image;
 			if (kind == "slider") t += " = " + value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
 			return enabled ? t : t + " (disabled)";
 		}
@@ -120,7 +121,7 @@ namespace UnityEngine
 		public static void Label(Rect r, string text) { Label(r, text, Style("label")); }
 		public static void Label(Rect r, string text, GUIStyle style) { Record("label", r, text, style); }
 		public static void Label(Rect r, Texture image) { Label(r, image, Style("label")); }
-		public static void Label(Rect r, Texture image, GUIStyle style) { Record("label", r, string.Empty, style); }
+		public static void Label(Rect r, Texture image, GUIStyle style) { Record("label", r, string.Empty, style).image = image != null ? image.name : null; }
 		public static void Label(Rect r, GUIContent content) { Label(r, content, Style("label")); }
 		public static void Label(Rect r, GUIContent content, GUIStyle style) { Record("label", r, content.text, style); }
 
@@ -134,7 +135,12 @@ namespace UnityEngine
 		public static bool Button(Rect r, string text) { return Button(r, text, Style("button")); }
 		public static bool Button(Rect r, string text, GUIStyle style) { return Clicked(Record("button", r, text, style)); }
 		public static bool Button(Rect r, Texture image) { return Button(r, image, Style("button")); }
-		public static bool Button(Rect r, Texture image, GUIStyle style) { return Clicked(Record("button", r, string.Empty, style)); }
+		public static bool Button(Rect r, Texture image, GUIStyle style)
+		{
+			GUIControl c = Record("button", r, string.Empty, style);
+			c.image = image != null ? image.name : null;
+			return Clicked(c);
+		}
 		public static bool Button(Rect r, GUIContent content) { return Button(r, content, Style("button")); }
 		public static bool Button(Rect r, GUIContent content, GUIStyle style) { return Clicked(Record("button", r, content.text, style)); }
 
@@ -228,5 +234,19 @@ namespace UnityEngine
 		public static void DrawTexture(Rect r, Texture image, int left, int right, int top, int bottom) { }
 		public static void DrawTexture(Rect r, Texture image, Rect source, int left, int right, int top, int bottom) { }
 		public static void DrawTexture(Rect r, Texture image, Rect source, int left, int right, int top, int bottom, Color c) { }
+	}
+}
+
+namespace UnityEngine
+{
+	public enum EventType { MouseDown, MouseUp, MouseDrag, KeyDown, KeyUp, Repaint, Layout, Used }
+
+	/// <summary>The GUI event being handled: the mouse in GUI coordinates (top-left origin), as the host set it.</summary>
+	public class Event
+	{
+		public static Event current { get { return new Event(); } }
+
+		public Vector2 mousePosition { get { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); } }
+		public EventType type { get { return Input.GetMouseButtonDown(0) ? EventType.MouseDown : Input.GetMouseButtonUp(0) ? EventType.MouseUp : EventType.Repaint; } }
 	}
 }

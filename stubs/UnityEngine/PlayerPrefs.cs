@@ -43,7 +43,7 @@ namespace UnityEngine
 				sb.Append(type).Append('\t').Append(p.Key).Append('\t').Append(v).Append('\n');
 			}
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
+			File.WriteAllText(FilePath, sb.ToString(), new UTF8Encoding(false));
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }

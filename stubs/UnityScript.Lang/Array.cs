@@ -14,9 +14,9 @@ namespace UnityScript.Lang
 
 		public Array(IEnumerable values) { foreach (object o in values) items.Add(o); }
 
-		public static explicit operator Array(string[] values) { return new Array((IEnumerable)values); }
+		public static implicit operator Array(string[] values) { return new Array((IEnumerable)values); }
 
-		public static explicit operator Array(int[] values) { return new Array((IEnumerable)values); }
+		public static implicit operator Array(int[] values) { return new Array((IEnumerable)values); }
 
 		public object this[int index]
 		{

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+// on the Main Camera: turns its sepia image effect on and off while a menu is open
+[System.Serializable]
+public class cameraSepia : MonoBehaviour
+{
+	public void SetSepia(bool ab_value)
+	{
+		((SepiaToneEffect)GetComponent(typeof(SepiaToneEffect))).enabled = ab_value;
+	}
+}

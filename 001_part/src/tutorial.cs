@@ -1,0 +1,99 @@
+using UnityEngine;
+
+// the dialog of object "Tutorial": tutorial pages and yes/no questions; it answers the caller registered with it
+[System.Serializable]
+public class tutorial : MonoBehaviour
+{
+	public GUISkin skin;
+
+	private string s_title = string.Empty;
+	private string[] s_pages = new string[0];
+	private int i_page;
+	private bool b_yesNo;
+	private GameObject go_caller;
+	private int i_width;
+	private int i_height;
+
+	void Start()
+	{
+		i_width = Screen.width;
+		i_height = Screen.height;
+		if (@global.b_screenScaleMod)
+		{
+			i_width = @global.i_modWidth;
+			i_height = @global.i_modHeight;
+		}
+	}
+
+	// the title, then the pages, separated by '*'
+	public void InitTutorialPages(string as_pages)
+	{
+		string[] s_parts = as_pages.Split('*');
+		s_title = s_parts[0];
+		s_pages = new string[s_parts.Length - 1];
+		System.Array.Copy(s_parts, 1, s_pages, 0, s_pages.Length);
+		i_page = 0;
+		b_yesNo = false;
+		go_caller = null;
+	}
+
+	// the question, as "title;text"
+	public void InitYesNo(string as_question)
+	{
+		string[] s_parts = as_question.Split(';');
+		s_title = s_parts.Length > 1 ? s_parts[0] : string.Empty;
+		s_pages = new string[] { s_parts[s_parts.Length - 1] };
+		i_page = 0;
+		b_yesNo = true;
+		go_caller = null;
+	}
+
+	public void RegisterCaller(GameObject ago_caller)
+	{
+		go_caller = ago_caller;
+	}
+
+	void OnGUI()
+	{
+		if (s_pages.Length == 0) return;
+		GUI.skin = skin;
+		GUI.depth = -10;
+		if (@global.b_screenScaleMod)
+			GUIUtility.ScaleAroundPivot(new Vector2(@global.f_screenScale, @global.f_screenScale), new Vector2(0, 0));
+		GUI.BeginGroup(new Rect(i_width / 2 - 300, i_height / 2 - 200, 600, 400));
+		GUI.Box(new Rect(0, 0, 600, 400), string.Empty, "boxGreen");
+		GUI.Label(new Rect(20, 10, 560, 60), s_title, "label30YellowCenterFrame");
+		GUI.Label(new Rect(30, 80, 540, 220), s_pages[i_page], "label20Yellow");
+		if (b_yesNo)
+		{
+			if (GUI.Button(new Rect(60, 320, 200, 60), dictionary.GetWord("M_Yes", profile.language, 2), "buttonEmpty")) Answer(true);
+			if (GUI.Button(new Rect(340, 320, 200, 60), dictionary.GetWord("M_No", profile.language, 2), "buttonEmpty")) Answer(false);
+		}
+		else
+		{
+			if (i_page > 0 && GUI.Button(new Rect(20, 320, 180, 60), dictionary.GetWord("M_Previous", profile.language, 2), "buttonEmpty")) i_page--;
+			if (i_page < s_pages.Length - 1)
+			{
+				if (GUI.Button(new Rect(400, 320, 180, 60), dictionary.GetWord("M_Next", profile.language, 2), "buttonEmpty")) i_page++;
+			}
+			else if (GUI.Button(new Rect(400, 320, 180, 60), dictionary.GetWord("M_Close", profile.language, 2), "buttonEmpty")) Close();
+		}
+		GUI.EndGroup();
+	}
+
+	void Answer(bool ab_value)
+	{
+		GameObject go_answer = go_caller;
+		s_pages = new string[0];
+		go_caller = null;
+		if (go_answer != null) go_answer.SendMessage("SetAnswer", ab_value);
+	}
+
+	void Close()
+	{
+		GameObject go_answer = go_caller;
+		s_pages = new string[0];
+		go_caller = null;
+		if (go_answer != null) go_answer.SendMessage("TutorialClose");
+	}
+}
