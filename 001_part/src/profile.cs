@@ -19,6 +19,8 @@ public class profile : MonoBehaviour
 	public static float f_musicVolume = PlayerPrefs.GetFloat("f_musicVolume", 1f);
 	public static bool b_tutorial = PlayerPrefs.GetInt("b_tutorial", 1) == 1;
 	public static bool b_autoSave = PlayerPrefs.GetInt("b_autoSave", 1) == 1;
+	public static bool b_facebookEnabled = PlayerPrefs.GetInt("b_facebookEnabled", 0) == 1;
+	public static float f_brightness = PlayerPrefs.GetFloat("f_brightness", 0.5f);
 
 	// state of the session
 	public static bool b_ready = true;
@@ -217,6 +219,18 @@ public class profile : MonoBehaviour
 			case "Gate": return gateLevel;
 		}
 		return 1;
+	}
+
+	public void SaveOptions()
+	{
+		PlayerPrefs.SetString("language", language);
+		PlayerPrefs.SetFloat("f_soundVolume", f_soundVolume);
+		PlayerPrefs.SetFloat("f_musicVolume", f_musicVolume);
+		PlayerPrefs.SetFloat("f_brightness", f_brightness);
+		PlayerPrefs.SetInt("b_tutorial", b_tutorial ? 1 : 0);
+		PlayerPrefs.SetInt("b_autoSave", b_autoSave ? 1 : 0);
+		PlayerPrefs.SetInt("b_facebookEnabled", b_facebookEnabled ? 1 : 0);
+		PlayerPrefs.Save();
 	}
 
 	public void DoAutoSave()

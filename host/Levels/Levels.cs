@@ -68,7 +68,40 @@ namespace Host
 			menu.t_texture = Tex("Black");
 			menu.go_loadMenu = LoadSaveMenu("LoadMenu", farmMenuObj, skin);
 			menu.go_saveMenu = LoadSaveMenu("SaveMenu", farmMenuObj, skin);
+			menu.go_options = OptionsMenu(farmMenuObj, skin);
 			farmMenuObj.AddComponent<escapeMenu>().go_parent = hud;
+		}
+
+		/// <summary>The options and their four sub-menus, each returning to the options.</summary>
+		static GameObject OptionsMenu(GameObject parent, GUISkin skin)
+		{
+			GameObject go = Obj("OptionsMenu", null, false);
+			optionsMenu options = go.AddComponent<optionsMenu>();
+			options.skin = skin;
+			options.t_headerHiRes = Tex("Header");
+			options.t_headerIconHiRes = Tex("OptionsIcon");
+			go.AddComponent<escapeMenu>().go_parent = parent;
+
+			optionsMenu1 graphics = OptionsPage<optionsMenu1>("OptionsGraphics", go);
+			graphics.skin = skin;
+			options.go_optionsGraphics = graphics.gameObject;
+			optionsMenu2 sound = OptionsPage<optionsMenu2>("OptionsSound", go);
+			sound.skin = skin;
+			options.go_optionsSound = sound.gameObject;
+			optionsMenu3 settings = OptionsPage<optionsMenu3>("OptionsSettings", go);
+			settings.skin = skin;
+			options.go_optionsSettings = settings.gameObject;
+			optionsMenu4 language = OptionsPage<optionsMenu4>("OptionsLanguage", go);
+			language.skin = skin;
+			options.go_optionsFacebook = language.gameObject;
+			return go;
+		}
+
+		static T OptionsPage<T>(string name, GameObject options) where T : Component
+		{
+			GameObject go = Obj(name, options, false);
+			go.AddComponent<escapeMenu>().go_parent = options;
+			return go.AddComponent<T>();
 		}
 
 		static GameObject Obj(string name, GameObject parent = null, bool active = true)

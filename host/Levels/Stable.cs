@@ -19,6 +19,10 @@ namespace Host
 			Obj("HorseRootEnd").transform.position = new Vector3(6, 0, 0);
 			Obj("HorseFade").AddComponent<horseFade>().t_fade = Tex("Fade");
 			Obj("Shop");
+			GameObject ambience = Obj("StableAmbience");
+			ambience.tag = "SoundFX";
+			Audio(ambience, "StableAmbience").loop = true;
+			ambience.AddComponent<soundVolumeSet>();
 
 			horseSelect select = Obj("HorseSelect").AddComponent<horseSelect>();
 			select.skin = skin;

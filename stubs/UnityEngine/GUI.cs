@@ -21,6 +21,7 @@ namespace UnityEngine
 		{
 			string t = string.IsNullOrEmpty(text) ? "[" + kind + ":" + style + "]" : "[" + kind + "] " + text.Replace("\n", " / ");
 			if (image != null) t += " image:" + image;
+			if (kind == "toggle") t += value > 0 ? " = on" : " = off";
 			if (kind == "slider") t += " = " + value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
 			return enabled ? t : t + " (disabled)";
 		}
