@@ -52,15 +52,22 @@ namespace Tests
 		/// <summary>A static field of a game class, as the last run left it.</summary>
 		public object Static(string type, string field)
 		{
-			return game.GetType(type).GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			return Type(type).GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		}
 
-		/// <summary>A field of the game's live component of that type, as the last run left it.</summary>
-		public object Field(string type, string field)
+		/// <summary>A type of the game, or of the engine stand-in.</summary>
+		public System.Type Type(string name)
 		{
-			System.Type t = game.GetType(type);
-			MethodInfo find = context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType("UnityEngine.Object").GetMethod("FindObjectOfType");
-			return t.GetField(field).GetValue(find.Invoke(null, new object[] { t }));
+			return game.GetType(name) ?? context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType(name);
+		}
+
+		/// <summary>A field or property of the component of that type on the named live object, as the last run left it.</summary>
+		public object Field(string type, string field, string objectName)
+		{
+			System.Type t = Type(type);
+			object go = Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { objectName });
+			object component = go.GetType().GetMethod("GetComponent", new[] { typeof(System.Type) }).Invoke(go, new object[] { t });
+			return (object)t.GetField(field) != null ? t.GetField(field).GetValue(component) : t.GetProperty(field).GetValue(component);
 		}
 
 		/// <summary>What the program printed after the Nth command (0 = at the start).</summary>

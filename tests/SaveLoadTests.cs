@@ -21,7 +21,7 @@ namespace Tests
 			Assert.StartsWith("Colt,", boxes[1]);
 			Assert.Equal(27, boxes[1].Split(',').Length);
 			Assert.All(boxes.Skip(2), box => Assert.Equal(string.Empty, box));
-			Assert.Equal(1, play.Field("profile", "horseNumber"));
+			Assert.Equal(1, play.Field("profile", "horseNumber", "profile"));
 			Assert.Equal("Girl", play.Static("profile", "s_character"));
 			Assert.Contains("s_character=Girl", File.ReadAllText(Path.Combine(play.DataPath, "save5.dat")));
 		}
