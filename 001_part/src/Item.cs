@@ -97,7 +97,7 @@ public class Item
 		tempData = Field(as_properties, 24);
 		icon = Field(as_properties, 25);
 		material = Field(as_properties, 26);
-		s_collider = items.Split(',')[0].Split(';')[0];
+		s_collider = items.Split(';')[0];
 	}
 
 	public void SetProperties(string as_properties)

@@ -75,6 +75,7 @@ namespace UnityEngine
 		{
 			groups.Clear();
 			offset = Vector2.zero;
+			skin = null;
 			matrix = Matrix4x4.identity;
 			enabled = true;
 			color = backgroundColor = contentColor = Color.white;
