@@ -70,7 +70,26 @@ namespace Host
 					Input.Release(rest);
 					Frames(1);
 					return true;
-				case "click": Click(rest); return true;
+				case "click": Engine.Hover(null); Click(rest); return true;
+				case "touch":
+					if (!Point(rest)) return true;
+					Input.Press("mouse 0");
+					Engine.SendMouse(Engine.Hovered, "OnMouseDown");
+					Frames(1);
+					Input.Release("mouse 0");
+					if (Engine.Hovered) Engine.SendMouse(Engine.Hovered, "OnMouseUp");
+					if (Engine.Hovered) Engine.SendMouse(Engine.Hovered, "OnMouseUpAsButton");
+					Frames(1);
+					return true;
+				case "hover":
+					int space = rest.LastIndexOf(' ');
+					if (space < 0 || !Point(rest.Substring(0, space))) return true;
+					Frames((int)Math.Round(float.Parse(rest.Substring(space + 1), CultureInfo.InvariantCulture) / Time.FrameLength));
+					return true;
+				case "swipe":
+					string[] d = rest.Split(' ');
+					Swipe(float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture));
+					return true;
 				case "pause":
 					Engine.ApplicationPause(true);
 					Engine.ApplicationPause(false);
@@ -89,6 +108,35 @@ namespace Host
 					output.WriteLine("unknown command " + words[0]);
 					return true;
 			}
+		}
+
+		/// <summary>Puts the mouse on a GameObject, as the player points at it.</summary>
+		static bool Point(string name)
+		{
+			GameObject go = GameObject.Find(name);
+			if (go == null) { output.WriteLine("no object " + name); return false; }
+			Engine.Hover(go);
+			return true;
+		}
+
+		/// <summary>Holds the mouse (and a finger) down, moves it by dx, dy over a third of a second, and lets go.</summary>
+		static void Swipe(float dx, float dy)
+		{
+			const int steps = 10;
+			Vector3 start = Input.mousePosition;
+			Input.Press("mouse 0");
+			Input.SetTouches(new[] { new Touch { position = start, phase = TouchPhase.Began, tapCount = 1 } });
+			Frames(1);
+			for (int i = 1; i <= steps; i++)
+			{
+				Vector2 step = new Vector2(dx / steps, dy / steps);
+				Input.mousePosition = start + new Vector3(dx * i / steps, dy * i / steps, 0);
+				Input.SetTouches(new[] { new Touch { position = Input.mousePosition, deltaPosition = step, phase = TouchPhase.Moved, tapCount = 1 } });
+				Frames(1);
+			}
+			Input.Release("mouse 0");
+			Input.SetTouches(new[] { new Touch { position = Input.mousePosition, phase = TouchPhase.Ended, tapCount = 1 } });
+			Frames(1);
 		}
 
 		static void Click(string rest)

@@ -302,6 +302,7 @@ namespace UnityEngine
 			Time.Advance();
 			foreach (MonoBehaviour mb in Live().ToList())
 				if (!mb.started && mb.enabled && mb.go.activeInHierarchy && !mb.destroyed) { mb.started = true; Call(mb, "Start", null, false); }
+			if (Hovered) SendMouse(Hovered, "OnMouseOver");
 			foreach (MonoBehaviour mb in Live().ToList())
 				if (mb.started && mb.enabled && mb.go.activeInHierarchy && !mb.destroyed) Call(mb, "Update", null, false);
 			foreach (Timer t in timers.Where(t => t.due <= Time.time).OrderBy(t => t.due).ToList())
@@ -343,6 +344,26 @@ namespace UnityEngine
 			EndScene();
 			if (!known) Log.Add("[error] Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 			foreach (MonoBehaviour mb in Live().ToList()) Call(mb, "OnLevelWasLoaded", LevelIndex, true);
+		}
+
+		/// <summary>The object under the mouse: it gets OnMouseOver each frame.</summary>
+		public static GameObject Hovered { get; private set; }
+
+		/// <summary>The host moves the mouse onto an object (or off every object with null).</summary>
+		public static void Hover(GameObject go)
+		{
+			if (go == Hovered) return;
+			if (Hovered) SendMouse(Hovered, "OnMouseExit");
+			Hovered = go;
+			if (go) SendMouse(go, "OnMouseEnter");
+		}
+
+		/// <summary>Sends a mouse message (OnMouseDown, OnMouseUp ...) to the scripts of the object, as Unity does to the object hit.</summary>
+		public static void SendMouse(GameObject go, string message)
+		{
+			if (go.activeInHierarchy)
+				foreach (Component c in go.components.ToArray())
+					if (c is MonoBehaviour mb && mb.enabled && mb.awoken && !mb.destroyed) Call(mb, message, null, false);
 		}
 
 		/// <summary>The player leaves the game for another program (paused) or comes back to it.</summary>
