@@ -46,6 +46,7 @@ namespace Tests
 			StringWriter output = new StringWriter();
 			host.GetType("Host.Game").GetMethod("Run").Invoke(null, new object[] { new[] { "--data-path", DataPath, "--persistent-path", PersistentPath, "--seed", "7" }, new StringReader(string.Join("\n", commands)), output });
 			Output = output.ToString();
+			Xunit.Assert.DoesNotContain("[exception]", Output);
 			return Output;
 		}
 

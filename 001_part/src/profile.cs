@@ -189,7 +189,10 @@ public class profile : MonoBehaviour
 	public bool GetSameHorseName(string as_name)
 	{
 		foreach (string s_horse in horsesProperties)
-			if (s_horse.Split(',').Length > 2 && s_horse.Split(',')[2] == as_name) return true;
+		{
+			string[] s_fields = s_horse.Split(',');
+			if (s_fields.Length > 2 && s_fields[2] == as_name) return true;
+		}
 		return false;
 	}
 

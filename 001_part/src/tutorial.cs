@@ -66,8 +66,8 @@ public class tutorial : MonoBehaviour
 		GUI.Label(new Rect(30, 80, 540, 220), s_pages[i_page], "label20Yellow");
 		if (b_yesNo)
 		{
-			if (GUI.Button(new Rect(60, 320, 200, 60), dictionary.GetWord("M_Yes", profile.language, 2), "buttonEmpty")) Answer(true);
-			if (GUI.Button(new Rect(340, 320, 200, 60), dictionary.GetWord("M_No", profile.language, 2), "buttonEmpty")) Answer(false);
+			if (GUI.Button(new Rect(60, 320, 200, 60), dictionary.GetWord("M_Yes", profile.language, 2), "buttonEmpty")) Reply("SetAnswer", true);
+			if (GUI.Button(new Rect(340, 320, 200, 60), dictionary.GetWord("M_No", profile.language, 2), "buttonEmpty")) Reply("SetAnswer", false);
 		}
 		else
 		{
@@ -76,24 +76,17 @@ public class tutorial : MonoBehaviour
 			{
 				if (GUI.Button(new Rect(400, 320, 180, 60), dictionary.GetWord("M_Next", profile.language, 2), "buttonEmpty")) i_page++;
 			}
-			else if (GUI.Button(new Rect(400, 320, 180, 60), dictionary.GetWord("M_Close", profile.language, 2), "buttonEmpty")) Close();
+			else if (GUI.Button(new Rect(400, 320, 180, 60), dictionary.GetWord("M_Close", profile.language, 2), "buttonEmpty")) Reply("TutorialClose", null);
 		}
 		GUI.EndGroup();
 	}
 
-	void Answer(bool ab_value)
+	// closes the dialog, then tells the caller
+	void Reply(string as_message, object ao_value)
 	{
 		GameObject go_answer = go_caller;
 		s_pages = new string[0];
 		go_caller = null;
-		if (go_answer != null) go_answer.SendMessage("SetAnswer", ab_value);
-	}
-
-	void Close()
-	{
-		GameObject go_answer = go_caller;
-		s_pages = new string[0];
-		go_caller = null;
-		if (go_answer != null) go_answer.SendMessage("TutorialClose");
+		if (go_answer != null) go_answer.SendMessage(as_message, ao_value);
 	}
 }

@@ -170,28 +170,19 @@ namespace UnityEngine
 
 		internal static void Send(GameObject go, string name, object value, bool withArgument, SendMessageOptions options)
 		{
-			bool received = false;
-			if (go.activeInHierarchy)
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour mb && !mb.destroyed && Method(mb.GetType(), name, withArgument, value) != null)
-					{
-						received = true;
-						Call(mb, name, value, withArgument);
-					}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Log.Add("[error] SendMessage " + name + " has no receiver!");
+			SendAll(new List<GameObject> { go }, name, value, withArgument, options);
 		}
 
-		internal static void SendAll(List<GameObject> targets, string name, object value, SendMessageOptions options)
+		internal static void SendAll(List<GameObject> targets, string name, object value, bool withArgument, SendMessageOptions options)
 		{
 			bool received = false;
 			foreach (GameObject g in targets)
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components.ToArray())
-						if (c is MonoBehaviour mb && Method(mb.GetType(), name, value != null, value) != null)
+						if (c is MonoBehaviour mb && !mb.destroyed && Method(mb.GetType(), name, withArgument, value) != null)
 						{
 							received = true;
-							Call(mb, name, value, value != null);
+							Call(mb, name, value, withArgument);
 						}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Log.Add("[error] SendMessage " + name + " has no receiver!");

@@ -172,7 +172,7 @@ namespace UnityEngine
 		{
 			List<GameObject> chain = new List<GameObject>();
 			for (Transform t = transform; t != null; t = t.parent) chain.Add(t.gameObject);
-			Engine.SendAll(chain, method, value, options);
+			Engine.SendAll(chain, method, value, value != null, options);
 		}
 
 		public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
@@ -183,7 +183,7 @@ namespace UnityEngine
 
 		public void BroadcastMessage(string method, object value, SendMessageOptions options)
 		{
-			Engine.SendAll(transform.Self().Select(t => t.gameObject).ToList(), method, value, options);
+			Engine.SendAll(transform.Self().Select(t => t.gameObject).ToList(), method, value, value != null, options);
 		}
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
