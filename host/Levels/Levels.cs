@@ -23,6 +23,13 @@ namespace Host
 			Audio(clockPrefab, "ClockEnd");
 			clock clockScript = clockPrefab.AddComponent<clock>();
 			clockScript.skin = Skin("GUISkinGeneral");
+			clockScript.t_body = Tex("ClockBody");
+			clockScript.t_glass = Tex("ClockGlass");
+			clockScript.t_pendulum = Tex("ClockPendulum");
+			clockScript.t_clockHandHour = Tex("ClockHandHour");
+			clockScript.t_clockHandMinute = Tex("ClockHandMinute");
+			clockScript.t_clockHandSecond = Tex("ClockHandSecond");
+			clockScript.t_counter = Tex("ClockCounter");
 			clockScript.ac_clockEnd = new AudioClip { name = "ClockEnd" };
 			Engine.Prefabs["GUI/Clock"] = clockPrefab;
 		}
