@@ -125,17 +125,16 @@ namespace Host
 			const int steps = 10;
 			Vector3 start = Input.mousePosition;
 			Input.Press("mouse 0");
-			Input.SetTouches(new[] { new Touch { position = start, phase = TouchPhase.Began, tapCount = 1 } });
+			Input.SetTouches(new[] { new Touch { position = start, phase = TouchPhase.Began } });
 			Frames(1);
 			for (int i = 1; i <= steps; i++)
 			{
-				Vector2 step = new Vector2(dx / steps, dy / steps);
 				Input.mousePosition = start + new Vector3(dx * i / steps, dy * i / steps, 0);
-				Input.SetTouches(new[] { new Touch { position = Input.mousePosition, deltaPosition = step, phase = TouchPhase.Moved, tapCount = 1 } });
+				Input.SetTouches(new[] { new Touch { position = Input.mousePosition, phase = TouchPhase.Moved } });
 				Frames(1);
 			}
 			Input.Release("mouse 0");
-			Input.SetTouches(new[] { new Touch { position = Input.mousePosition, phase = TouchPhase.Ended, tapCount = 1 } });
+			Input.SetTouches(new[] { new Touch { position = Input.mousePosition, phase = TouchPhase.Ended } });
 			Frames(1);
 		}
 

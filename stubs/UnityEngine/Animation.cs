@@ -31,8 +31,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return current != null && Time.time < current.startedAt + current.length / Mathf.Max(0.01f, Mathf.Abs(current.speed)); } }
 
-		public bool IsPlaying(string name) { return isPlaying && current.name == name; }
-
 		public bool Play() { return current != null && Play(current.name); }
 
 		public bool Play(string name)

@@ -43,26 +43,11 @@ namespace UnityEngine
 		public void SetTexture(string property, Texture texture) { if (property == "_MainTex") mainTexture = texture; }
 	}
 
-	public class Font : Object { }
-
-	public class GUIStyleState
-	{
-		public Color textColor = Color.white;
-		public Texture2D background;
-	}
-
 	public class GUIStyle
 	{
 		public string name = string.Empty;
-		public int fontSize;
-		public bool wordWrap;
-		public GUIStyleState normal = new GUIStyleState();
-		public GUIStyleState hover = new GUIStyleState();
-		public GUIStyleState active = new GUIStyleState();
 
 		public GUIStyle() { }
-
-		public GUIStyle(GUIStyle other) { name = other.name; fontSize = other.fontSize; wordWrap = other.wordWrap; }
 
 		public static implicit operator GUIStyle(string name)
 		{
@@ -71,14 +56,7 @@ namespace UnityEngine
 
 		public Vector2 CalcSize(GUIContent content)
 		{
-			int size = fontSize > 0 ? fontSize : 20;
-			return new Vector2((content.text ?? string.Empty).Length * size * 0.5f, size * 1.2f);
-		}
-
-		public float CalcHeight(GUIContent content, float width)
-		{
-			Vector2 size = CalcSize(content);
-			return size.y * Mathf.Max(1, Mathf.CeilToInt(size.x / Mathf.Max(1, width)));
+			return new Vector2((content.text ?? string.Empty).Length * 10f, 24f);
 		}
 	}
 
@@ -98,7 +76,6 @@ namespace UnityEngine
 	public class GUISkin : Object
 	{
 		readonly Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>();
-		public Font font;
 
 		public GUIStyle GetStyle(string name)
 		{
@@ -106,15 +83,9 @@ namespace UnityEngine
 			return style;
 		}
 
-		public GUIStyle FindStyle(string name) { return GetStyle(name); }
-
 		public GUIStyle label { get { return GetStyle("label"); } }
 		public GUIStyle button { get { return GetStyle("button"); } }
 		public GUIStyle box { get { return GetStyle("box"); } }
-		public GUIStyle toggle { get { return GetStyle("toggle"); } }
-		public GUIStyle textField { get { return GetStyle("textfield"); } }
 		public GUIStyle window { get { return GetStyle("window"); } }
-		public GUIStyle horizontalSlider { get { return GetStyle("horizontalslider"); } }
-		public GUIStyle horizontalSliderThumb { get { return GetStyle("horizontalsliderthumb"); } }
 	}
 }

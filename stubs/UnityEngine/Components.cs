@@ -6,23 +6,15 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		float playingUntil = -1f;
 
 		public bool isPlaying { get { return loop ? playingUntil >= 0 : Time.time < playingUntil; } }
 
-		public void Play() { playingUntil = Time.time + (clip != null ? clip.length / Mathf.Max(0.01f, Mathf.Abs(pitch)) : 0f); }
+		public void Play() { playingUntil = Time.time + (clip != null ? clip.length : 0f); }
 
 		public void Stop() { playingUntil = -1f; }
-
-		public void Pause() { Stop(); }
-
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-
-		public void PlayOneShot(AudioClip c, float volumeScale) { playingUntil = Mathf.Max(playingUntil, Time.time + (c != null ? c.length : 0f)); }
 
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { PlayClipAtPoint(c, position, 1f); }
 
@@ -49,14 +41,12 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material = new Material();
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials = new Material[0];
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class Light : Behaviour

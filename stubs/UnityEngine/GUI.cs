@@ -146,10 +146,6 @@ namespace UnityEngine
 		public static bool Button(Rect r, GUIContent content) { return Button(r, content, Style("button")); }
 		public static bool Button(Rect r, GUIContent content, GUIStyle style) { return Clicked(Record("button", r, content.text, style)); }
 
-		public static bool RepeatButton(Rect r, string text) { return Button(r, text); }
-		public static bool RepeatButton(Rect r, string text, GUIStyle style) { return Button(r, text, style); }
-		public static bool RepeatButton(Rect r, Texture image, GUIStyle style) { return Button(r, image, style); }
-
 		public static bool Toggle(Rect r, bool value, string text) { return Toggle(r, value, text, Style("toggle")); }
 		public static bool Toggle(Rect r, bool value, string text, GUIStyle style)
 		{
@@ -163,8 +159,6 @@ namespace UnityEngine
 
 		public static float HorizontalSlider(Rect r, float value, float left, float right) { return Slider(r, value, left, right, Style("horizontalslider")); }
 		public static float HorizontalSlider(Rect r, float value, float left, float right, GUIStyle slider, GUIStyle thumb) { return Slider(r, value, left, right, slider); }
-		public static float VerticalSlider(Rect r, float value, float top, float bottom) { return Slider(r, value, top, bottom, Style("verticalslider")); }
-		public static float VerticalSlider(Rect r, float value, float top, float bottom, GUIStyle slider, GUIStyle thumb) { return Slider(r, value, top, bottom, slider); }
 
 		static float Slider(Rect r, float value, float a, float b, GUIStyle style)
 		{
@@ -189,14 +183,11 @@ namespace UnityEngine
 			string t = (text ?? string.Empty) + typed;
 			return t.Length > maxLength ? t.Substring(0, maxLength) : t;
 		}
-		public static string TextArea(Rect r, string text) { return TextField(r, text); }
-		public static string TextArea(Rect r, string text, GUIStyle style) { return TextField(r, text, style); }
 
 		public static void DrawTexture(Rect r, Texture image) { }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float aspect) { }
-		public static void DrawTextureWithTexCoords(Rect r, Texture image, Rect coords) { }
 
 		public static Rect Window(int id, Rect r, WindowFunction func, string text) { return Window(id, r, func, text, Style("window")); }
 		public static Rect Window(int id, Rect r, WindowFunction func, GUIContent content) { return Window(id, r, func, content.text, Style("window")); }
@@ -210,23 +201,13 @@ namespace UnityEngine
 		}
 		public static Rect Window(int id, Rect r, WindowFunction func, GUIContent content, GUIStyle style) { return Window(id, r, func, content.text, style); }
 
-		public static void DragWindow() { }
-		public static void DragWindow(Rect r) { }
-		public static void FocusWindow(int id) { }
 		public static void BringWindowToFront(int id) { }
-		public static void FocusControl(string name) { }
-		public static void SetNextControlName(string name) { }
 	}
 
 	public static class GUIUtility
 	{
-		public static int hotControl;
-		public static int keyboardControl;
-
 		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot) { }
 		public static void RotateAroundPivot(float angle, Vector2 pivot) { }
-		public static Vector2 ScreenToGUIPoint(Vector2 p) { return p; }
-		public static Vector2 GUIToScreenPoint(Vector2 p) { return p; }
 	}
 
 	public static class Graphics
@@ -241,7 +222,7 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
-	public enum EventType { MouseDown, MouseUp, MouseDrag, KeyDown, KeyUp, Repaint, Layout, Used }
+	public enum EventType { Layout, Repaint }
 
 	/// <summary>The GUI event being handled: the mouse in GUI coordinates (top-left origin), as the host set it.</summary>
 	public class Event
@@ -249,6 +230,7 @@ namespace UnityEngine
 		public static Event current { get { return new Event(); } }
 
 		public Vector2 mousePosition { get { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); } }
-		public EventType type { get { return Input.GetMouseButtonDown(0) ? EventType.MouseDown : Input.GetMouseButtonUp(0) ? EventType.MouseUp : EventType.Repaint; } }
+		// the one OnGUI pass of a frame draws
+		public EventType type { get { return EventType.Repaint; } }
 	}
 }

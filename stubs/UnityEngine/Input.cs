@@ -7,27 +7,23 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static class Input
 	{
 		static readonly HashSet<string> down = new HashSet<string>(), held = new HashSet<string>(), up = new HashSet<string>();
-		static readonly bool[] mouseDown = new bool[3], mouseHeld = new bool[3], mouseUp = new bool[3];
+		static readonly bool[] mouseDown = new bool[3];
 		static readonly List<Touch> touchList = new List<Touch>();
 
 		public static Vector3 mousePosition;
-		public static bool multiTouchEnabled;
 
 		/// <summary>The host presses a key (or mouse button "mouse N"): down in this frame, held until Release.</summary>
 		public static void Press(string key)
 		{
 			key = key.ToLowerInvariant();
-			if (key.StartsWith("mouse ")) { int b = int.Parse(key.Substring(6)); mouseDown[b] = mouseHeld[b] = true; return; }
+			if (key.StartsWith("mouse ")) { mouseDown[int.Parse(key.Substring(6))] = true; return; }
 			down.Add(key);
 			held.Add(key);
 		}
@@ -36,7 +32,7 @@ namespace UnityEngine
 		public static void Release(string key)
 		{
 			key = key.ToLowerInvariant();
-			if (key.StartsWith("mouse ")) { int b = int.Parse(key.Substring(6)); mouseHeld[b] = false; mouseUp[b] = true; return; }
+			if (key.StartsWith("mouse ")) return;
 			held.Remove(key);
 			up.Add(key);
 		}
@@ -47,7 +43,7 @@ namespace UnityEngine
 		{
 			down.Clear();
 			up.Clear();
-			for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
+			for (int i = 0; i < 3; i++) mouseDown[i] = false;
 			touchList.Clear();
 		}
 
@@ -75,15 +71,10 @@ namespace UnityEngine
 		public static bool GetKeyUp(string key) { return up.Contains(key.ToLowerInvariant()); }
 		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(Name(key)); }
 		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2]; } }
-		public static bool anyKey { get { return held.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2]; } }
 
-		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-		public static bool GetMouseButton(int button) { return mouseHeld[button]; }
-		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
 
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
 
 		public static float GetAxis(string axis)
 		{

@@ -12,12 +12,8 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool destroyed;
-		static int nextId;
-		readonly int id = ++nextId;
 
 		public virtual string name { get; set; }
-
-		public int GetInstanceID() { return id; }
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 
@@ -54,11 +50,9 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-
-		public static Object[] FindObjectsOfType(Type type)
+		public static Object FindObjectOfType(Type type)
 		{
-			return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(type.IsInstanceOfType).Cast<Object>().ToArray();
+			return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
 		}
 	}
 
@@ -106,13 +100,6 @@ namespace UnityEngine
 			if (was != activeInHierarchy) Engine.ActivationChanged(this, !was);
 		}
 
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform t in transform.Self()) t.gameObject.SetActive(value);
-		}
-
-		public bool CompareTag(string t) { return tag == t; }
-
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type);
@@ -133,8 +120,6 @@ namespace UnityEngine
 		public Component GetComponent(string typeName) { Type t = Engine.FindType(typeName); return t == null ? null : GetComponent(t); }
 
 		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
-
-		public T[] GetComponents<T>() where T : class { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 
 		public Component GetComponentInChildren(Type type)
 		{
@@ -211,8 +196,6 @@ namespace UnityEngine
 
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Engine.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -228,12 +211,9 @@ namespace UnityEngine
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 
-		public bool CompareTag(string t) { return go.tag == t; }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
 		public Component GetComponent(string typeName) { return go.GetComponent(typeName); }
-		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-		public T[] GetComponents<T>() where T : class { return go.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() where T : class { return go.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
@@ -281,8 +261,6 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 
-		public bool useGUILayout = true;
-
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
@@ -296,10 +274,6 @@ namespace UnityEngine
 			object r = Engine.Call(this, method, value, value != null);
 			return r is IEnumerator e ? Engine.StartCoroutine(this, e, method) : null;
 		}
-
-		public void StopCoroutine(string method) { Engine.StopCoroutines(this, method); }
-
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 
 		public void Invoke(string method, float time) { Engine.AddInvoke(this, method, time, -1f); }
 

@@ -41,7 +41,5 @@ namespace UnityEngine
 			if (type == typeof(GameObject) || type == typeof(Object)) { GameObject g = new GameObject(Path.GetFileName(path)); Engine.MakeAsset(g); return g; }
 			return (Object)Activator.CreateInstance(type);
 		}
-
-		public static void UnloadUnusedAssets() { }
 	}
 }

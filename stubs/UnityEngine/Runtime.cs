@@ -10,16 +10,13 @@ namespace UnityEngine
 		public const float FrameLength = 1f / 30f;
 		public static float timeScale = 1f;
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float deltaTime { get { return FrameLength * timeScale; } }
-		public static float fixedDeltaTime = 0.02f;
 
 		internal static void Advance()
 		{
 			frameCount++;
 			time += deltaTime;
-			realtimeSinceStartup += FrameLength;
 		}
 	}
 
@@ -29,17 +26,11 @@ namespace UnityEngine
 		public static string persistentDataPath = ".";
 		public static string loadedLevelName = string.Empty;
 		public static bool isEditor { get { return false; } }
-		public static int loadedLevel { get { return Engine.LevelIndex; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 
 		public static void Quit() { Engine.QuitRequested = true; }
-
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
-
-	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, LinuxPlayer, IPhonePlayer, Android }
 
 	public static class Screen
 	{
@@ -53,11 +44,8 @@ namespace UnityEngine
 		public static void Log(object message) { Engine.Log.Add(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Engine.Log.Add("[warning] " + message); }
 		public static void LogError(object message) { Engine.Log.Add("[error] " + message); }
-		public static void LogException(System.Exception ex) { Engine.LogException(ex); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 	}
 
 	public static class Random
@@ -76,30 +64,6 @@ namespace UnityEngine
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 
 		public static float value { get { return (float)rng.NextDouble(); } }
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1) return v;
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (v.magnitude <= 1) return v;
-				}
-			}
-		}
 	}
 
 	public static class QualitySettings
@@ -119,9 +83,8 @@ namespace UnityEngine
 	{
 		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
 		public static bool fog;
-		public static Color fogColor = Color.gray;
+		public static Color fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 		public static float fogDensity = 0.01f;
-		public static float fogStartDistance, fogEndDistance = 300f;
 	}
 
 	public class YieldInstruction { }
@@ -132,10 +95,6 @@ namespace UnityEngine
 
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	public class WaitForEndOfFrame : YieldInstruction { }
-
-	public class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{

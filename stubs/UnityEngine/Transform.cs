@@ -34,10 +34,6 @@ namespace UnityEngine
 
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) { return children[index]; }
-
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -54,12 +50,6 @@ namespace UnityEngine
 		public void DetachChildren()
 		{
 			foreach (Transform c in children.ToArray()) c.parent = null;
-		}
-
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.parentT) if (t == p) return true;
-			return false;
 		}
 
 		internal IEnumerable<Transform> Self()
@@ -113,8 +103,6 @@ namespace UnityEngine
 
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
-		public void Translate(Vector3 d, Space space) { if (space == Space.World) position += d; else Translate(d); }
-
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
@@ -125,6 +113,4 @@ namespace UnityEngine
 
 		public void LookAt(Transform target) { LookAt(target.position); }
 	}
-
-	public enum Space { World, Self }
 }

@@ -46,20 +46,6 @@ namespace UnityScript.Lang
 
 		public int Push(object value) { return push(value); }
 
-		public object pop()
-		{
-			object last = items[items.Count - 1];
-			items.RemoveAt(items.Count - 1);
-			return last;
-		}
-
-		public object shift()
-		{
-			object first = items[0];
-			items.RemoveAt(0);
-			return first;
-		}
-
 		public void RemoveAt(int index) { items.RemoveAt(index); }
 
 		public void Clear() { items.Clear(); }
