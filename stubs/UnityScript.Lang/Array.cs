@@ -42,9 +42,7 @@ namespace UnityScript.Lang
 
 		public void Add(object value) { items.Add(value); }
 
-		public int push(object value) { items.Add(value); return items.Count; }
-
-		public int Push(object value) { return push(value); }
+		public int Push(object value) { items.Add(value); return items.Count; }
 
 		public void RemoveAt(int index) { items.RemoveAt(index); }
 
