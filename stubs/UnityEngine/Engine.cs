@@ -79,7 +79,7 @@ namespace UnityEngine
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null) return;
 			if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null, false); }
-			if (mb.enabled && mb.go.activeInHierarchy && !mb.destroyed) Call(mb, "OnEnable", null, false);
+			if (Running(mb)) Call(mb, "OnEnable", null, false);
 		}
 
 		internal static void ActivationChanged(GameObject go, bool nowActive)
@@ -282,6 +282,12 @@ namespace UnityEngine
 			c.destroyed = true;
 		}
 
+		/// <summary>Still enabled, alive and in the active scene: an earlier call of this frame may have changed that.</summary>
+		static bool Running(MonoBehaviour mb)
+		{
+			return mb.enabled && mb.go.activeInHierarchy && !mb.destroyed;
+		}
+
 		static IEnumerable<MonoBehaviour> Live()
 		{
 			return Objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>().Where(mb => mb.enabled && mb.awoken && !mb.destroyed && mb.go.activeInHierarchy);
@@ -292,10 +298,10 @@ namespace UnityEngine
 		{
 			Time.Advance();
 			foreach (MonoBehaviour mb in Live().ToList())
-				if (!mb.started && mb.enabled && mb.go.activeInHierarchy && !mb.destroyed) { mb.started = true; Call(mb, "Start", null, false); }
+				if (!mb.started && Running(mb)) { mb.started = true; Call(mb, "Start", null, false); }
 			if (Hovered) SendMouse(Hovered, "OnMouseOver");
 			foreach (MonoBehaviour mb in Live().ToList())
-				if (mb.started && mb.enabled && mb.go.activeInHierarchy && !mb.destroyed) Call(mb, "Update", null, false);
+				if (mb.started && Running(mb)) Call(mb, "Update", null, false);
 			foreach (Timer t in timers.Where(t => t.due <= Time.time).OrderBy(t => t.due).ToList())
 			{
 				if (!timers.Contains(t)) continue;
@@ -309,10 +315,10 @@ namespace UnityEngine
 				if (ready) Step(r);
 			}
 			foreach (MonoBehaviour mb in Live().ToList())
-				if (mb.started && mb.enabled && mb.go.activeInHierarchy && !mb.destroyed) Call(mb, "LateUpdate", null, false);
+				if (mb.started && Running(mb)) Call(mb, "LateUpdate", null, false);
 			GUI.BeginFrame();
 			foreach (MonoBehaviour mb in Live().ToList())
-				if (mb.started && mb.enabled && mb.go.activeInHierarchy && !mb.destroyed) { GUI.BeginBehaviour(); Call(mb, "OnGUI", null, false); }
+				if (mb.started && Running(mb)) { GUI.BeginBehaviour(); Call(mb, "OnGUI", null, false); }
 			GUI.EndFrame();
 			foreach (KeyValuePair<Object, float> d in doomed.Where(d => d.Value <= Time.time).ToList())
 			{
