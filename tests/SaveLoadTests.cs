@@ -47,7 +47,7 @@ namespace Tests
 			Assert.Contains("[button] 00:01\n[button] Empty (disabled)", play.Last);
 			play.Run(Play.Then(Play.ToMainMenu, "click Load Game", "wait 2", "click 00:01", "wait 6", "wait 100", "click Menu", "wait 2", "click Load Game", "wait 2", "click 00:01", "wait 6"));
 			Assert.Contains("level: Stable_ios", play.After(7));
-			Assert.Equal(saved, ((string[])play.Static("profile", "horsesProperties"))[1]);
+			Assert.Equal(WithoutCounter(saved), WithoutCounter(((string[])play.Static("profile", "horsesProperties"))[1]));
 			Assert.Equal(1000, play.Static("profile", "money"));
 			Assert.InRange((int)play.Static("profile", "i_seconds"), 60, 90);
 		}
@@ -60,6 +60,14 @@ namespace Tests
 			play.Run(Play.Then(Play.ToMainMenu, "click Continue", "wait 6"));
 			Assert.Contains("level: Stable_ios", play.Last);
 			Assert.Equal("Girl", play.Static("profile", "s_character"));
+		}
+
+		/// <summary>A record without its counter, which the play time runs down.</summary>
+		static string WithoutCounter(string record)
+		{
+			string[] fields = record.Split(',');
+			if (fields.Length > 6) fields[6] = string.Empty;
+			return string.Join(",", fields);
 		}
 
 		static int AutoSavedSeconds(Play play)
@@ -88,7 +96,7 @@ namespace Tests
 			play.Run(Play.Then(Play.ToMainMenu, "click Continue", "wait 6", "click Menu", "wait 2", "click Save Game", "wait 2", "click Empty", "wait 2"));
 			string[] first = File.ReadAllLines(Path.Combine(play.DataPath, "save0.dat"));
 			string[] second = File.ReadAllLines(Path.Combine(play.DataPath, "save1.dat"));
-			Assert.Equal(first.Where(l => !l.StartsWith("i_seconds=")), second.Where(l => !l.StartsWith("i_seconds=")));
+			Assert.Equal(first.Where(l => !l.StartsWith("i_seconds=")).Select(WithoutCounter), second.Where(l => !l.StartsWith("i_seconds=")).Select(WithoutCounter));
 		}
 
 		[Fact]

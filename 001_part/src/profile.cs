@@ -28,6 +28,7 @@ public class profile : MonoBehaviour
 	public static bool b_gui = true;
 	public static bool b_horseAnimationsSetUp = false;
 	public static string currentBuilding = string.Empty;
+	public static string s_tutorialText = string.Empty;
 	public static Boo.Lang.Hash h_saveData = new Boo.Lang.Hash();
 	public static string[] itemProperties = new string[0];
 
@@ -53,6 +54,7 @@ public class profile : MonoBehaviour
 
 	public GameObject g_horse;
 	public GameObject go_item;
+	public GameObject go_showInfo;
 	public Item o_currentIcon = new Item();
 	public Item o_currentItem = new Item();
 
@@ -76,6 +78,11 @@ public class profile : MonoBehaviour
 		InvokeRepeating("PlayTime", 1f, 1f);
 	}
 
+	void Start()
+	{
+		go_showInfo = GameObject.Find("ShowInfo");
+	}
+
 	static string[] NewBoxes()
 	{
 		string[] s_boxes = new string[13];
@@ -88,7 +95,47 @@ public class profile : MonoBehaviour
 	void PlayTime()
 	{
 		if (b_ready && currentBuilding != string.Empty)
+		{
 			i_seconds++;
+			GrowColts();
+		}
+	}
+
+	// a colt's counter runs down each second; at 0 it is a horse
+	void GrowColts()
+	{
+		for (int i = 1; i < horsesProperties.Length; i++)
+		{
+			if (!horsesProperties[i].StartsWith("Colt,")) continue;
+			string[] s_fields = horsesProperties[i].Split(',');
+			int i_counter = ParseInt(s_fields[6]) - 1;
+			s_fields[6] = Mathf.Max(i_counter, 0).ToString();
+			if (i_counter <= 0) s_fields[0] = "Horse";
+			horsesProperties[i] = string.Join(",", s_fields);
+			if (i_counter > 0) continue;
+			go_showInfo.SendMessage("AddInfo", "Grown-up_icon,0," + s_fields[2] + " " + dictionary.GetWord("M_GrownUp", language, 2));
+			GameObject go_horseSelect = GameObject.Find("HorseSelect");
+			if (go_horseSelect != null) go_horseSelect.SendMessage("HorseGrownUp");
+		}
+	}
+
+	// the farm shows each building at its level, put in place as building.Upgrade does it
+	void OnLevelWasLoaded(int ai_level)
+	{
+		if (!Application.loadedLevelName.Contains("Farm")) return;
+		foreach (string s_type in new string[] { "Stable", "Gate", "Well", "Blacksmith", "Corral", "Granary" })
+		{
+			GameObject go_parent = GameObject.Find(s_type.ToLower());
+			string s_name = s_type + BuildingLevel(s_type);
+			if (go_parent.transform.Find(s_name) != null) continue;
+			foreach (Transform child in go_parent.transform)
+				if (child.name.StartsWith(s_type)) Destroy(child.gameObject);
+			GameObject go_building = (GameObject)Instantiate(Resources.Load("Buildings/" + s_name));
+			go_building.name = s_name;
+			go_building.transform.parent = go_parent.transform;
+			go_building.transform.localPosition = Vector3.zero;
+			go_building.transform.localRotation = Quaternion.identity;
+		}
 	}
 
 	public static float PlayAudioClip(string as_clip, Vector3 av_position, float af_volume)
@@ -135,6 +182,16 @@ public class profile : MonoBehaviour
 			s_result[i] = Mathf.Min(i_value, i == 22 ? 100 : i_level * 100).ToString();
 		}
 		return s_result;
+	}
+
+	// how near the horse's stats are to the cap of its level (level x 100), in percent
+	public int GetHorseTrainedPercent(int ai_box)
+	{
+		string[] s_fields = horsesProperties[ai_box].Split(',');
+		int i_sum = 0;
+		for (int i = 15; i <= 19; i++)
+			i_sum += ParseInt(s_fields[i]);
+		return Mathf.Min(100, i_sum / 5 / ParseInt(s_fields[11]));
 	}
 
 	static int ParseInt(string as_value)
@@ -208,6 +265,18 @@ public class profile : MonoBehaviour
 			if (!s_stock.Exists(s => s.Split(',')[2] == s_fields[2])) s_stock.Add(s_item);
 		}
 		s_itemInventory = s_stock.ToArray();
+	}
+
+	// one more piece of a herb or a metal in the stock of its building
+	public void AddInventoryHerb(string as_name)
+	{
+		foreach (string s_item in itemProperties)
+			if (s_item.Split(',')[2] == as_name)
+			{
+				System.Array.Resize(ref s_itemInventory, s_itemInventory.Length + 1);
+				s_itemInventory[s_itemInventory.Length - 1] = s_item;
+				return;
+			}
 	}
 
 	int BuildingLevel(string as_building)

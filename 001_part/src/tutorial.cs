@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// the dialog of object "Tutorial": tutorial pages and yes/no questions; it answers the caller registered with it
+// the dialog of object "Tutorial": tutorial pages, notices and yes/no questions; it answers the caller registered with it
 [System.Serializable]
 public class tutorial : MonoBehaviour
 {
@@ -10,6 +10,7 @@ public class tutorial : MonoBehaviour
 	private string[] s_pages = new string[0];
 	private int i_page;
 	private bool b_yesNo;
+	private bool b_ok;
 	private GameObject go_caller;
 	private int i_width;
 	private int i_height;
@@ -25,27 +26,51 @@ public class tutorial : MonoBehaviour
 		}
 	}
 
+	void Open(string as_title, string[] as_pages, bool ab_yesNo, bool ab_ok)
+	{
+		s_title = as_title;
+		s_pages = as_pages;
+		i_page = 0;
+		b_yesNo = ab_yesNo;
+		b_ok = ab_ok;
+		go_caller = null;
+	}
+
 	// the title, then the pages, separated by '*'
 	public void InitTutorialPages(string as_pages)
 	{
 		string[] s_parts = as_pages.Split('*');
-		s_title = s_parts[0];
-		s_pages = new string[s_parts.Length - 1];
-		System.Array.Copy(s_parts, 1, s_pages, 0, s_pages.Length);
-		i_page = 0;
-		b_yesNo = false;
-		go_caller = null;
+		string[] s_texts = new string[s_parts.Length - 1];
+		System.Array.Copy(s_parts, 1, s_texts, 0, s_texts.Length);
+		Open(s_parts[0], s_texts, false, false);
+	}
+
+	// one page, as "title;text"
+	public void InitTutorial(string as_text)
+	{
+		string[] s_parts = as_text.Split(new char[] { ';' }, 2);
+		Open(s_parts[0], new string[] { s_parts[1] }, false, false);
+	}
+
+	// a notice with OK, as "title;text"
+	public void InitAttention(string as_text)
+	{
+		string[] s_parts = as_text.Split(new char[] { ';' }, 2);
+		Open(s_parts[0], new string[] { s_parts[1] }, false, true);
 	}
 
 	// the question, as "title;text"
 	public void InitYesNo(string as_question)
 	{
 		string[] s_parts = as_question.Split(';');
-		s_title = s_parts.Length > 1 ? s_parts[0] : string.Empty;
-		s_pages = new string[] { s_parts[s_parts.Length - 1] };
-		i_page = 0;
-		b_yesNo = true;
-		go_caller = null;
+		Open(s_parts.Length > 1 ? s_parts[0] : string.Empty, new string[] { s_parts[s_parts.Length - 1] }, true, false);
+	}
+
+	// the upgrade question, as "type;level;building;title;info;price;question;level word"
+	public void InitUpgrade(string as_text)
+	{
+		string[] s_parts = as_text.Split(';');
+		Open(s_parts[3] + " - " + s_parts[2], new string[] { s_parts[7] + " " + s_parts[1] + "\n" + s_parts[4] + "\n" + s_parts[5] + "\n" + s_parts[6] }, true, false);
 	}
 
 	public void RegisterCaller(GameObject ago_caller)
@@ -68,6 +93,10 @@ public class tutorial : MonoBehaviour
 		{
 			if (GUI.Button(new Rect(60, 320, 200, 60), dictionary.GetWord("M_Yes", profile.language, 2), "buttonEmpty")) Reply("SetAnswer", true);
 			if (GUI.Button(new Rect(340, 320, 200, 60), dictionary.GetWord("M_No", profile.language, 2), "buttonEmpty")) Reply("SetAnswer", false);
+		}
+		else if (b_ok)
+		{
+			if (GUI.Button(new Rect(268, 320, 64, 64), string.Empty, "buttonOK")) Reply("AnswerOK", null);
 		}
 		else
 		{

@@ -12,6 +12,11 @@ namespace Host
 			{
 				case "TitleMenu": Prefabs(); TitleMenu(); return true;
 				case "Stable_ios": Stable(); return true;
+				case "Farm_ios": Farm(); return true;
+				case "Gate_ios":
+				case "Corral_ios":
+				case "Granary_ios":
+				case "Blacksmith_ios": InsideLevel(Skin("GUISkinGeneral")); return true;
 				default: return false;
 			}
 		}
@@ -32,6 +37,9 @@ namespace Host
 			clockScript.t_counter = Tex("ClockCounter");
 			clockScript.ac_clockEnd = new AudioClip { name = "ClockEnd" };
 			Engine.Prefabs["GUI/Clock"] = clockPrefab;
+			foreach (string type in BuildingTypes)
+				for (int level = 1; level <= 5; level++)
+					Engine.Prefabs["Buildings/" + type + level] = Engine.MakeAsset(Building(type, level, null));
 		}
 
 		/// <summary>A load or save menu (named LoadMenu or SaveMenu), returning to its parent menu.</summary>
@@ -52,7 +60,7 @@ namespace Host
 		}
 
 		/// <summary>What every game level holds: the camera with its sepia effect and the HUD with the in-game menu.</summary>
-		static void GameLevel(GUISkin skin)
+		static GameObject GameLevel(GUISkin skin)
 		{
 			GameObject camera = Obj("Main Camera");
 			camera.tag = "MainCamera";
@@ -77,6 +85,14 @@ namespace Host
 			menu.go_saveMenu = LoadSaveMenu("SaveMenu", farmMenuObj, skin);
 			menu.go_options = OptionsMenu(farmMenuObj, skin);
 			farmMenuObj.AddComponent<escapeMenu>().go_parent = hud;
+			return camera;
+		}
+
+		/// <summary>A level inside a building: what every game level holds, and the menu that leads to the farm and the other buildings.</summary>
+		static void InsideLevel(GUISkin skin)
+		{
+			GameLevel(skin);
+			Obj("InsideBuildingMenu").AddComponent<insideBuildingMenu>().skin = skin;
 		}
 
 		/// <summary>The options and their four sub-menus, each returning to the options.</summary>

@@ -8,7 +8,7 @@ namespace Host
 		static void Stable()
 		{
 			GUISkin skin = Skin("GUISkinGeneral");
-			GameLevel(skin);
+			InsideLevel(skin);
 
 			GameObject inside = Obj("Inside");
 			GameObject building = Obj("InsideBuilding", inside);

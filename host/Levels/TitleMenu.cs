@@ -15,6 +15,9 @@ namespace Host
 			prof.AddComponent<profile>().ta_itemDB = Text("items.txt");
 			Obj("Tutorial", prof).AddComponent<tutorial>().skin = skin;
 			Obj("AutoSave", prof).AddComponent<autoSave>();
+			GameObject info = Obj("ShowInfo", prof);
+			Audio(info, "Money_1");
+			info.AddComponent<showInfo>().skin = Skin("GUISkinGeneral");
 			levelLoader loader = Obj("LevelLoader", prof).AddComponent<levelLoader>();
 			loader.t_texture = Tex("Black");
 			loader.t_loading = Tex("Loading");

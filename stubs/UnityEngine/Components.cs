@@ -1,5 +1,5 @@
 // Stand-ins for the engine's built-in components: AudioSource (playing for its clip's length), Camera,
-// Animation, Renderer, Collider and Light. Nothing is rendered or heard.
+// Animation, Renderer, Collider, Light and ParticleEmitter. Nothing is rendered or heard.
 namespace UnityEngine
 {
 	public class AudioSource : Behaviour
@@ -53,5 +53,10 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public float intensity = 1f;
+	}
+
+	public class ParticleEmitter : Component
+	{
+		public bool emit;
 	}
 }

@@ -63,7 +63,7 @@ namespace UnityEngine
 		public static GameObject MakeAsset(GameObject g)
 		{
 			g.asset = true;
-			Objects.Remove(g);
+			foreach (Transform t in g.transform.Self()) Objects.Remove(t.gameObject);
 			return g;
 		}
 

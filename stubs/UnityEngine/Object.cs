@@ -177,6 +177,7 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
+		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -239,6 +240,7 @@ namespace UnityEngine
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
 		public Light light { get { return go.light; } }
+		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
 	}
 
 	public class Behaviour : Component

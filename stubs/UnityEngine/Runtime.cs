@@ -1,5 +1,5 @@
 // Stand-ins for the engine's services: Time (a fixed 1/30 s frame), Application, Screen, Debug, Random,
-// QualitySettings, RenderSettings and the yield instructions of coroutines.
+// QualitySettings, RenderSettings, the editor's Gizmos (never drawn in a player) and the yield instructions of coroutines.
 using System.Collections.Generic;
 using System.IO;
 
@@ -46,6 +46,11 @@ namespace UnityEngine
 		public static void LogError(object message) { Engine.Log.Add("[error] " + message); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
+	}
+
+	public static class Gizmos
+	{
+		public static void DrawIcon(Vector3 center, string name) { }
 	}
 
 	public static class Random

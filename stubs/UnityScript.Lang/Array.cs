@@ -46,6 +46,13 @@ namespace UnityScript.Lang
 
 		public void RemoveAt(int index) { items.RemoveAt(index); }
 
+		public object Shift()
+		{
+			object first = items[0];
+			items.RemoveAt(0);
+			return first;
+		}
+
 		public void Clear() { items.Clear(); }
 
 		public string join(string separator)
