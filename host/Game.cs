@@ -90,6 +90,7 @@ namespace Host
 					string[] d = rest.Split(' ');
 					Swipe(float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture));
 					return true;
+				case "look": Look(rest); return true;
 				case "pause":
 					Engine.ApplicationPause(true);
 					Engine.ApplicationPause(false);
@@ -108,6 +109,25 @@ namespace Host
 					output.WriteLine("unknown command " + words[0]);
 					return true;
 			}
+		}
+
+		/// <summary>Prints what a player sees and hears of a GameObject: whether it is there, its look, its animation, its sound and its particles.</summary>
+		static void Look(string name)
+		{
+			GameObject go = Engine.Named(name);
+			if (go == null) { output.WriteLine("no object " + name); return; }
+			output.WriteLine(name + ": " + (go.activeInHierarchy ? "active" : "inactive"));
+			Renderer r = go.renderer;
+			if (r != null)
+				foreach (Material m in r.materials.Length > 0 ? r.materials : new[] { r.material })
+					output.WriteLine("  material " + m + (r.enabled ? string.Empty : " (hidden)"));
+			if (go.light != null) output.WriteLine("  light " + go.light.color + " intensity " + go.light.intensity.ToString("0.##", CultureInfo.InvariantCulture));
+			if (go.animation != null)
+				foreach (AnimationState state in go.animation)
+					if (go.animation.IsPlaying(state.name)) output.WriteLine("  animation " + state.name);
+			AudioSource a = go.audio;
+			if (a != null) output.WriteLine("  audio " + (a.clip != null ? a.clip.name : "none") + " volume " + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + (a.isPlaying ? " playing" : " silent"));
+			if (go.particleEmitter != null) output.WriteLine("  particles " + (go.particleEmitter.emit ? "emitting" : "off"));
 		}
 
 		/// <summary>Puts the mouse on a GameObject, as the player points at it.</summary>

@@ -23,6 +23,7 @@ public class clover : MonoBehaviour
 		
 		CancelInvoke();
 		profile.b_clover=true;
+		properties.b_cloverExist=false;
 		s=dictionary.GetWord("M_Clover",profile.language,2)+";"+dictionary.GetWord("M_FoundClover",profile.language,2);
 		if(profile.b_tutorial) go_tutorial.SendMessage("InitTutorial",s);
 		Destroy(transform.parent.gameObject);

@@ -11,7 +11,7 @@ public class farm : MonoBehaviour
     private profile properties;
     public GameObject go_clover;
     public GameObject go_rainbow;
-    private GameObject go_grass;
+    public GameObject go_grass;
     private string s_season;
 
     void Update()

@@ -29,12 +29,15 @@ public class profile : MonoBehaviour
 	public static bool b_horseAnimationsSetUp = false;
 	public static string currentBuilding = string.Empty;
 	public static string s_tutorialText = string.Empty;
+	public static string currentTraining = string.Empty;
+	public static bool b_clover = false;
 	public static Boo.Lang.Hash h_saveData = new Boo.Lang.Hash();
 	public static string[] itemProperties = new string[0];
 
 	// state of the farm, kept in the save files
 	public static bool b_final = false;
 	public static string s_season = "Spring";
+	public static string s_weather = "Sunny";
 	public static string s_character = "Girl";
 	public static int i_seconds = 0;
 	public static int money = 0;
@@ -55,6 +58,9 @@ public class profile : MonoBehaviour
 	public GameObject g_horse;
 	public GameObject go_item;
 	public GameObject go_showInfo;
+	public bool b_rainbow;
+	public bool b_rainbowExist;
+	public bool b_cloverExist;
 	public Item o_currentIcon = new Item();
 	public Item o_currentItem = new Item();
 
@@ -65,6 +71,13 @@ public class profile : MonoBehaviour
 	static readonly string[] s_fieldNames = { "type", "superHorseType", "typeName", "prefab", "place", "gold", "counter", "items", "illness",
 		"illnessCounter", "illnessCounterModifier", "level", "relaxRegeneration", "relax", "mood", "strength", "speed", "stamina", "dexterity",
 		"reflex", "constitution", "temperamentum", "intelligence", "moodRegeneration", "tempData", "icon", "material" };
+	// the play time of a season and of a weather, and the chance of a clover each second on the farm
+	const int i_seasonLength = 600;
+	const int i_weatherLength = 120;
+	const float f_cloverChance = 0.01f;
+	static readonly string[] s_seasons = { "Spring", "Summer", "Fall", "Winter" };
+	static readonly string[] s_weathers = { "Sunny", "Fog", "Storm", "Rainbow", "Rain" };
+	static readonly string[] s_winterWeathers = { "Sunny", "Fog", "Snow", "Blizzard" };
 	const int i_slots = 6;
 	const int i_autoSaveSlot = 5;
 
@@ -98,7 +111,31 @@ public class profile : MonoBehaviour
 		{
 			i_seconds++;
 			GrowColts();
+			if (i_seconds % i_seasonLength == 0) s_season = s_seasons[(System.Array.IndexOf(s_seasons, s_season) + 1) % s_seasons.Length];
+			if (i_seconds % i_weatherLength == 0) NewWeather();
+			if (currentBuilding == "Farm" && !b_cloverExist && Random.value < f_cloverChance)
+			{
+				b_cloverExist = true;
+				GameObject.Find("Farm").SendMessage("DrawBonus", "Clover");
+			}
 		}
+	}
+
+	// one of the weathers of the season; a rainbow weather brings a new rainbow
+	void NewWeather()
+	{
+		string[] s_allowed = s_season == "Winter" ? s_winterWeathers : s_weathers;
+		s_weather = s_allowed[Random.Range(0, s_allowed.Length)];
+		if (s_weather == "Rainbow") b_rainbow = false;
+		DrawRainbow();
+	}
+
+	// the rainbow of the weather, on the farm, until it is taken
+	void DrawRainbow()
+	{
+		if (s_weather != "Rainbow" || b_rainbow || b_rainbowExist || currentBuilding != "Farm") return;
+		b_rainbowExist = true;
+		GameObject.Find("Farm").SendMessage("DrawBonus", "Rainbow");
 	}
 
 	// a colt's counter runs down each second; at 0 it is a horse
@@ -119,10 +156,12 @@ public class profile : MonoBehaviour
 		}
 	}
 
-	// the farm shows each building at its level, put in place as building.Upgrade does it
+	// the farm shows each building at its level, put in place as building.Upgrade does it, and the rainbow; no bonus outlives its level
 	void OnLevelWasLoaded(int ai_level)
 	{
+		b_rainbowExist = b_cloverExist = false;
 		if (!Application.loadedLevelName.Contains("Farm")) return;
+		DrawRainbow();
 		foreach (string s_type in new string[] { "Stable", "Gate", "Well", "Blacksmith", "Corral", "Granary" })
 		{
 			GameObject go_parent = GameObject.Find(s_type.ToLower());
@@ -212,6 +251,7 @@ public class profile : MonoBehaviour
 		money = i_startMoney;
 		i_seconds = 0;
 		s_season = "Spring";
+		s_weather = "Sunny";
 		b_final = false;
 		s_itemInventory = new string[0];
 		FillInventory("Stable");
@@ -358,6 +398,7 @@ public class profile : MonoBehaviour
 		sb.Append("currentBuilding=").Append(currentBuilding).Append('\n');
 		sb.Append("money=").Append(money).Append('\n');
 		sb.Append("s_season=").Append(s_season).Append('\n');
+		sb.Append("s_weather=").Append(s_weather).Append('\n');
 		sb.Append("b_final=").Append(b_final).Append('\n');
 		sb.Append("levels=").Append(string.Join(",", new int[] { stableLevel, corralLevel, granaryLevel, blacksmithLevel, wellLevel, gateLevel })).Append('\n');
 		sb.Append("boxes=").Append(horseNumber).Append(',').Append(i_boxNumber).Append(',').Append(boxIdx).Append('\n');
@@ -399,6 +440,7 @@ public class profile : MonoBehaviour
 				case "currentBuilding": if (s_value != string.Empty) s_level = s_value; break;
 				case "money": money = ParseInt(s_value); break;
 				case "s_season": s_season = s_value; break;
+				case "s_weather": s_weather = s_value; break;
 				case "b_final": b_final = s_value == "True"; break;
 				case "levels":
 					stableLevel = ParseInt(s_values[0]); corralLevel = ParseInt(s_values[1]); granaryLevel = ParseInt(s_values[2]);

@@ -40,6 +40,7 @@ namespace Host
 			foreach (string type in BuildingTypes)
 				for (int level = 1; level <= 5; level++)
 					Engine.Prefabs["Buildings/" + type + level] = Engine.MakeAsset(Building(type, level, null));
+			SeasonPrefabs();
 		}
 
 		/// <summary>A load or save menu (named LoadMenu or SaveMenu), returning to its parent menu.</summary>
@@ -93,6 +94,7 @@ namespace Host
 		{
 			GameLevel(skin);
 			Obj("InsideBuildingMenu").AddComponent<insideBuildingMenu>().skin = skin;
+			InsideSeasons();
 		}
 
 		/// <summary>The options and their four sub-menus, each returning to the options.</summary>
@@ -150,10 +152,12 @@ namespace Host
 			return new TextAsset(File.ReadAllText(Path.Combine(Application.dataPath, file))) { name = Path.GetFileNameWithoutExtension(file) };
 		}
 
-		static AudioSource Audio(GameObject go, string clip)
+		/// <summary>An AudioSource with its clip; a looped one plays as soon as it is awake.</summary>
+		static AudioSource Audio(GameObject go, string clip, bool loop = false)
 		{
 			AudioSource source = go.AddComponent<AudioSource>();
 			source.clip = new AudioClip { name = clip };
+			source.loop = source.playOnAwake = loop;
 			return source;
 		}
 	}

@@ -21,7 +21,7 @@ namespace Host
 			Obj("Shop");
 			GameObject ambience = Obj("StableAmbience");
 			ambience.tag = "SoundFX";
-			Audio(ambience, "StableAmbience").loop = true;
+			Audio(ambience, "StableAmbience", true);
 			ambience.AddComponent<soundVolumeSet>();
 
 			horseSelect select = Obj("HorseSelect").AddComponent<horseSelect>();

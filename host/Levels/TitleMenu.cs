@@ -38,7 +38,7 @@ namespace Host
 			for (int i = 0; i < tracks.Length; i++)
 			{
 				musics[i] = Obj(tracks[i], music, false);
-				Audio(musics[i], tracks[i]).loop = true;
+				Audio(musics[i], tracks[i], true);
 				musics[i].AddComponent<music>();
 			}
 			music.AddComponent<musicCenter>().go_musics = musics;

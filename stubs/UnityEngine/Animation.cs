@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
+
 	public class AnimationState
 	{
 		public string name;
@@ -18,6 +20,7 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		AnimationState current;
+		public WrapMode wrapMode;
 
 		/// <summary>Adds a named state of that length, as the imported clip would.</summary>
 		public AnimationState AddState(string name, float length)
@@ -29,7 +32,9 @@ namespace UnityEngine
 
 		public AnimationState this[string name] { get { states.TryGetValue(name, out AnimationState s); return s; } }
 
-		public bool isPlaying { get { return current != null && Time.time < current.startedAt + current.length / Mathf.Max(0.01f, Mathf.Abs(current.speed)); } }
+		public bool isPlaying { get { return current != null && (wrapMode == WrapMode.Loop || Time.time < current.startedAt + current.length / Mathf.Max(0.01f, Mathf.Abs(current.speed))); } }
+
+		public bool IsPlaying(string name) { return isPlaying && current.name == name; }
 
 		public bool Play() { return current != null && Play(current.name); }
 

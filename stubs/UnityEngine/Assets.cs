@@ -31,16 +31,42 @@ namespace UnityEngine
 		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
 	}
 
+	/// <summary>A material's named properties (textures, floats, colours), as its shader would hold them.</summary>
 	public class Material : Object
 	{
-		public Color color = Color.white;
-		public Texture mainTexture;
+		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
 		public Material() { }
 
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
+		public Material(Material source)
+		{
+			name = source.name;
+			foreach (KeyValuePair<string, Texture> p in source.textures) textures[p.Key] = p.Value;
+			foreach (KeyValuePair<string, float> p in source.floats) floats[p.Key] = p.Value;
+			foreach (KeyValuePair<string, Color> p in source.colors) colors[p.Key] = p.Value;
+		}
 
-		public void SetTexture(string property, Texture texture) { if (property == "_MainTex") mainTexture = texture; }
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+
+		public void SetTexture(string property, Texture texture) { textures[property] = texture; }
+		public Texture GetTexture(string property) { textures.TryGetValue(property, out Texture t); return t; }
+		public void SetFloat(string property, float value) { floats[property] = value; }
+		public void SetColor(string property, Color value) { colors[property] = value; }
+		public Color GetColor(string property) { return colors.TryGetValue(property, out Color c) ? c : Color.white; }
+		public bool HasProperty(string property) { return textures.ContainsKey(property) || floats.ContainsKey(property) || colors.ContainsKey(property); }
+
+		/// <summary>What a player sees of it: its name, textures, blend values and colours.</summary>
+		public override string ToString()
+		{
+			List<string> parts = new List<string> { name };
+			foreach (KeyValuePair<string, Texture> p in textures) parts.Add(p.Key + "=" + (p.Value != null ? p.Value.name : "none"));
+			foreach (KeyValuePair<string, float> p in floats) parts.Add(p.Key + "=" + p.Value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+			foreach (KeyValuePair<string, Color> p in colors) parts.Add(p.Key + "=" + p.Value);
+			return string.Join(" ", parts);
+		}
 	}
 
 	public class GUIStyle

@@ -76,6 +76,7 @@ namespace UnityEngine
 
 		static void Wake(Component c)
 		{
+			if (c is AudioSource a && a.enabled && a.playOnAwake) a.Play();
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null) return;
 			if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null, false); }
@@ -342,6 +343,9 @@ namespace UnityEngine
 			if (!known) Log.Add("[error] Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 			foreach (MonoBehaviour mb in Live().ToList()) Call(mb, "OnLevelWasLoaded", LevelIndex, true);
 		}
+
+		/// <summary>The first object of the scene with that name, active or not, as a player may look for it.</summary>
+		public static GameObject Named(string name) { return Objects.FirstOrDefault(g => g.name == name); }
 
 		/// <summary>The object under the mouse: it gets OnMouseOver each frame.</summary>
 		public static GameObject Hovered { get; private set; }

@@ -27,6 +27,15 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
+		/// <summary>The prefabs the host registered in that folder.</summary>
+		public static Object[] LoadAll(string path, Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (KeyValuePair<string, Object> p in Engine.Prefabs)
+				if (p.Key.StartsWith(path + "/") && type.IsInstanceOfType(p.Value)) found.Add(p.Value);
+			return found.ToArray();
+		}
+
 		static Object Placeholder(string path, Type type)
 		{
 			if (type == null)
@@ -34,7 +43,7 @@ namespace UnityEngine
 				if (path.StartsWith("Sound/") || path.StartsWith("Music/")) type = typeof(AudioClip);
 				else if (path.Contains("Materials/")) type = typeof(Material);
 				else if (path.StartsWith("GUI/GUISkin")) type = typeof(GUISkin);
-				else if (path.StartsWith("Icons/") || path.StartsWith("GUI/") || path.StartsWith("Textures/")) type = typeof(Texture2D);
+				else if (path.StartsWith("Icons/") || path.StartsWith("GUI/") || path.Contains("Textures/") || path.StartsWith("Farm/") || path.StartsWith("Bush/") || path.StartsWith("InsideBuilding/")) type = typeof(Texture2D);
 				else type = typeof(GameObject);
 			}
 			if (type == typeof(Texture)) type = typeof(Texture2D);
