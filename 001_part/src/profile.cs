@@ -113,7 +113,14 @@ public class profile : MonoBehaviour
 			GrowColts();
 			if (i_seconds % i_seasonLength == 0) s_season = s_seasons[(System.Array.IndexOf(s_seasons, s_season) + 1) % s_seasons.Length];
 			if (i_seconds % i_weatherLength == 0) NewWeather();
-			if (currentBuilding == "Farm" && !b_cloverExist && Random.value < f_cloverChance)
+			if (!Application.loadedLevelName.Contains("Farm")) return;
+			// a rainbow shows now and then in the rainbow weather until one is taken, a clover by chance
+			if (s_weather == "Rainbow" && !b_rainbow && !b_rainbowExist)
+			{
+				b_rainbowExist = true;
+				GameObject.Find("Farm").SendMessage("DrawBonus", "Rainbow");
+			}
+			if (!b_cloverExist && Random.value < f_cloverChance)
 			{
 				b_cloverExist = true;
 				GameObject.Find("Farm").SendMessage("DrawBonus", "Clover");
@@ -127,15 +134,6 @@ public class profile : MonoBehaviour
 		string[] s_allowed = s_season == "Winter" ? s_winterWeathers : s_weathers;
 		s_weather = s_allowed[Random.Range(0, s_allowed.Length)];
 		if (s_weather == "Rainbow") b_rainbow = false;
-		DrawRainbow();
-	}
-
-	// the rainbow of the weather, on the farm, until it is taken
-	void DrawRainbow()
-	{
-		if (s_weather != "Rainbow" || b_rainbow || b_rainbowExist || currentBuilding != "Farm") return;
-		b_rainbowExist = true;
-		GameObject.Find("Farm").SendMessage("DrawBonus", "Rainbow");
 	}
 
 	// a colt's counter runs down each second; at 0 it is a horse
@@ -156,12 +154,11 @@ public class profile : MonoBehaviour
 		}
 	}
 
-	// the farm shows each building at its level, put in place as building.Upgrade does it, and the rainbow; no bonus outlives its level
+	// the farm shows each building at its level, put in place as building.Upgrade does it; no bonus outlives its level
 	void OnLevelWasLoaded(int ai_level)
 	{
 		b_rainbowExist = b_cloverExist = false;
 		if (!Application.loadedLevelName.Contains("Farm")) return;
-		DrawRainbow();
 		foreach (string s_type in new string[] { "Stable", "Gate", "Well", "Blacksmith", "Corral", "Granary" })
 		{
 			GameObject go_parent = GameObject.Find(s_type.ToLower());

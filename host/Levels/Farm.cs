@@ -54,7 +54,9 @@ namespace Host
 
 			Look("Ground").AddComponent<ground>();
 			Look("Fence", "Fence01").AddComponent<itemSeason>();
-			Look("Bush").AddComponent<bush>().f_fadeTime = 5f;
+			bush shrubs = Look("Bush").AddComponent<bush>();
+			shrubs.b_fade = true;
+			shrubs.f_fadeTime = 5f;
 			Renderer forestRenderer = Obj("Forest").AddComponent<Renderer>();
 			forestRenderer.materials = new[] { new Material { name = "ForestSpring" }, new Material { name = "ForestSummer" }, new Material { name = "ForestFall" }, new Material { name = "ForestWinter" } };
 			forest woods = forestRenderer.gameObject.AddComponent<forest>();

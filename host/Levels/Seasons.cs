@@ -16,7 +16,8 @@ namespace Host
 		{
 			GameObject go = Obj(name);
 			go.AddComponent<weather>().go_particleFX = new GameObject[0];
-			Audio(Obj(name + "Loop", go), name + "Loop").gameObject.AddComponent<sound>().ac_clips = new AudioClip[0];
+			AudioSource loop = Audio(Obj(name + "Loop", go), name + "Loop");
+			loop.gameObject.AddComponent<sound>().ac_clips = new[] { loop.clip };
 			if (name == "Storm" || name == "Blizzard")
 			{
 				sound thunder = Audio(Obj("Thunder", go), "Thunder").gameObject.AddComponent<sound>();
