@@ -7,9 +7,9 @@ namespace Tests
 {
 	public class FarmTests
 	{
-		static readonly string[] ToFarm = Play.Then(Play.ToMainMenu, "click Continue", "wait 6");
+		internal static readonly string[] ToFarm = Play.Then(Play.ToMainMenu, "click Continue", "wait 6");
 
-		static string Horse(string type, string name, int counter)
+		internal static string Horse(string type, string name, int counter)
 		{
 			return type + ",Superhorse01," + name + ",Colt01,Stable,500," + counter + ",GENE-AD-BC-AC-BC-DG-AC;Blotter00,,0,0,1,0,5000000,7000000,10,10,10,10,10,0,0,10,0,,,Superhorse00Diff01";
 		}
@@ -17,9 +17,14 @@ namespace Tests
 		/// <summary>A game saved on the farm in slot 0, which Continue loads: the money, the six building levels, the boxes and the horses.</summary>
 		static Play SavedOnTheFarm(int money, string levels, int boxes, params string[] horses)
 		{
-			Play play = new Play();
 			List<string> lines = new List<string> { "i_seconds=100", "s_character=Girl", "currentBuilding=Farm", "money=" + money, "levels=" + levels, "boxes=" + horses.Length + "," + boxes + ",1" };
 			for (int i = 0; i < horses.Length; i++) lines.Add("horse" + (i + 1) + "=" + horses[i]);
+			return Saved(lines.ToArray());
+		}
+
+		internal static Play Saved(params string[] lines)
+		{
+			Play play = new Play();
 			File.WriteAllLines(Path.Combine(play.DataPath, "save0.dat"), lines);
 			return play;
 		}

@@ -6,6 +6,7 @@ public class weatherControlFarm : MonoBehaviour
 {
     // Current weather.
     private string s_weather;
+    private string s_weatherSeason;
     private GameObject go_weather;
 
     // Weather definitions (stored in Resources folder)
@@ -19,6 +20,7 @@ public class weatherControlFarm : MonoBehaviour
     {
         // Create current weather.
         s_weather = profile.s_weather;
+        s_weatherSeason = profile.s_season;
         NewWeather(s_weather);
 
         // Start checking for weather.
@@ -28,10 +30,11 @@ public class weatherControlFarm : MonoBehaviour
     // Checks if the weather has been changed.
     public void WeatherCheck()
     {
-        if(profile.s_weather != s_weather)
+        if(profile.s_weather != s_weather || profile.s_season != s_weatherSeason)
         {
             // Record new weather.
             s_weather = profile.s_weather;
+            s_weatherSeason = profile.s_season;
             NewWeather(s_weather);
         }
     }

@@ -10,7 +10,7 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		float playingUntil = -1f;
 
-		public bool isPlaying { get { return loop ? playingUntil >= 0 : Time.time < playingUntil; } }
+		public bool isPlaying { get { return enabled && gameObject.activeInHierarchy && (loop ? playingUntil >= 0 : Time.time < playingUntil); } }
 
 		public void Play() { playingUntil = Time.time + (clip != null ? clip.length : 0f); }
 
