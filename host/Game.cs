@@ -163,7 +163,7 @@ namespace Host
 			int n = 1;
 			int hash = rest.LastIndexOf(" #", StringComparison.Ordinal);
 			if (hash >= 0 && int.TryParse(rest.Substring(hash + 2), out int parsed)) { n = parsed; rest = rest.Substring(0, hash).Trim(); }
-			GUIControl target = GUI.Controls.Where(c => c.Label == rest).Skip(n - 1).FirstOrDefault();
+			GUIControl target = GUI.Controls.Where(c => c.Shows(rest)).Skip(n - 1).FirstOrDefault();
 			if (target == null) { output.WriteLine("no control " + rest + (n > 1 ? " #" + n : string.Empty)); return; }
 			Input.mousePosition = new Vector3(target.rect.center.x, Screen.height - target.rect.center.y, 0);
 			Input.Press("mouse 0");

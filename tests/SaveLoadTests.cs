@@ -62,11 +62,11 @@ namespace Tests
 			Assert.Equal("Girl", play.Static("profile", "s_character"));
 		}
 
-		/// <summary>A record without its counter, which the play time runs down.</summary>
+		/// <summary>A record without what the play time changes: its counter, relax and mood.</summary>
 		static string WithoutCounter(string record)
 		{
 			string[] fields = record.Split(',');
-			if (fields.Length > 6) fields[6] = string.Empty;
+			if (fields.Length > 14) fields[6] = fields[13] = fields[14] = string.Empty;
 			return string.Join(",", fields);
 		}
 

@@ -63,6 +63,7 @@ public class profile : MonoBehaviour
 	public bool b_cloverExist;
 	public Item o_currentIcon = new Item();
 	public Item o_currentItem = new Item();
+	public string s_currentItemName = string.Empty;
 
 	// the item catalogue: one record a line, the 27 fields of charSheet
 	public TextAsset ta_itemDB;
@@ -75,6 +76,11 @@ public class profile : MonoBehaviour
 	const int i_seasonLength = 600;
 	const int i_weatherLength = 120;
 	const float f_cloverChance = 0.01f;
+	// what a horse at home loses of its relax and mood each second, the share of its items' regeneration it gains, and the mood it breeds in
+	const int i_decay = 1000;
+	const int i_regenerationShare = 100;
+	const int i_breedingMood = 8000000;
+	static readonly string[] s_geneParts = { "Superhorse" };
 	static readonly string[] s_seasons = { "Spring", "Summer", "Fall", "Winter" };
 	static readonly string[] s_weathers = { "Sunny", "Fog", "Storm", "Rainbow", "Rain" };
 	static readonly string[] s_winterWeathers = { "Sunny", "Fog", "Snow", "Blizzard" };
@@ -111,6 +117,7 @@ public class profile : MonoBehaviour
 		{
 			i_seconds++;
 			GrowColts();
+			Drift();
 			if (i_seconds % i_seasonLength == 0) s_season = s_seasons[(System.Array.IndexOf(s_seasons, s_season) + 1) % s_seasons.Length];
 			if (i_seconds % i_weatherLength == 0) NewWeather();
 			if (!Application.loadedLevelName.Contains("Farm")) return;
@@ -151,6 +158,27 @@ public class profile : MonoBehaviour
 			go_showInfo.SendMessage("AddInfo", "Grown-up_icon,0," + s_fields[2] + " " + dictionary.GetWord("M_GrownUp", language, 2));
 			GameObject go_horseSelect = GameObject.Find("HorseSelect");
 			if (go_horseSelect != null) go_horseSelect.SendMessage("HorseGrownUp");
+		}
+	}
+
+	// relax and mood of the horses at home fall a little each second and rise by the regeneration of their items
+	void Drift()
+	{
+		for (int i = 1; i < horsesProperties.Length; i++)
+		{
+			string[] s_fields = horsesProperties[i].Split(',');
+			if (s_fields.Length < s_fieldNames.Length || s_fields[0] == "Empty" || s_fields[4] != "Stable") continue;
+			int i_relax = 0, i_mood = 0;
+			string[] s_items = s_fields[7].Split(';');
+			for (int j = 1; j < s_items.Length; j++)
+			{
+				string[] s_item = GetItemProperties(s_items[j]);
+				i_relax += ParseInt(s_item[12]);
+				i_mood += ParseInt(s_item[23]);
+			}
+			s_fields[13] = Mathf.Clamp(ParseInt(s_fields[13]) + i_relax / i_regenerationShare - i_decay, 0, 10000000).ToString();
+			s_fields[14] = Mathf.Clamp(ParseInt(s_fields[14]) + i_mood / i_regenerationShare - i_decay, 0, 10000000).ToString();
+			horsesProperties[i] = string.Join(",", s_fields);
 		}
 	}
 
@@ -254,18 +282,23 @@ public class profile : MonoBehaviour
 		FillInventory("Stable");
 		FillInventory("Granary");
 		FillInventory("Blacksmith");
-		horsesProperties[1] = NewColt();
+		horsesProperties[1] = NewColt(null);
 		horseNumber = 1;
 		b_newGame = true;
 		GameObject.Find("LevelLoader").SendMessage("LoadLevelName", "Stable");
 	}
 
 	// the first colt of the catalogue, named and equipped as the shop does it for a bought colt
-	string NewColt()
+	string NewColt(string as_gene)
 	{
 		Item o_colt = new Item();
 		foreach (string s_item in itemProperties)
 			if (s_item.StartsWith("Colt,")) { o_colt.SetProperties(s_item); break; }
+		if (as_gene != null)
+		{
+			o_colt.tempData = as_gene;
+			o_colt.superHorseType = GetGeneData(as_gene, "Superhorse");
+		}
 		string s_name;
 		do
 		{
@@ -278,6 +311,68 @@ public class profile : MonoBehaviour
 		o_colt.icon = string.Empty;
 		o_colt.material = "Superhorse00Diff0" + Random.Range(1, 6);
 		return o_colt.GetProperties();
+	}
+
+	// a part of the horse's look from its gene string "GENE-AD-...": the earlier letter of the part's pair is the dominant one
+	public string GetGeneData(string as_gene, string as_part)
+	{
+		string s_pair = as_gene.Split('-')[System.Array.IndexOf(s_geneParts, as_part) + 1];
+		return "Superhorse0" + Mathf.Min(Mathf.Min(s_pair[0], s_pair[1]) - 'A' + 1, 5);
+	}
+
+	// a grown horse at home that has not bred yet, below the last level, in a good mood
+	public bool GetBreedingMood(int ai_box)
+	{
+		string[] s_fields = horsesProperties[ai_box].Split(',');
+		return s_fields[0] == "Horse" && s_fields[4] == "Stable" && s_fields[25] != "NoBreed" && ParseInt(s_fields[11]) < 5 && ParseInt(s_fields[14]) >= i_breedingMood;
+	}
+
+	// a colt of the two in the first free box, with a letter of each pair from each parent; the parents breed no more
+	public void HorseBreeding(int ai_horse1, int ai_horse2)
+	{
+		string[] s_horse1 = horsesProperties[ai_horse1].Split(','), s_horse2 = horsesProperties[ai_horse2].Split(',');
+		string[] s_gene = s_horse1[7].Split(';')[0].Split('-'), s_gene2 = s_horse2[7].Split(';')[0].Split('-');
+		for (int i = 1; i < s_gene.Length; i++)
+			s_gene[i] = s_gene[i][Random.Range(0, 2)].ToString() + s_gene2[i][Random.Range(0, 2)];
+		int i_box = 1;
+		while (horsesProperties[i_box] != string.Empty && !horsesProperties[i_box].StartsWith("Empty")) i_box++;
+		horsesProperties[i_box] = NewColt(string.Join("-", s_gene));
+		horseNumber++;
+		s_horse1[25] = s_horse2[25] = "NoBreed";
+		horsesProperties[ai_horse1] = string.Join(",", s_horse1);
+		horsesProperties[ai_horse2] = string.Join(",", s_horse2);
+	}
+
+	// puts an item on the current horse in place of one of its kind; a horse takes no item it has
+	public bool AddItem(Item ao_item)
+	{
+		string[] s_fields = horsesProperties[boxIdx].Split(',');
+		System.Collections.Generic.List<string> s_items = new System.Collections.Generic.List<string>(s_fields[7].Split(';'));
+		if (s_items.Contains(ao_item.typeName)) return false;
+		string s_kind = ao_item.typeName.Substring(0, ao_item.typeName.Length - 2);
+		int i_idx = s_items.FindIndex(1, s => s.Length == ao_item.typeName.Length && s.StartsWith(s_kind));
+		if (i_idx > 0) s_items[i_idx] = ao_item.typeName; else s_items.Add(ao_item.typeName);
+		s_fields[7] = string.Join(";", s_items.ToArray());
+		horsesProperties[boxIdx] = string.Join(",", s_fields);
+		return true;
+	}
+
+	// the first of the horse's items of that kind
+	public string GetHorseItemName(string as_items, string as_kind)
+	{
+		foreach (string s_item in as_items.Split(';'))
+			if (s_item.StartsWith(as_kind)) return s_item;
+		return string.Empty;
+	}
+
+	// one piece less of an item in stock
+	public void RemoveInventoryItem(string as_name)
+	{
+		System.Collections.Generic.List<string> s_stock = new System.Collections.Generic.List<string>(s_itemInventory);
+		int i_idx = s_stock.FindIndex(s => s.Split(',')[2] == as_name);
+		if (i_idx < 0) return;
+		s_stock.RemoveAt(i_idx);
+		s_itemInventory = s_stock.ToArray();
 	}
 
 	public bool GetSameHorseName(string as_name)

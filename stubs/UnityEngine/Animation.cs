@@ -1,50 +1,92 @@
-// Stand-in for UnityEngine.Animation: named states with a length; Play and CrossFade make one play for that length.
+// Stand-in for UnityEngine.Animation: named clips with a length and events; Play and CrossFade make a state play on
+// its layer for its length (or on, as its wrap mode says), and the engine fires the clip's events as the time passes.
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
 	public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
 
+	public enum PlayMode { StopSameLayer, StopAll }
+
+	public enum QueueMode { CompleteOthers, PlayNow }
+
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+		public string stringParameter;
+	}
+
+	/// <summary>An imported clip, shared by every instance of its model, as Unity's assets are.</summary>
+	public class AnimationClip : Object
+	{
+		public float length = 1f;
+		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+
+		public void AddEvent(AnimationEvent e) { events.Add(e); }
+	}
+
 	public class AnimationState
 	{
 		public string name;
-		public float length = 1f;
+		public AnimationClip clip;
 		public float speed = 1f;
-		public float time;
+		public int layer;
+		public WrapMode wrapMode;
 		public bool enabled;
-		internal float startedAt = -1f;
+		internal float startedAt = -1f, tickedAt = -1f;
+
+		public float length { get { return clip.length; } }
+
+		public void AddMixingTransform(Transform mix) { }
 	}
 
 	public class Animation : Behaviour, IEnumerable
 	{
-		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		AnimationState current;
+		public List<AnimationClip> clips = new List<AnimationClip>();
 		public WrapMode wrapMode;
+		[NonSerialized] Dictionary<string, AnimationState> stateTable;
 
-		/// <summary>Adds a named state of that length, as the imported clip would.</summary>
-		public AnimationState AddState(string name, float length)
+		/// <summary>Adds a clip of that name and length, as the imported model holds it.</summary>
+		public void AddState(string name, float length) { clips.Add(new AnimationClip { name = name, length = length }); }
+
+		Dictionary<string, AnimationState> States
 		{
-			AnimationState s = new AnimationState { name = name, length = length };
-			states[name] = s;
-			return s;
+			get
+			{
+				if (stateTable == null) stateTable = clips.ToDictionary(c => c.name, c => new AnimationState { name = c.name, clip = c });
+				return stateTable;
+			}
 		}
 
-		public AnimationState this[string name] { get { states.TryGetValue(name, out AnimationState s); return s; } }
+		public AnimationState this[string name] { get { States.TryGetValue(name, out AnimationState s); return s; } }
 
-		public bool isPlaying { get { return current != null && (wrapMode == WrapMode.Loop || Time.time < current.startedAt + current.length / Mathf.Max(0.01f, Mathf.Abs(current.speed))); } }
+		WrapMode Wrap(AnimationState s) { return s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode; }
 
-		public bool IsPlaying(string name) { return isPlaying && current.name == name; }
+		bool Playing(AnimationState s)
+		{
+			if (!s.enabled) return false;
+			WrapMode w = Wrap(s);
+			return w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever || Time.time < s.startedAt + s.length / Mathf.Max(0.01f, Mathf.Abs(s.speed));
+		}
 
-		public bool Play() { return current != null && Play(current.name); }
+		public bool isPlaying { get { return States.Values.Any(Playing); } }
 
-		public bool Play(string name)
+		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && Playing(s); }
+
+		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
+
+		public bool Play(string name, PlayMode mode)
 		{
 			AnimationState s = this[name];
 			if (s == null) return false;
-			current = s;
+			foreach (AnimationState o in States.Values)
+				if (mode == PlayMode.StopAll || o.layer == s.layer) o.enabled = false;
 			s.enabled = true;
-			s.startedAt = Time.time;
+			s.startedAt = s.tickedAt = Time.time;
 			return true;
 		}
 
@@ -52,8 +94,39 @@ namespace UnityEngine
 
 		public void CrossFade(string name, float fadeLength) { Play(name); }
 
-		public void Stop() { current = null; }
+		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
 
-		public IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
+		public void CrossFadeQueued(string name, float fadeLength, QueueMode queue) { Play(name); }
+
+		/// <summary>Mixes a clip in with the others at a weight: it plays on beside them.</summary>
+		public void Blend(string name, float targetWeight, float fadeLength)
+		{
+			AnimationState s = this[name];
+			if (s == null || s.enabled) return;
+			s.enabled = true;
+			s.startedAt = s.tickedAt = Time.time;
+		}
+
+		public void Stop() { foreach (AnimationState s in States.Values) s.enabled = false; }
+
+		/// <summary>Sends the events of the playing clips whose time has come since the last frame.</summary>
+		internal void Tick()
+		{
+			foreach (AnimationState s in States.Values.ToList())
+			{
+				if (!Playing(s)) continue;
+				float from = s.tickedAt - s.startedAt, to = Time.time - s.startedAt, len = s.length / Mathf.Max(0.01f, Mathf.Abs(s.speed));
+				s.tickedAt = Time.time;
+				bool loops = Wrap(s) == WrapMode.Loop || Wrap(s) == WrapMode.PingPong;
+				foreach (AnimationEvent e in s.clip.events.ToList())
+					for (int k = loops ? Mathf.FloorToInt(from / len) : 0; k <= (loops ? Mathf.FloorToInt(to / len) : 0); k++)
+					{
+						float at = k * len + e.time;
+						if (at > from && at <= to) Engine.Send(gameObject, e.functionName, e.stringParameter, e.stringParameter != null, SendMessageOptions.RequireReceiver);
+					}
+			}
+		}
+
+		public IEnumerator GetEnumerator() { return States.Values.GetEnumerator(); }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-ins for the engine's built-in components: AudioSource (playing for its clip's length), Camera,
-// Animation, Renderer, Collider, Light and ParticleEmitter. Nothing is rendered or heard.
+// Animation, Renderer, Collider, Light, ParticleEmitter and GUITexture. Nothing is rendered or heard.
 namespace UnityEngine
 {
 	public class AudioSource : Behaviour
@@ -35,6 +35,9 @@ namespace UnityEngine
 		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g != null ? g.GetComponent<Camera>() : null; } }
 		public float fieldOfView = 60f;
 		public Color backgroundColor = Color.black;
+
+		/// <summary>The ray from the camera through a point of the screen: it meets what the mouse points at.</summary>
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }
 	}
 
 	public class Renderer : Component
@@ -58,5 +61,41 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit;
+	}
+
+	public class GUITexture : Behaviour
+	{
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin, direction;
+
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+
+		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
+	}
+
+	public struct RaycastHit
+	{
+		public float distance;
+		public Vector3 point;
+		public Collider collider;
+	}
+
+	public static class Physics
+	{
+		/// <summary>A ray hits the collider of the object under the mouse, as the player points at it.</summary>
+		public static bool Raycast(Ray ray, out RaycastHit hit)
+		{
+			hit = new RaycastHit();
+			GameObject target = Engine.Hovered;
+			if (target == null || target.collider == null) return false;
+			hit.collider = target.collider;
+			hit.distance = Vector3.Distance(ray.origin, target.transform.position);
+			hit.point = ray.GetPoint(hit.distance);
+			return true;
+		}
 	}
 }

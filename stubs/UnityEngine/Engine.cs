@@ -309,6 +309,8 @@ namespace UnityEngine
 				if (t.repeat > 0) t.due += t.repeat; else timers.Remove(t);
 				if (!t.owner.destroyed) Call(t.owner, t.method, null, false);
 			}
+			foreach (Animation a in Objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToArray()).OfType<Animation>().ToList())
+				if (!a.destroyed) a.Tick();
 			foreach (Routine r in routines.ToList())
 			{
 				if (!routines.Contains(r)) continue;
@@ -431,7 +433,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.Name == "awoken" || f.Name == "started") continue;
+					if (f.Name == "awoken" || f.Name == "started" || f.IsNotSerialized) continue;
 					object v = f.GetValue(from);
 					if (v != null && map.TryGetValue(v, out object mapped)) v = mapped;
 					f.SetValue(to, v);

@@ -17,8 +17,12 @@ namespace UnityEngine
 		/// <summary>What a player reads on it: its text, or its style where it has no text.</summary>
 		public string Label { get { return string.IsNullOrEmpty(text) ? style : text; } }
 
+		/// <summary>A player names a control by what it shows: its text, its style, or its picture.</summary>
+		public bool Shows(string what) { return Label == what || image == what; }
+
 		public override string ToString()
 		{
+			if (kind == "texture") return "[texture] " + image + " " + rect.width.ToString("0", System.Globalization.CultureInfo.InvariantCulture) + "x" + rect.height.ToString("0", System.Globalization.CultureInfo.InvariantCulture);
 			string t = string.IsNullOrEmpty(text) ? "[" + kind + ":" + style + "]" : "[" + kind + "] " + text.Replace("\n", " / ");
 			if (image != null) t += " image:" + image;
 			if (kind == "toggle") t += value > 0 ? " = on" : " = off";
@@ -50,7 +54,7 @@ namespace UnityEngine
 		static string typed;
 		static bool typedDone;
 
-		/// <summary>The host's click on the Nth (1-based) control showing that text, or of that style where it has no text.</summary>
+		/// <summary>The host's click on the Nth (1-based) control showing that text or picture, or of that style where it has no text.</summary>
 		public static void Click(string label, int n) { clickTarget = label; clickIndex = n; clickSeen = 0; }
 
 		/// <summary>True while the host's click has not yet landed.</summary>
@@ -98,7 +102,7 @@ namespace UnityEngine
 
 		static bool Clicked(GUIControl c)
 		{
-			if (clickTarget == null || c.Label != clickTarget) return false;
+			if (clickTarget == null || !c.Shows(clickTarget)) return false;
 			if (++clickSeen != clickIndex) return false;
 			clickTarget = null;
 			if (!c.enabled) return false;
@@ -184,10 +188,11 @@ namespace UnityEngine
 			return t.Length > maxLength ? t.Substring(0, maxLength) : t;
 		}
 
-		public static void DrawTexture(Rect r, Texture image) { }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float aspect) { }
+		/// <summary>A picture, recorded with its size: a bar shows its value by its width.</summary>
+		public static void DrawTexture(Rect r, Texture image) { Record("texture", r, string.Empty, null).image = image != null ? image.name : null; }
+		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { DrawTexture(r, image); }
+		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { DrawTexture(r, image); }
+		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float aspect) { DrawTexture(r, image); }
 
 		public static Rect Window(int id, Rect r, WindowFunction func, string text) { return Window(id, r, func, text, Style("window")); }
 		public static Rect Window(int id, Rect r, WindowFunction func, GUIContent content) { return Window(id, r, func, content.text, Style("window")); }

@@ -178,6 +178,7 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -241,6 +242,7 @@ namespace UnityEngine
 		public Collider collider { get { return go.collider; } }
 		public Light light { get { return go.light; } }
 		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
+		public GUITexture guiTexture { get { return go.guiTexture; } }
 	}
 
 	public class Behaviour : Component
