@@ -393,7 +393,7 @@ public class profile : MonoBehaviour
 		foreach (string s_item in itemProperties)
 		{
 			string[] s_fields = s_item.Split(',');
-			if (s_fields[0] == "Colt" || s_fields[4] != as_building || ParseInt(s_fields[11]) > i_level) continue;
+			if (s_fields[4] != as_building || ParseInt(s_fields[11]) > i_level) continue;
 			if (!s_stock.Exists(s => s.Split(',')[2] == s_fields[2])) s_stock.Add(s_item);
 		}
 		s_itemInventory = s_stock.ToArray();

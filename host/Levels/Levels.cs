@@ -41,6 +41,7 @@ namespace Host
 				for (int level = 1; level <= 5; level++)
 					Engine.Prefabs["Buildings/" + type + level] = Engine.MakeAsset(Building(type, level, null));
 			SeasonPrefabs();
+			HorsePrefabs();
 		}
 
 		/// <summary>A load or save menu (named LoadMenu or SaveMenu), returning to its parent menu.</summary>

@@ -4,7 +4,9 @@ namespace Host
 {
 	public static partial class Levels
 	{
-		/// <summary>The Stable: the horse of the current box, its box and hooks, and the shop.</summary>
+		static readonly string[] Hooks = { "Blotter", "Feeder", "Bucket", "Lamp", "Sponge", "Groomer", "Heelbrush", "Manecomb", "Maneknife", "Henna", "Name", "Drug" };
+
+		/// <summary>The Stable: the horse of the current box, its box and hooks, the box numbers, the shop and breeding.</summary>
 		static void Stable()
 		{
 			GUISkin skin = Skin("GUISkinGeneral");
@@ -12,13 +14,29 @@ namespace Host
 
 			GameObject inside = Obj("Inside");
 			GameObject building = Obj("InsideBuilding", inside);
-			Obj("Horse", building);
+			Obj("Collider", Obj("Horse", building)).AddComponent<Collider>().gameObject.AddComponent<stableColtCollider>();
 			Obj("Stone", building);
+			foreach (string hook in Hooks)
+			{
+				GameObject go = Obj(hook, building);
+				Obj("ItemSelect", go, false).AddComponent<itemSelectCircleTutorial>();
+				if (hook == "Name")
+				{
+					go.AddComponent<Renderer>();
+					go.AddComponent<charSheet>();
+				}
+			}
+			GameObject cabinet = Obj("Drug00", GameObject.Find("/Inside/InsideBuilding/Drug"));
+			Obj("DrugItem", cabinet).AddComponent<Collider>().gameObject.AddComponent<itemCollider>();
 			Obj("HorseRootStart").transform.position = new Vector3(-6, 0, 0);
 			Obj("HorseRootCenter").transform.position = Vector3.zero;
 			Obj("HorseRootEnd").transform.position = new Vector3(6, 0, 0);
 			Obj("HorseFade").AddComponent<horseFade>().t_fade = Tex("Fade");
-			Obj("Shop");
+			GameObject table = Obj("Table");
+			table.AddComponent<numberTable>();
+			for (int i = 1; i <= 12; i++) Obj("Number_" + i, table);
+			Obj("Shop").AddComponent<shop_ios>().skin = skin;
+			Obj("Breeding").AddComponent<breeding>().skin = skin;
 			GameObject ambience = Obj("StableAmbience");
 			ambience.tag = "SoundFX";
 			Audio(ambience, "StableAmbience", true);
@@ -31,6 +49,8 @@ namespace Host
 			select.t_goldBar = Tex("GoldBar");
 			select.t_orangeBar = Tex("OrangeBar");
 			select.t_cyanBar = Tex("CyanBar");
+			select.go_grownupParticle = Obj("GrownUpParticle");
+			Obj("Stars", select.go_grownupParticle).AddComponent<ParticleEmitter>().gameObject.AddComponent<horseGrownUpParticle>().f_playingTime = 2f;
 		}
 	}
 }

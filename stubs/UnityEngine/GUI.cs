@@ -84,6 +84,7 @@ namespace UnityEngine
 			enabled = true;
 			color = backgroundColor = contentColor = Color.white;
 			depth = 0;
+			changed = false;
 		}
 
 		internal static void EndFrame()

@@ -41,9 +41,9 @@ namespace UnityEngine
 			if (type == null)
 			{
 				if (path.StartsWith("Sound/") || path.StartsWith("Music/")) type = typeof(AudioClip);
-				else if (path.Contains("Materials/")) type = typeof(Material);
+				else if (path.Contains("Materials/") || path.EndsWith("_mat")) type = typeof(Material);
 				else if (path.StartsWith("GUI/GUISkin")) type = typeof(GUISkin);
-				else if (path.StartsWith("Icons/") || path.StartsWith("GUI/") || path.Contains("Textures/") || path.StartsWith("Farm/") || path.StartsWith("Bush/") || path.StartsWith("InsideBuilding/")) type = typeof(Texture2D);
+				else if (path.StartsWith("Icons/") || path.StartsWith("GUI/") || path.Contains("Textures/") || path.StartsWith("Farm/") || path.StartsWith("Bush/") || path.StartsWith("InsideBuilding/") || path.StartsWith("Horses/")) type = typeof(Texture2D);
 				else type = typeof(GameObject);
 			}
 			if (type == typeof(Texture)) type = typeof(Texture2D);
