@@ -542,11 +542,12 @@ public class shop_ios : MonoBehaviour
 		bool b_buy;
 		if( ao_item.type == "Colt" )
 		{
+			string s_colt = ao_item.typeName;
 			b_action = b_buy = BuyHorse( ao_item );
 		    if( b_buy )
 		    {
 		        profile.ModifyMoney( -ao_item.gold );
-		        properties.RemoveInventoryItem(ao_item.typeName);
+		        properties.RemoveInventoryItem(s_colt);
 		        sc_horseSelect.GetActualHorse();
 		        o_shownItems.RemoveAt( i_itemIdx );
 		        SetShop( false );

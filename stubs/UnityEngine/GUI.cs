@@ -48,6 +48,9 @@ namespace UnityEngine
 		static List<GUIControl> drawing = new List<GUIControl>();
 		static readonly Stack<Vector2> groups = new Stack<Vector2>();
 		static Vector2 offset;
+
+		/// <summary>Where the current group begins: GUI coordinates inside it are relative to it.</summary>
+		internal static Vector2 Offset { get { return offset; } }
 		static string clickTarget;
 		static int clickIndex, clickSeen, sliderIndex = -1, slidersSeen;
 		static float sliderValue;
@@ -230,12 +233,12 @@ namespace UnityEngine
 {
 	public enum EventType { Layout, Repaint }
 
-	/// <summary>The GUI event being handled: the mouse in GUI coordinates (top-left origin), as the host set it.</summary>
+	/// <summary>The GUI event being handled: the mouse in GUI coordinates (top-left origin, relative to the current group), as the host set it.</summary>
 	public class Event
 	{
 		public static Event current { get { return new Event(); } }
 
-		public Vector2 mousePosition { get { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); } }
+		public Vector2 mousePosition { get { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) - GUI.Offset; } }
 		// the one OnGUI pass of a frame draws
 		public EventType type { get { return EventType.Repaint; } }
 	}
