@@ -65,9 +65,10 @@ namespace Host
 				case "screen": return true;
 				case "wait": Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Time.FrameLength)); return true;
 				case "key":
-					Input.Press(rest);
+					string[] keys = rest.Length > 1 ? rest.Split('+') : new[] { rest };
+					foreach (string k in keys) Input.Press(k);
 					Frames(1);
-					Input.Release(rest);
+					foreach (string k in keys) Input.Release(k);
 					Frames(1);
 					return true;
 				case "click": Engine.Hover(null); Click(rest); return true;
@@ -167,7 +168,7 @@ namespace Host
 			if (target == null) { output.WriteLine("no control " + rest + (n > 1 ? " #" + n : string.Empty)); return; }
 			Input.mousePosition = new Vector3(target.rect.center.x, Screen.height - target.rect.center.y, 0);
 			Input.Press("mouse 0");
-			GUI.Click(rest, n);
+			GUI.Click(rest, n, target);
 			Frames(1);
 			if (GUI.ClickPending) { GUI.CancelClick(); output.WriteLine("the click landed on nothing"); }
 			Input.Release("mouse 0");

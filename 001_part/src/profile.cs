@@ -53,6 +53,8 @@ public class profile : MonoBehaviour
 	public int wellLevel = 1;
 	public int gateLevel = 1;
 	public string[] s_itemInventory = new string[0];
+	public string[] s_herbCombination = new string[0];
+	public UnityScript.Lang.Array s_goodMixtures = new UnityScript.Lang.Array();
 	public int i_currentSaveIdx = PlayerPrefs.GetInt("i_currentSaveIdx");
 
 	public GameObject g_horse;
@@ -65,8 +67,9 @@ public class profile : MonoBehaviour
 	public Item o_currentItem = new Item();
 	public string s_currentItemName = string.Empty;
 
-	// the item catalogue: one record a line, the 27 fields of charSheet
+	// the item catalogue: one record a line, the 27 fields of charSheet; the recipes of the mortar and the anvil, "a,b,c,result" a line
 	public TextAsset ta_itemDB;
+	public TextAsset ta_recipes;
 	public int i_startMoney = 1000;
 
 	static readonly string[] s_fieldNames = { "type", "superHorseType", "typeName", "prefab", "place", "gold", "counter", "items", "illness",
@@ -92,6 +95,7 @@ public class profile : MonoBehaviour
 		DontDestroyOnLoad(this);
 		guiGlobal.Init();
 		itemProperties = ta_itemDB.text.Replace("\r", string.Empty).Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+		s_herbCombination = ta_recipes.text.Replace("\r", string.Empty).Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < i_slots; i++)
 			ReadSummary(i);
 		InvokeRepeating("PlayTime", 1f, 1f);
@@ -279,6 +283,7 @@ public class profile : MonoBehaviour
 		s_weather = "Sunny";
 		b_final = false;
 		s_itemInventory = new string[0];
+		s_goodMixtures.Clear();
 		FillInventory("Stable");
 		FillInventory("Granary");
 		FillInventory("Blacksmith");
@@ -399,6 +404,12 @@ public class profile : MonoBehaviour
 		s_itemInventory = s_stock.ToArray();
 	}
 
+	// a recipe of the book, known from now on
+	public void AddMixtureNote(string as_recipe)
+	{
+		s_goodMixtures.Add(as_recipe);
+	}
+
 	// one more piece of a herb or a metal in the stock of its building
 	public void AddInventoryHerb(string as_name)
 	{
@@ -498,6 +509,8 @@ public class profile : MonoBehaviour
 			sb.Append("horse").Append(i).Append('=').Append(horsesProperties[i]).Append('\n');
 		foreach (string s_item in s_itemInventory)
 			sb.Append("inventory=").Append(s_item).Append('\n');
+		foreach (object o_recipe in s_goodMixtures)
+			sb.Append("recipe=").Append(o_recipe).Append('\n');
 		WriteSave(ai_slot, sb.ToString());
 		h_saveData["i_seconds" + ai_slot] = i_seconds.ToString();
 		h_saveData["s_character" + ai_slot] = s_character;
@@ -519,6 +532,7 @@ public class profile : MonoBehaviour
 		string s_level = "Stable";
 		System.Collections.Generic.List<string> s_stock = new System.Collections.Generic.List<string>();
 		horsesProperties = NewBoxes();
+		s_goodMixtures.Clear();
 		foreach (string s_line in s_data.Split('\n'))
 		{
 			int i_eq = s_line.IndexOf('=');
@@ -540,6 +554,7 @@ public class profile : MonoBehaviour
 					break;
 				case "boxes": horseNumber = ParseInt(s_values[0]); i_boxNumber = ParseInt(s_values[1]); boxIdx = ParseInt(s_values[2]); break;
 				case "inventory": s_stock.Add(s_value); break;
+				case "recipe": s_goodMixtures.Add(s_value); break;
 				default:
 					if (s_key.StartsWith("horse")) horsesProperties[ParseInt(s_key.Substring(5))] = s_value;
 					break;

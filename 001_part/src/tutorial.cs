@@ -78,6 +78,11 @@ public class tutorial : MonoBehaviour
 		go_caller = ago_caller;
 	}
 
+	public void ResetCaller()
+	{
+		go_caller = null;
+	}
+
 	void OnGUI()
 	{
 		if (s_pages.Length == 0) return;

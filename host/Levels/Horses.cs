@@ -46,7 +46,14 @@ namespace Host
 			if (grown)
 				foreach (string part in Superhorses.Concat(new[] { "SuperHorse_Mane", "SuperHorse_Tail" })) Obj(part, mesh).AddComponent<Renderer>();
 			Obj("Neck", go);
-			foreach (string bone in Bones) Obj(bone, go).AddComponent<Collider>().gameObject.AddComponent<horseClick>();
+			GameObject skeleton = Obj("Bones", go);
+			foreach (string bone in Bones)
+			{
+				GameObject part = Obj(bone, skeleton);
+				part.AddComponent<Collider>();
+				part.AddComponent<horseClick>();
+				if (bone.EndsWith("FootBone2")) part.AddComponent<itemInfo>();
+			}
 			if (grown)
 			{
 				prefab horn = Obj("Horn", go).AddComponent<prefab>();

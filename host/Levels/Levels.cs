@@ -14,9 +14,9 @@ namespace Host
 				case "Stable_ios": Stable(); return true;
 				case "Farm_ios": Farm(); return true;
 				case "Gate_ios":
-				case "Corral_ios":
-				case "Granary_ios":
-				case "Blacksmith_ios": InsideLevel(Skin("GUISkinGeneral")); return true;
+				case "Corral_ios": InsideLevel(Skin("GUISkinGeneral")); return true;
+				case "Granary_ios": Workshop(true); return true;
+				case "Blacksmith_ios": Workshop(false); return true;
 				default: return false;
 			}
 		}
@@ -91,11 +91,12 @@ namespace Host
 		}
 
 		/// <summary>A level inside a building: what every game level holds, and the menu that leads to the farm and the other buildings.</summary>
-		static void InsideLevel(GUISkin skin)
+		static GameObject InsideLevel(GUISkin skin)
 		{
-			GameLevel(skin);
+			GameObject camera = GameLevel(skin);
 			Obj("InsideBuildingMenu").AddComponent<insideBuildingMenu>().skin = skin;
 			InsideSeasons();
+			return camera;
 		}
 
 		/// <summary>The options and their four sub-menus, each returning to the options.</summary>

@@ -28,9 +28,6 @@ namespace Host
 			}
 			GameObject cabinet = Obj("Drug00", GameObject.Find("/Inside/InsideBuilding/Drug"));
 			Obj("DrugItem", cabinet).AddComponent<Collider>().gameObject.AddComponent<itemCollider>();
-			Obj("HorseRootStart").transform.position = new Vector3(-6, 0, 0);
-			Obj("HorseRootCenter").transform.position = Vector3.zero;
-			Obj("HorseRootEnd").transform.position = new Vector3(6, 0, 0);
 			Obj("HorseFade").AddComponent<horseFade>().t_fade = Tex("Fade");
 			GameObject table = Obj("Table");
 			table.AddComponent<numberTable>();
@@ -42,6 +39,17 @@ namespace Host
 			Audio(ambience, "StableAmbience", true);
 			ambience.AddComponent<soundVolumeSet>();
 
+			horseSelect select = HorseSelect(skin);
+			select.go_grownupParticle = Obj("GrownUpParticle");
+			Obj("Stars", select.go_grownupParticle).AddComponent<ParticleEmitter>().gameObject.AddComponent<horseGrownUpParticle>().f_playingTime = 2f;
+		}
+
+		/// <summary>The horse of the current box on its path, and the bar with its name, arrows, mood and relax.</summary>
+		static horseSelect HorseSelect(GUISkin skin)
+		{
+			Obj("HorseRootStart").transform.position = new Vector3(-6, 0, 0);
+			Obj("HorseRootCenter").transform.position = Vector3.zero;
+			Obj("HorseRootEnd").transform.position = new Vector3(6, 0, 0);
 			horseSelect select = Obj("HorseSelect").AddComponent<horseSelect>();
 			select.skin = skin;
 			select.t_nameBar = Tex("NameBar");
@@ -49,8 +57,7 @@ namespace Host
 			select.t_goldBar = Tex("GoldBar");
 			select.t_orangeBar = Tex("OrangeBar");
 			select.t_cyanBar = Tex("CyanBar");
-			select.go_grownupParticle = Obj("GrownUpParticle");
-			Obj("Stars", select.go_grownupParticle).AddComponent<ParticleEmitter>().gameObject.AddComponent<horseGrownUpParticle>().f_playingTime = 2f;
+			return select;
 		}
 	}
 }

@@ -12,7 +12,9 @@ namespace Host
 			GUISkin skin = Skin("GUISkinMenu");
 
 			GameObject prof = Obj("profile", null, false);
-			prof.AddComponent<profile>().ta_itemDB = Text("items.txt");
+			profile properties = prof.AddComponent<profile>();
+			properties.ta_itemDB = Text("items.txt");
+			properties.ta_recipes = Text("recipes.txt");
 			Obj("Tutorial", prof).AddComponent<tutorial>().skin = skin;
 			Obj("AutoSave", prof).AddComponent<autoSave>();
 			GameObject info = Obj("ShowInfo", prof);

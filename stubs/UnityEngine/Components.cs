@@ -52,6 +52,11 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+	}
+
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;

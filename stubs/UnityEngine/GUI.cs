@@ -52,13 +52,15 @@ namespace UnityEngine
 		/// <summary>Where the current group begins: GUI coordinates inside it are relative to it.</summary>
 		internal static Vector2 Offset { get { return offset; } }
 		static string clickTarget;
+		static GUIControl clickAt;
 		static int clickIndex, clickSeen, sliderIndex = -1, slidersSeen;
 		static float sliderValue;
 		static string typed;
 		static bool typedDone;
 
-		/// <summary>The host's click on the Nth (1-based) control showing that text or picture, or of that style where it has no text.</summary>
-		public static void Click(string label, int n) { clickTarget = label; clickIndex = n; clickSeen = 0; }
+		/// <summary>The host's click on the Nth (1-based) control showing that text or picture, or of that style where it has no text:
+		/// it lands on the control drawn where that one was, though its picture may change under the mouse.</summary>
+		public static void Click(string label, int n, GUIControl at) { clickTarget = label; clickIndex = n; clickSeen = 0; clickAt = at; }
 
 		/// <summary>True while the host's click has not yet landed.</summary>
 		public static bool ClickPending { get { return clickTarget != null; } }
@@ -106,8 +108,10 @@ namespace UnityEngine
 
 		static bool Clicked(GUIControl c)
 		{
-			if (clickTarget == null || !c.Shows(clickTarget)) return false;
-			if (++clickSeen != clickIndex) return false;
+			if (clickTarget == null) return false;
+			Rect r = clickAt.rect;
+			bool under = c.kind == clickAt.kind && c.style == clickAt.style && c.rect.x == r.x && c.rect.y == r.y && c.rect.width == r.width && c.rect.height == r.height;
+			if (!under && (!c.Shows(clickTarget) || ++clickSeen != clickIndex)) return false;
 			clickTarget = null;
 			if (!c.enabled) return false;
 			changed = true;

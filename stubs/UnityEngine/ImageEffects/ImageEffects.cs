@@ -7,6 +7,8 @@ public class SepiaToneEffect : MonoBehaviour { }
 
 public class Blur : MonoBehaviour { }
 
+public class BlurEffect : MonoBehaviour { }
+
 public class Bloom : MonoBehaviour
 {
 	public float bloomThreshold;
