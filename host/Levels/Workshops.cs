@@ -42,6 +42,7 @@ namespace Host
 		static GameObject Selection(string name, GameObject parent)
 		{
 			GameObject go = Obj(name, parent, false);
+			go.AddComponent<Renderer>();
 			go.AddComponent<itemSelectCircleTutorial>();
 			return go;
 		}

@@ -107,7 +107,7 @@ namespace UnityEngine
 
 		internal static Type FindType(string name)
 		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			foreach (Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Engine).Assembly).Assemblies)
 			{
 				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
 				if (t != null) return t;
