@@ -36,6 +36,7 @@ public class profile : MonoBehaviour
 
 	// state of the farm, kept in the save files
 	public static bool b_final = false;
+	public static bool b_gateOpen = false;
 	public static string s_season = "Spring";
 	public static string s_weather = "Sunny";
 	public static string s_character = "Girl";
@@ -55,6 +56,7 @@ public class profile : MonoBehaviour
 	public string[] s_itemInventory = new string[0];
 	public string[] s_herbCombination = new string[0];
 	public UnityScript.Lang.Array s_goodMixtures = new UnityScript.Lang.Array();
+	public UnityScript.Lang.Array s_completedQuests = new UnityScript.Lang.Array();
 	public int i_currentSaveIdx = PlayerPrefs.GetInt("i_currentSaveIdx");
 
 	public GameObject g_horse;
@@ -402,6 +404,40 @@ public class profile : MonoBehaviour
 			if (!s_stock.Exists(s => s.Split(',')[2] == s_fields[2])) s_stock.Add(s_item);
 		}
 		s_itemInventory = s_stock.ToArray();
+	}
+
+	// a quest done in this game
+	public bool GetCompletedQuest(string as_quest)
+	{
+		foreach (object o_quest in s_completedQuests)
+			if ((string)o_quest == as_quest) return true;
+		return false;
+	}
+
+	// a quest with no gift of its own to find: it is never marked as done
+	public bool GetDefaultCompletedQuest(string as_quest)
+	{
+		return GetItemProperty(as_quest, "items") == string.Empty;
+	}
+
+	// the horse's record with a training's gains in its stats (up to its level's cap) and its cost in relax
+	public UnityScript.Lang.Array ApplyHorseProperties(int ai_box, string[] as_training)
+	{
+		string[] s_fields = horsesProperties[ai_box].Split(',');
+		int i_cap = ParseInt(s_fields[11]) * 100;
+		for (int i = 15; i <= 19; i++)
+			s_fields[i] = Mathf.Min(ParseInt(s_fields[i]) + ParseInt(as_training[i]), i_cap).ToString();
+		s_fields[13] = Mathf.Clamp(ParseInt(s_fields[13]) + ParseInt(as_training[13]), 0, 10000000).ToString();
+		return new UnityScript.Lang.Array((System.Collections.IEnumerable)s_fields);
+	}
+
+	// the items without those whose catalogue type is the marker
+	public string RemoveTempItems(string as_items, string as_marker)
+	{
+		System.Collections.Generic.List<string> s_kept = new System.Collections.Generic.List<string>();
+		foreach (string s_item in as_items.Split(';'))
+			if (GetItemProperty(s_item, "type") != as_marker) s_kept.Add(s_item);
+		return string.Join(";", s_kept.ToArray());
 	}
 
 	// a recipe of the book, known from now on

@@ -217,6 +217,27 @@ public partial class story : MonoBehaviour {
 		s_itemishProperties=(String[])s_stories.ToBuiltin(typeof(String));
 		return s_itemishProperties;
 	}
+	//Quest
+	public virtual String[] LoadQuest (){
+		String[] s_properties=null;
+		Array s_stories=new Array();
+		int i_numberRace;
+		s_properties=profile.horsesProperties[properties.boxIdx].Split(',');
+		i_numberRace=int.Parse(s_properties[11]);
+		for (int i=0;i<profile.itemProperties.Length;i++){
+			s_properties=profile.itemProperties[i].Split(',');
+			if (s_properties[0]=="Quest" && int.Parse(s_properties[11])==i_numberRace){
+				s_stories.Push(s_properties[2]);
+				s_stories.Push(s_properties[6]);
+				s_stories.Push(dictionary.GetWord(s_properties[2],profile.language,2));
+				s_stories.Push(dictionary.GetWord(s_properties[2],profile.language,3));
+				s_stories.Push(s_properties[13]);
+				s_stories.Push(s_properties[11]);
+				s_stories.Push(s_properties[5]);
+			}
+		}
+		return (String[])s_stories.ToBuiltin(typeof(String));
+	}
 	// Training
 	public virtual void LoadTraining (String as_trainingType){
 		String[] s_properties=null;

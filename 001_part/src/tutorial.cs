@@ -11,6 +11,9 @@ public class tutorial : MonoBehaviour
 	private int i_page;
 	private bool b_yesNo;
 	private bool b_ok;
+	private bool b_select;
+	private bool b_prevEnabled;
+	private bool b_nextEnabled;
 	private GameObject go_caller;
 	private int i_width;
 	private int i_height;
@@ -33,6 +36,7 @@ public class tutorial : MonoBehaviour
 		i_page = 0;
 		b_yesNo = ab_yesNo;
 		b_ok = ab_ok;
+		b_select = false;
 		go_caller = null;
 	}
 
@@ -73,6 +77,24 @@ public class tutorial : MonoBehaviour
 		Open(s_parts[3] + " - " + s_parts[2], new string[] { s_parts[7] + " " + s_parts[1] + "\n" + s_parts[4] + "\n" + s_parts[5] + "\n" + s_parts[6] }, true, false);
 	}
 
+	// a training to choose, as "title;name;text": Prev and Next ask the caller for another, OK and Cancel answer SetAnswer
+	public void InitSelectTraining(string as_text)
+	{
+		string[] s_parts = as_text.Split(new char[] { ';' }, 3);
+		Open(s_parts[0] + " - " + s_parts[1], new string[] { s_parts[2] }, false, false);
+		b_select = true;
+	}
+
+	public void EnablePrevBtn(bool ab_value)
+	{
+		b_prevEnabled = ab_value;
+	}
+
+	public void EnableNextBtn(bool ab_value)
+	{
+		b_nextEnabled = ab_value;
+	}
+
 	public void RegisterCaller(GameObject ago_caller)
 	{
 		go_caller = ago_caller;
@@ -94,7 +116,17 @@ public class tutorial : MonoBehaviour
 		GUI.Box(new Rect(0, 0, 600, 400), string.Empty, "boxGreen");
 		GUI.Label(new Rect(20, 10, 560, 60), s_title, "label30YellowCenterFrame");
 		GUI.Label(new Rect(30, 80, 540, 220), s_pages[i_page], "label20Yellow");
-		if (b_yesNo)
+		if (b_select)
+		{
+			GUI.enabled = b_prevEnabled;
+			if (GUI.Button(new Rect(20, 320, 64, 64), string.Empty, "buttonPrev")) go_caller.SendMessage("Prev");
+			GUI.enabled = b_nextEnabled;
+			if (GUI.Button(new Rect(100, 320, 64, 64), string.Empty, "buttonNext")) go_caller.SendMessage("Next");
+			GUI.enabled = true;
+			if (GUI.Button(new Rect(420, 320, 64, 64), string.Empty, "buttonOK")) Reply("SetAnswer", true);
+			if (GUI.Button(new Rect(510, 320, 64, 64), string.Empty, "buttonCancel")) Reply("SetAnswer", false);
+		}
+		else if (b_yesNo)
 		{
 			if (GUI.Button(new Rect(60, 320, 200, 60), dictionary.GetWord("M_Yes", profile.language, 2), "buttonEmpty")) Reply("SetAnswer", true);
 			if (GUI.Button(new Rect(340, 320, 200, 60), dictionary.GetWord("M_No", profile.language, 2), "buttonEmpty")) Reply("SetAnswer", false);

@@ -26,6 +26,8 @@ namespace Host
 			}
 			Engine.Prefabs["ParticleFX/HorseCareingFX"] = Engine.MakeAsset(Particles("HorseCareingFX"));
 			Engine.Prefabs["ParticleFX/HorseHealingFX"] = Engine.MakeAsset(Particles("HorseHealingFX"));
+			Engine.Prefabs["ParticleFX/ArrowGoodFX"] = Engine.MakeAsset(Particles("ArrowGoodFX"));
+			Engine.Prefabs["ParticleFX/ArrowBadFX"] = Engine.MakeAsset(Particles("ArrowBadFX"));
 		}
 
 		static GameObject Particles(string name)
@@ -46,6 +48,7 @@ namespace Host
 			if (grown)
 				foreach (string part in Superhorses.Concat(new[] { "SuperHorse_Mane", "SuperHorse_Tail" })) Obj(part, mesh).AddComponent<Renderer>();
 			Obj("Neck", go);
+			Obj("ChestEffector", go);
 			GameObject skeleton = Obj("Bones", go);
 			foreach (string bone in Bones)
 			{

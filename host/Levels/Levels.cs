@@ -14,7 +14,8 @@ namespace Host
 				case "Stable_ios": Stable(); return true;
 				case "Farm_ios": Farm(); return true;
 				case "Gate_ios":
-				case "Corral_ios": InsideLevel(Skin("GUISkinGeneral")); return true;
+				case "Corral_ios": Corral(); return true;
+				case "Training_ios": Training(); return true;
 				case "Granary_ios": Workshop(true); return true;
 				case "Blacksmith_ios": Workshop(false); return true;
 				default: return false;
@@ -42,6 +43,7 @@ namespace Host
 					Engine.Prefabs["Buildings/" + type + level] = Engine.MakeAsset(Building(type, level, null));
 			SeasonPrefabs();
 			HorsePrefabs();
+			TrainingPrefabs();
 		}
 
 		/// <summary>A load or save menu (named LoadMenu or SaveMenu), returning to its parent menu.</summary>

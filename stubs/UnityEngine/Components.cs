@@ -57,6 +57,26 @@ namespace UnityEngine
 		public Vector3 center;
 	}
 
+	public class Rigidbody : Component
+	{
+		public bool useGravity = true;
+		public bool isKinematic;
+
+		public void AddForce(float x, float y, float z) { }
+	}
+
+	public class HingeJoint : Component
+	{
+		public Vector3 axis;
+		public bool useLimits;
+		public Rigidbody connectedBody;
+	}
+
+	public class Collision
+	{
+		public GameObject gameObject;
+	}
+
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;

@@ -179,6 +179,8 @@ namespace UnityEngine
 		public Light light { get { return GetComponent<Light>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public HingeJoint hingeJoint { get { return GetComponent<HingeJoint>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -243,6 +245,8 @@ namespace UnityEngine
 		public Light light { get { return go.light; } }
 		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
 		public GUITexture guiTexture { get { return go.guiTexture; } }
+		public Rigidbody rigidbody { get { return go.rigidbody; } }
+		public HingeJoint hingeJoint { get { return go.hingeJoint; } }
 	}
 
 	public class Behaviour : Component

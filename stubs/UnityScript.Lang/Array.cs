@@ -65,9 +65,9 @@ namespace UnityScript.Lang
 
 		public string Join(string separator) { return join(separator); }
 
-		public object[] ToBuiltin(System.Type type)
+		public System.Array ToBuiltin(System.Type type)
 		{
-			return items.ToArray();
+			return items.ToArray(type);
 		}
 
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
