@@ -112,7 +112,7 @@ namespace Host
 			}
 		}
 
-		/// <summary>Prints what a player sees and hears of a GameObject: whether it is there, its look, its animation, its sound and its particles.</summary>
+		/// <summary>Prints what a player sees and hears of a GameObject: whether it is there, its look, its animation, its sound, its particles and where it is.</summary>
 		static void Look(string name)
 		{
 			GameObject go = Engine.Named(name);
@@ -129,6 +129,8 @@ namespace Host
 			AudioSource a = go.audio;
 			if (a != null) output.WriteLine("  audio " + (a.clip != null ? a.clip.name : "none") + " volume " + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + (a.isPlaying ? " playing" : " silent"));
 			if (go.particleEmitter != null) output.WriteLine("  particles " + (go.particleEmitter.emit ? "emitting" : "off"));
+			Vector3 p = go.transform.position;
+			output.WriteLine("  at " + p.x.ToString("0.#", CultureInfo.InvariantCulture) + " " + p.y.ToString("0.#", CultureInfo.InvariantCulture) + " " + p.z.ToString("0.#", CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>Puts the mouse on a GameObject, as the player points at it.</summary>

@@ -195,7 +195,8 @@ namespace UnityEngine
 				}
 				return null;
 			}
-			return Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+			// the loaded level's objects come before those kept from earlier levels
+			return Engine.Objects.Where(g => g.name == name && g.activeInHierarchy).OrderBy(g => g.transform.root.gameObject.dontDestroyOnLoad).FirstOrDefault();
 		}
 
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
