@@ -130,7 +130,7 @@ namespace Host
 			if (a != null) output.WriteLine("  audio " + (a.clip != null ? a.clip.name : "none") + " volume " + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + (a.isPlaying ? " playing" : " silent"));
 			if (go.particleEmitter != null) output.WriteLine("  particles " + (go.particleEmitter.emit ? "emitting" : "off"));
 			Vector3 p = go.transform.position;
-			output.WriteLine("  at " + p.x.ToString("0.#", CultureInfo.InvariantCulture) + " " + p.y.ToString("0.#", CultureInfo.InvariantCulture) + " " + p.z.ToString("0.#", CultureInfo.InvariantCulture));
+			output.WriteLine("  at " + p.x.ToString("0.##", CultureInfo.InvariantCulture) + " " + p.y.ToString("0.##", CultureInfo.InvariantCulture) + " " + p.z.ToString("0.##", CultureInfo.InvariantCulture) + (go.transform.parent != null ? " in " + go.transform.parent.name : string.Empty));
 		}
 
 		/// <summary>Puts the mouse on a GameObject, as the player points at it.</summary>

@@ -40,11 +40,30 @@ namespace Tests
 		/// <summary>Starts the program, plays the commands (one a line) and returns what it printed.</summary>
 		public string Run(params string[] commands)
 		{
+			return Run(new StringReader(string.Join("\n", commands)), new StringWriter());
+		}
+
+		/// <summary>A player who decides each command on what the program printed so far (null ends the play).</summary>
+		sealed class Watching : TextReader
+		{
+			public Func<string, string> next;
+			public StringWriter output;
+
+			public override string ReadLine() { return next(output.ToString()); }
+		}
+
+		public string Run(Func<string, string> player)
+		{
+			StringWriter output = new StringWriter();
+			return Run(new Watching { next = player, output = output }, output);
+		}
+
+		string Run(TextReader input, StringWriter output)
+		{
 			context = new Context();
 			Assembly host = context.LoadFromAssemblyName(new AssemblyName("Host"));
 			game = context.LoadFromAssemblyName(new AssemblyName("MagicCrystals"));
-			StringWriter output = new StringWriter();
-			host.GetType("Host.Game").GetMethod("Run").Invoke(null, new object[] { new[] { "--data-path", DataPath, "--persistent-path", PersistentPath, "--seed", "7" }, new StringReader(string.Join("\n", commands)), output });
+			host.GetType("Host.Game").GetMethod("Run").Invoke(null, new object[] { new[] { "--data-path", DataPath, "--persistent-path", PersistentPath, "--seed", "7" }, input, output });
 			Output = output.ToString();
 			Xunit.Assert.DoesNotContain("[exception]", Output);
 			return Output;

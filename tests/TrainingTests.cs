@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -37,6 +38,38 @@ namespace Tests
 			play = SavedInTheCorral(2, 2);
 			play.Run(Play.Then(InCorral, "touch TrainingB", "wait 1"));
 			Assert.Contains("[label] Training - Cross-country II", play.Last);
+		}
+
+		static float Z(string look) { string[] at = look.Substring(look.IndexOf("  at ") + 5).Split('\n')[0].Split(' '); return float.Parse(at[2], System.Globalization.CultureInfo.InvariantCulture); }
+
+		/// <summary>A player on the obstacle track: watching the next arrow and the horse's run, pressing the arrow's key when the horse is at it.</summary>
+		static Func<string, string> Rider(string[] first)
+		{
+			Queue<string> plan = new Queue<string>(first);
+			string icon = null;
+			bool done = false;
+			return output =>
+			{
+				if (plan.Count > 0) return plan.Dequeue();
+				string last = output.Substring(output.LastIndexOf("\n> ") + 1);
+				if (done) return null;
+				if (last.StartsWith("> look Icon")) { icon = last; return "look NowObject"; }
+				if (last.StartsWith("> look NowObject") && icon.Contains("Icon: active") && Z(last) >= Z(icon) - 0.8f)
+					return "key " + icon.Substring(icon.IndexOf(" in ") + 4).Split('\n')[0].ToLowerInvariant();
+				if (last.Contains("[button:buttonOK]") && last.Contains(" %")) { done = true; foreach (string c in new[] { "wait 3", "click buttonOK", "wait 12" }) plan.Enqueue(c); return plan.Dequeue(); }
+				return last.StartsWith("> look NowObject") ? "wait 0.0333" : "look Icon";
+			};
+		}
+
+		[Fact]
+		public void AGoodRunOnTheTrackRaisesTheHorsesStatsByTheTrainingsFactors()
+		{
+			Play play = SavedInTheCorral(1, 1);
+			play.Run(Rider(Play.Then(InCorral, Start("TrainingA"))));
+			Assert.Contains("level: Corral_ios", play.Output);
+			string[] honey = Honey(play);
+			Assert.Equal("Stable", honey[4]);
+			Assert.True(int.Parse(honey[15]) > 10 && int.Parse(honey[17]) > 10);
 		}
 
 		[Fact]

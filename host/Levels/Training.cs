@@ -139,7 +139,9 @@ namespace Host
 			{
 				GameObject group = Obj(k == 0 ? first : second, go);
 				group.transform.localPosition = new Vector3(0, 0, 6 * k);
-				Obj("Start", group).AddComponent<keyTick>();
+				GameObject start = Obj("Start", group);
+				start.transform.localPosition = Vector3.zero;
+				start.AddComponent<keyTick>();
 				GameObject icon = Obj("Icon", group);
 				icon.transform.localPosition = new Vector3(0, 0, 2);
 				Obj("Arrow", icon).AddComponent<Renderer>();

@@ -346,11 +346,11 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Live().ToList()) Call(mb, "OnLevelWasLoaded", LevelIndex, true);
 		}
 
-		/// <summary>The first object of the scene with that name or path (root/child/...), active or not, as a player may look for it.</summary>
+		/// <summary>The first object of the scene with that name or path (root/child/...), an active one before one that is not, as a player may look for it.</summary>
 		public static GameObject Named(string name)
 		{
 			string[] path = name.Split(new[] { '/' }, 2);
-			GameObject found = Objects.FirstOrDefault(g => g.name == path[0]);
+			GameObject found = Objects.FirstOrDefault(g => g.name == path[0] && g.activeInHierarchy) ?? Objects.FirstOrDefault(g => g.name == path[0]);
 			return found == null || path.Length == 1 ? found : found.transform.Find(path[1])?.gameObject;
 		}
 
