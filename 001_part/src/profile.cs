@@ -57,6 +57,7 @@ public class profile : MonoBehaviour
 	public string[] s_herbCombination = new string[0];
 	public UnityScript.Lang.Array s_goodMixtures = new UnityScript.Lang.Array();
 	public UnityScript.Lang.Array s_completedQuests = new UnityScript.Lang.Array();
+	public int i_crystals;
 	public int i_currentSaveIdx = PlayerPrefs.GetInt("i_currentSaveIdx");
 
 	public GameObject g_horse;
@@ -124,6 +125,7 @@ public class profile : MonoBehaviour
 			i_seconds++;
 			GrowColts();
 			Drift();
+			AwayAndIll();
 			if (i_seconds % i_seasonLength == 0) s_season = s_seasons[(System.Array.IndexOf(s_seasons, s_season) + 1) % s_seasons.Length];
 			if (i_seconds % i_weatherLength == 0) NewWeather();
 			if (!Application.loadedLevelName.Contains("Farm")) return;
@@ -167,6 +169,79 @@ public class profile : MonoBehaviour
 		}
 	}
 
+	// a horse away on a derby or a quest comes home when its counter has run down; an ill horse heals while its illness counter runs
+	void AwayAndIll()
+	{
+		for (int i = 1; i < horsesProperties.Length; i++)
+		{
+			string[] s_fields = horsesProperties[i].Split(',');
+			if (s_fields.Length < s_fieldNames.Length || s_fields[0] != "Horse") continue;
+			if (s_fields[8] != string.Empty && ParseInt(s_fields[9]) > 0)
+			{
+				s_fields[9] = (ParseInt(s_fields[9]) - 1).ToString();
+				if (s_fields[9] == "0")
+				{
+					s_fields[8] = string.Empty;
+					Info("Recovery_icon,0," + s_fields[2] + " " + dictionary.GetWord("M_Recovered", language, 2));
+				}
+			}
+			string s_type = GetItemProperty(s_fields[4], "type");
+			if ((s_type == "Derby" || s_type == "Quest") && ParseInt(s_fields[6]) <= 1)
+			{
+				s_fields[6] = "0";
+				if (s_type == "Derby") DerbyBack(s_fields);
+				else if (!QuestBack(s_fields)) { horsesProperties[i] = string.Empty; horseNumber--; continue; }
+				s_fields[4] = "Stable";
+			}
+			else if (s_type == "Derby" || s_type == "Quest") s_fields[6] = (ParseInt(s_fields[6]) - 1).ToString();
+			horsesProperties[i] = string.Join(",", s_fields);
+		}
+	}
+
+	// the prize of the place that story wrote (in gold and tempData), and a trophy for the first three
+	void DerbyBack(string[] as_horse)
+	{
+		int i_place = ParseInt(as_horse[24].Split(';')[0]);
+		string s_trophy = as_horse[4].Substring(0, as_horse[4].Length - 2) + "Trophy0" + i_place;
+		if (i_place <= 3 && GetItemProperty(s_trophy, "type") == "Trophy" && !as_horse[7].Contains(s_trophy)) as_horse[7] += ";" + s_trophy;
+		Info("Derby" + i_place + "_icon," + (ParseInt(as_horse[5]) > 0 ? "-1," + ParseInt(as_horse[5]) : "0," + as_horse[2] + " " + dictionary.GetWord("M_Place" + i_place, language, 2)));
+		as_horse[5] = "0";
+	}
+
+	// a quest's gold and gift, a crystal found, an illness caught unless immune; false when the quest keeps the horse for good
+	bool QuestBack(string[] as_horse)
+	{
+		string[] s_quest = GetItemProperties(as_horse[4]);
+		if (s_quest[24] == "HorseDelete")
+		{
+			Info("Quest_icon,0," + as_horse[2] + " " + dictionary.GetWord("M_HorseLeft", language, 2));
+			return false;
+		}
+		Info("Quest_icon,-1," + ParseInt(s_quest[5]));
+		if (s_quest[7] == "Foundstone") i_crystals++;
+		else if (s_quest[7] != string.Empty) AddInventoryHerb(s_quest[7]);
+		if (s_quest[7] != string.Empty) Info("ShowCompletedQuestGift,0," + dictionary.GetWord("M_" + s_quest[7], language, 2));
+		if (!GetDefaultCompletedQuest(as_horse[4]) && !GetCompletedQuest(as_horse[4])) s_completedQuests.Add(as_horse[4]);
+		if (s_quest[8] != string.Empty && as_horse[24] != "Immune")
+		{
+			as_horse[8] = s_quest[8];
+			as_horse[9] = s_quest[9];
+			Info("Illness_icon,0," + as_horse[2] + " " + dictionary.GetWord("M_GotIll", language, 2));
+		}
+		return true;
+	}
+
+	void Info(string as_info)
+	{
+		go_showInfo.SendMessage("AddInfo", as_info);
+	}
+
+	// the gifts of a quest, as showInfo hands them on
+	void ShowCompletedQuestGift(string as_gifts)
+	{
+		GameObject.Find("Tutorial").SendMessage("InitAttention", dictionary.GetWord("M_Quest", language, 2) + ";" + as_gifts);
+	}
+
 	// relax and mood of the horses at home fall a little each second and rise by the regeneration of their items
 	void Drift()
 	{
@@ -193,6 +268,8 @@ public class profile : MonoBehaviour
 	{
 		b_rainbowExist = b_cloverExist = false;
 		if (!Application.loadedLevelName.Contains("Farm")) return;
+		for (int i = 0; i < Mathf.Min(i_crystals, 5); i++)
+			GameObject.Find("Farm").SendMessage("ShowStone", i);
 		foreach (string s_type in new string[] { "Stable", "Gate", "Well", "Blacksmith", "Corral", "Granary" })
 		{
 			GameObject go_parent = GameObject.Find(s_type.ToLower());
@@ -286,6 +363,8 @@ public class profile : MonoBehaviour
 		b_final = false;
 		s_itemInventory = new string[0];
 		s_goodMixtures.Clear();
+		s_completedQuests.Clear();
+		i_crystals = 0;
 		FillInventory("Stable");
 		FillInventory("Granary");
 		FillInventory("Blacksmith");
@@ -539,6 +618,9 @@ public class profile : MonoBehaviour
 		sb.Append("s_season=").Append(s_season).Append('\n');
 		sb.Append("s_weather=").Append(s_weather).Append('\n');
 		sb.Append("b_final=").Append(b_final).Append('\n');
+		sb.Append("crystals=").Append(i_crystals).Append('\n');
+		foreach (object o_quest in s_completedQuests)
+			sb.Append("quest=").Append(o_quest).Append('\n');
 		sb.Append("levels=").Append(string.Join(",", new int[] { stableLevel, corralLevel, granaryLevel, blacksmithLevel, wellLevel, gateLevel })).Append('\n');
 		sb.Append("boxes=").Append(horseNumber).Append(',').Append(i_boxNumber).Append(',').Append(boxIdx).Append('\n');
 		for (int i = 1; i < horsesProperties.Length; i++)
@@ -569,6 +651,8 @@ public class profile : MonoBehaviour
 		System.Collections.Generic.List<string> s_stock = new System.Collections.Generic.List<string>();
 		horsesProperties = NewBoxes();
 		s_goodMixtures.Clear();
+		s_completedQuests.Clear();
+		i_crystals = 0;
 		foreach (string s_line in s_data.Split('\n'))
 		{
 			int i_eq = s_line.IndexOf('=');
@@ -591,6 +675,8 @@ public class profile : MonoBehaviour
 				case "boxes": horseNumber = ParseInt(s_values[0]); i_boxNumber = ParseInt(s_values[1]); boxIdx = ParseInt(s_values[2]); break;
 				case "inventory": s_stock.Add(s_value); break;
 				case "recipe": s_goodMixtures.Add(s_value); break;
+				case "crystals": i_crystals = ParseInt(s_value); break;
+				case "quest": s_completedQuests.Add(s_value); break;
 				default:
 					if (s_key.StartsWith("horse")) horsesProperties[ParseInt(s_key.Substring(5))] = s_value;
 					break;

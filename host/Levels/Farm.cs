@@ -49,6 +49,8 @@ namespace Host
 			theFarm.go_rainbow.transform.Find("RainbowArc").gameObject.AddComponent<rainbow>();
 			theFarm.go_clover = Bonus("Clover", "CloverLeaf");
 			theFarm.go_clover.transform.Find("CloverLeaf").gameObject.AddComponent<clover>();
+			GameObject stones = Obj("BuildingLocator");
+			foreach (string place in new[] { "stable", "gate", "corral", "granary", "blacksmith" }) Obj(place + "Stone", stones);
 			GameObject locators = Obj("Locators");
 			foreach (string place in new[] { "rainbow", "rainbow", "clover", "clover", "clover" }) Obj(place, locators);
 

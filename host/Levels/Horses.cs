@@ -84,6 +84,7 @@ namespace Host
 			GameObject shown = Obj(kind + "Item", go);
 			shown.AddComponent<Renderer>();
 			shown.AddComponent<Collider>();
+			if (kind == "Trophy") { shown.AddComponent<trophyTooltip>(); return go; }
 			if (Tools.Contains(kind)) shown.AddComponent<item>(); else shown.AddComponent<itemCollider>();
 			shown.AddComponent<stableItem>();
 			shown.AddComponent<itemInfo>();

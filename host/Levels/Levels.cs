@@ -41,6 +41,7 @@ namespace Host
 			foreach (string type in BuildingTypes)
 				for (int level = 1; level <= 5; level++)
 					Engine.Prefabs["Buildings/" + type + level] = Engine.MakeAsset(Building(type, level, null));
+			Engine.Prefabs["Buildings/Stone"] = Engine.MakeAsset(Look("Stone"));
 			SeasonPrefabs();
 			HorsePrefabs();
 			TrainingPrefabs();

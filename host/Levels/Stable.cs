@@ -4,7 +4,7 @@ namespace Host
 {
 	public static partial class Levels
 	{
-		static readonly string[] Hooks = { "Blotter", "Feeder", "Bucket", "Lamp", "Sponge", "Groomer", "Heelbrush", "Manecomb", "Maneknife", "Henna", "Name", "Drug" };
+		static readonly string[] Hooks = { "Blotter", "Feeder", "Bucket", "Lamp", "Sponge", "Groomer", "Heelbrush", "Manecomb", "Maneknife", "Henna", "Name", "Drug", "TrottleTrophy" };
 
 		/// <summary>The Stable: the horse of the current box, its box and hooks, the box numbers, the shop and breeding.</summary>
 		static void Stable()
