@@ -86,6 +86,8 @@ public class profile : MonoBehaviour
 	const int i_decay = 1000;
 	const int i_regenerationShare = 100;
 	const int i_breedingMood = 8000000;
+	// the gate to the multiplayer race opens when the magic crystals of all five places (farm.ShowStone) are found
+	const int i_allCrystals = 5;
 	static readonly string[] s_geneParts = { "Superhorse" };
 	static readonly string[] s_seasons = { "Spring", "Summer", "Fall", "Winter" };
 	static readonly string[] s_weathers = { "Sunny", "Fog", "Storm", "Rainbow", "Rain" };
@@ -218,7 +220,7 @@ public class profile : MonoBehaviour
 			return false;
 		}
 		Info("Quest_icon,-1," + ParseInt(s_quest[5]));
-		if (s_quest[7] == "Foundstone") i_crystals++;
+		if (s_quest[7] == "Foundstone") b_gateOpen = ++i_crystals >= i_allCrystals;
 		else if (s_quest[7] != string.Empty) AddInventoryHerb(s_quest[7]);
 		if (s_quest[7] != string.Empty) Info("ShowCompletedQuestGift,0," + dictionary.GetWord("M_" + s_quest[7], language, 2));
 		if (!GetDefaultCompletedQuest(as_horse[4]) && !GetCompletedQuest(as_horse[4])) s_completedQuests.Add(as_horse[4]);
@@ -365,6 +367,7 @@ public class profile : MonoBehaviour
 		s_goodMixtures.Clear();
 		s_completedQuests.Clear();
 		i_crystals = 0;
+		b_gateOpen = false;
 		FillInventory("Stable");
 		FillInventory("Granary");
 		FillInventory("Blacksmith");
@@ -653,6 +656,7 @@ public class profile : MonoBehaviour
 		s_goodMixtures.Clear();
 		s_completedQuests.Clear();
 		i_crystals = 0;
+		b_gateOpen = false;
 		foreach (string s_line in s_data.Split('\n'))
 		{
 			int i_eq = s_line.IndexOf('=');
@@ -675,7 +679,7 @@ public class profile : MonoBehaviour
 				case "boxes": horseNumber = ParseInt(s_values[0]); i_boxNumber = ParseInt(s_values[1]); boxIdx = ParseInt(s_values[2]); break;
 				case "inventory": s_stock.Add(s_value); break;
 				case "recipe": s_goodMixtures.Add(s_value); break;
-				case "crystals": i_crystals = ParseInt(s_value); break;
+				case "crystals": i_crystals = ParseInt(s_value); b_gateOpen = i_crystals >= i_allCrystals; break;
 				case "quest": s_completedQuests.Add(s_value); break;
 				default:
 					if (s_key.StartsWith("horse")) horsesProperties[ParseInt(s_key.Substring(5))] = s_value;

@@ -14,6 +14,7 @@ public class tutorial : MonoBehaviour
 	private bool b_select;
 	private bool b_prevEnabled;
 	private bool b_nextEnabled;
+	private System.Collections.Generic.List<competitorHorse> o_competitors = new System.Collections.Generic.List<competitorHorse>();
 	private GameObject go_caller;
 	private int i_width;
 	private int i_height;
@@ -83,6 +84,30 @@ public class tutorial : MonoBehaviour
 		string[] s_parts = as_text.Split(new char[] { ';' }, 3);
 		Open(s_parts[0] + " - " + s_parts[1], new string[] { s_parts[2] }, false, false);
 		b_select = true;
+	}
+
+	// a quest to choose, as "title;name;text;done before;gold;time"
+	public void InitSelectQuest(string as_text)
+	{
+		string[] s_parts = as_text.Split(';');
+		Open(s_parts[0] + " - " + s_parts[1], new string[] { s_parts[2] + "\n" + s_parts[4] + " " + dictionary.GetWord("M_Gold", profile.language, 2) + (s_parts[3] == "True" ? "\n" + dictionary.GetWord("M_QuestDone", profile.language, 2) : string.Empty) }, false, false);
+		b_select = true;
+	}
+
+	// a derby to choose, as "title;name;text", with its ten horses
+	public void InitSelectDerby(string as_text)
+	{
+		string[] s_parts = as_text.Split(new char[] { ';' }, 3);
+		string s_horses = string.Empty;
+		foreach (competitorHorse o_horse in o_competitors)
+			s_horses += "\n" + o_horse.s_name;
+		Open(s_parts[0] + " - " + s_parts[1], new string[] { s_parts[2] + s_horses }, false, false);
+		b_select = true;
+	}
+
+	public void RegisterCompetitors(System.Collections.Generic.List<competitorHorse> ao_competitors)
+	{
+		o_competitors = ao_competitors;
 	}
 
 	public void EnablePrevBtn(bool ab_value)

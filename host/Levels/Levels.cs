@@ -13,9 +13,10 @@ namespace Host
 				case "TitleMenu": Prefabs(); TitleMenu(); return true;
 				case "Stable_ios": Stable(); return true;
 				case "Farm_ios": Farm(); return true;
-				case "Gate_ios": InsideLevel(Skin("GUISkinGeneral")); return true;
+				case "Gate_ios": Gate(); return true;
 				case "Corral_ios": Corral(); return true;
 				case "Training_ios": Training(); return true;
+				case "MultiRace2": return true;
 				case "Granary_ios": Workshop(true); return true;
 				case "Blacksmith_ios": Workshop(false); return true;
 				default: return false;

@@ -24,6 +24,30 @@ namespace Host
 			}
 		}
 
+		/// <summary>The Gate: the story of the derbies and quests, the derby, the quest and the multiplayer derby to click, the horse on its path.</summary>
+		static void Gate()
+		{
+			GUISkin skin = Skin("GUISkinGeneral");
+			InsideLevel(skin);
+			HorseSelect(skin);
+			GameObject storyObj = Obj("Story");
+			story derbies = storyObj.AddComponent<story>();
+			derbies.skin = skin;
+			derbies.t_horizontalBar = Tex("HorizontalBar");
+			derbies.t_horseIcon = Tex("HorseIcon");
+			derbies.t_place1Icon = derbies.t_place2Icon = derbies.t_place3Icon = derbies.t_place4Icon = derbies.t_place5Icon = Tex("Place");
+			derbies.t_place6Icon = derbies.t_place7Icon = derbies.t_place8Icon = derbies.t_place9Icon = derbies.t_place10Icon = Tex("Place");
+			derbies.go_derbySound = Obj("DerbySound", null, false);
+			Audio(derbies.go_derbySound, "Derby", true);
+			foreach (string place in new[] { "Derby", "Quest", "DerbyMulti" })
+			{
+				GameObject go = Obj(place);
+				go.AddComponent<Collider>();
+				go.AddComponent<questDerbySelect>().go_story = storyObj;
+				if (place == "DerbyMulti") go.AddComponent<gateNotice>();
+			}
+		}
+
 		/// <summary>A training: the track with the horse's place, the pull that runs along it, the rhythm row for C and D, and the result window.</summary>
 		static void Training()
 		{
