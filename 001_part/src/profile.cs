@@ -531,13 +531,10 @@ public class profile : MonoBehaviour
 	// one more piece of a herb or a metal in the stock of its building
 	public void AddInventoryHerb(string as_name)
 	{
-		foreach (string s_item in itemProperties)
-			if (s_item.Split(',')[2] == as_name)
-			{
-				System.Array.Resize(ref s_itemInventory, s_itemInventory.Length + 1);
-				s_itemInventory[s_itemInventory.Length - 1] = s_item;
-				return;
-			}
+		string[] s_item = GetItemProperties(as_name);
+		if (s_item[2] != as_name) return;
+		System.Array.Resize(ref s_itemInventory, s_itemInventory.Length + 1);
+		s_itemInventory[s_itemInventory.Length - 1] = string.Join(",", s_item);
 	}
 
 	int BuildingLevel(string as_building)

@@ -33,7 +33,7 @@ namespace Host
 		static GameObject Particles(string name)
 		{
 			GameObject go = Obj(name);
-			Obj(name + "Emitter", go).AddComponent<ParticleEmitter>();
+			Emitter(name + "Emitter", go);
 			return go;
 		}
 
