@@ -104,6 +104,7 @@ namespace Host
 					return true;
 				case "type":
 					GUI.Type(rest);
+					Input.Type(rest);
 					Frames(2);
 					return true;
 				default:
@@ -187,7 +188,10 @@ namespace Host
 			foreach (string l in Engine.Log.Skip(shownLog)) output.WriteLine(l);
 			shownLog = Engine.Log.Count;
 			if (controls)
+			{
 				foreach (GUIControl c in GUI.Controls) output.WriteLine(c);
+				foreach (string w in UICamera.Widgets()) output.WriteLine(w);
+			}
 			output.Flush();
 		}
 	}

@@ -11,7 +11,10 @@ public class MultiMusicPlayer : MonoBehaviour
 	
 	private void Awake()
 	{
+		// the level reloads into the room with a second player: the first one plays on
+		if (Instance != null) { Destroy(gameObject); return; }
 		Instance = this;
+		f_maxVolume *= profile.f_musicVolume;
 
 		DontDestroyOnLoad(gameObject);
 
@@ -19,6 +22,11 @@ public class MultiMusicPlayer : MonoBehaviour
 		as_ingame.volume = 0;
 	}
 	
+	private void OnLevelWasLoaded()
+	{
+		if (!Application.loadedLevelName.StartsWith("Multi")) Destroy(gameObject);
+	}
+
 	public void PlayLobbyMusic()
 	{
 		as_lobby.Play();

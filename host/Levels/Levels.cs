@@ -16,7 +16,7 @@ namespace Host
 				case "Gate_ios": Gate(); return true;
 				case "Corral_ios": Corral(); return true;
 				case "Training_ios": Training(); return true;
-				case "MultiRace2": return true;
+				case "MultiRace2": MultiRace2(); return true;
 				case "Granary_ios": Workshop(true); return true;
 				case "Blacksmith_ios": Workshop(false); return true;
 				default: return false;
@@ -46,6 +46,7 @@ namespace Host
 			SeasonPrefabs();
 			HorsePrefabs();
 			TrainingPrefabs();
+			MultiPrefabs();
 		}
 
 		/// <summary>A load or save menu (named LoadMenu or SaveMenu), returning to its parent menu.</summary>

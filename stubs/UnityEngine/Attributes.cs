@@ -8,4 +8,8 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
+
+	/// <summary>Marks a method that PUN may call over the network (Unity 4's RPC attribute).</summary>
+	[AttributeUsage(AttributeTargets.Method)]
+	public class RPC : Attribute { }
 }

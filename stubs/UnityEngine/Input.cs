@@ -14,7 +14,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<string> down = new HashSet<string>(), held = new HashSet<string>(), up = new HashSet<string>();
-		static readonly bool[] mouseDown = new bool[3];
+		static readonly bool[] mouseDown = new bool[3], mouseUp = new bool[3];
 		static readonly List<Touch> touchList = new List<Touch>();
 
 		public static Vector3 mousePosition;
@@ -32,10 +32,18 @@ namespace UnityEngine
 		public static void Release(string key)
 		{
 			key = key.ToLowerInvariant();
-			if (key.StartsWith("mouse ")) return;
+			if (key.StartsWith("mouse ")) { mouseUp[int.Parse(key.Substring(6))] = true; return; }
 			held.Remove(key);
 			up.Add(key);
 		}
+
+		/// <summary>The host types text on the keyboard: Input.inputString in this frame.</summary>
+		public static void Type(string text) { inputString = text; }
+
+		public static string inputString { get; private set; } = string.Empty;
+
+		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
+		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
 
 		public static void SetTouches(IEnumerable<Touch> touches) { touchList.Clear(); touchList.AddRange(touches); }
 
@@ -43,7 +51,8 @@ namespace UnityEngine
 		{
 			down.Clear();
 			up.Clear();
-			for (int i = 0; i < 3; i++) mouseDown[i] = false;
+			for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
+			inputString = string.Empty;
 			touchList.Clear();
 		}
 

@@ -41,6 +41,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		public static bool isDebugBuild { get { return false; } }
 		public static void Log(object message) { Engine.Log.Add(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Engine.Log.Add("[warning] " + message); }
 		public static void LogError(object message) { Engine.Log.Add("[error] " + message); }
@@ -51,6 +52,7 @@ namespace UnityEngine
 	public static class Gizmos
 	{
 		public static void DrawIcon(Vector3 center, string name) { }
+		public static void DrawSphere(Vector3 center, float radius) { }
 	}
 
 	public static class Random

@@ -1,0 +1,7 @@
+public enum GameState
+{
+	WaitingForPlayers,
+	Starting,
+	Race,
+	Results
+}

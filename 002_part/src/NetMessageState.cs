@@ -1,0 +1,7 @@
+public enum NetMessageState
+{
+	None,
+	Connecting,
+	NotConnected,
+	ConnectionFailed
+}

@@ -1,0 +1,4 @@
+// a line of the race's results
+public class SMCMulti_RaceResultEntry
+{
+}

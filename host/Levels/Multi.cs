@@ -1,0 +1,136 @@
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Levels
+	{
+		/// <summary>The prefabs that Photon instantiates from Resources/Multi.</summary>
+		static void MultiPrefabs()
+		{
+			GameObject playerNetwork = Engine.MakeAsset(new GameObject("PlayerNetwork"));
+			playerNetwork.AddComponent<PhotonView>();
+			Engine.Prefabs["Multi/PlayerNetwork"] = playerNetwork;
+			GameObject aiNetwork = Engine.MakeAsset(new GameObject("AINetwork"));
+			aiNetwork.AddComponent<PhotonView>();
+			Engine.Prefabs["Multi/AINetwork"] = aiNetwork;
+		}
+
+		/// <summary>The multiplayer race: the NGUI menu, the lobby (mainMenu) or the room and race (game), one of which EnableScript keeps.</summary>
+		static void MultiRace2()
+		{
+			Obj("UICamera").AddComponent<UICamera>();
+			MultiMenu();
+
+			GameObject music = Obj("MultiMusicPlayer");
+			MultiMusicPlayer player = music.AddComponent<MultiMusicPlayer>();
+			player.as_lobby = Audio(Obj("LobbyMusic", music), "LobbyMusic", false);
+			player.as_ingame = Audio(Obj("IngameMusic", music), "IngameMusic", false);
+			player.as_lobby.loop = player.as_ingame.loop = true;
+			player.f_maxVolume = 1f;
+
+			Obj("Options").AddComponent<Options>();
+
+			RouteSelector routes = Obj("RouteSelector").AddComponent<RouteSelector>();
+			routes.go_routes = new[] { Obj("Route1", routes.gameObject), Obj("Route2", routes.gameObject) };
+			routes.go_minimapCamera = Obj("MinimapCamera", null, false);
+			routes.go_minimapCamera.AddComponent<Camera>();
+
+			GameObject mainMenu = Obj("mainMenu", null, false);
+			Obj("Login", mainMenu).AddComponent<Login>();
+
+			GameObject game = Obj("game", null, false);
+			GameObject manager = Obj("GameNetworkMgr", game);
+			manager.AddComponent<PhotonView>().viewID = 1;
+			GameNetworkMgr networkMgr = manager.AddComponent<GameNetworkMgr>();
+			networkMgr.playerNetworkPrefab = ((GameObject)Resources.Load("Multi/PlayerNetwork")).transform;
+			GameObject slots = Obj("StartPositions", game);
+			for (int i = 0; i < 8; i++)
+			{
+				GameObject slot = Obj("Startpos" + (i + 1), slots);
+				slot.transform.localPosition = new Vector3(i % 2 * 3f, 0f, -(i / 2) * 4f);
+				slot.AddComponent<Helper_Startpos>();
+			}
+			slots.AddComponent<StartPositions>();
+
+			EnableScript enable = Obj("EnableScript").AddComponent<EnableScript>();
+			enable.game = game;
+			enable.mainMenu = mainMenu;
+		}
+
+		/// <summary>The menu's panels, named by their UIPanelManager ids, with their widgets and the handlers they call.</summary>
+		static void MultiMenu()
+		{
+			GameObject root = Obj("MultiMenu");
+			MultiMenu menu = root.AddComponent<MultiMenu>();
+			root.AddComponent<UIPanelManager>();
+
+			GameObject lobby = Panel("00_Lobby", root);
+			menu.o_playerName = Input("PlayerName", lobby, menu, "PlayerNameChanged");
+			menu.o_roomName = Input("RoomName", lobby, menu, "RoomNameChanged");
+			menu.o_routeSelect = Button("RouteSelect", lobby, menu, "BtnRoute", string.Empty).GetComponent<UILabel>();
+			menu.o_playerNumberSelect = Button("PlayerNumberSelect", lobby, menu, "BtnPlayerNumber", string.Empty).GetComponent<UILabel>();
+			GameObject fill = Obj("FillupAI", lobby);
+			Label(fill, "fill up with AI");
+			menu.o_fillupAI = fill.AddComponent<UIToggle>();
+			menu.o_fillupAI.onChange.Add(new EventDelegate(menu, "FillupAIChanged"));
+			Button("BtnCreate", lobby, menu, "BtnCreate", "Create room");
+			menu.go_leaveBtn = Button("BtnLeave", lobby, menu, "BtnLeave", "Leave");
+			menu.go_infoLine = Obj("InfoLine", lobby);
+			Label(menu.go_infoLine, "No room available.");
+			menu.go_joinLine = Obj("JoinLine", lobby);
+			menu.go_roomEntry = Obj("RoomEntry", menu.go_joinLine, false);
+			Label(Obj("RoomLabel", menu.go_roomEntry), string.Empty);
+			Button("BtnJoin", menu.go_roomEntry, menu, "BtnJoin", "Join");
+
+			GameObject room = Panel("01_Room", root);
+			menu.go_playerEntry = Obj("PlayerEntry", Obj("Players", room), false);
+			Label(menu.go_playerEntry, string.Empty);
+			Label(Obj("StartCaption", room), "The race starts in");
+			menu.o_startCountdown = Label(Obj("StartCountdown", room), string.Empty);
+			Button("BtnReady", room, menu, "BtnReady", "Ready");
+			Button("BtnLeaveRoom", room, menu, "BtnLobby", "Leave");
+
+			menu.o_countdown = Label(Obj("Countdown", Panel("02_Starting", root)), string.Empty);
+			Panel("03_InGame", root);
+			GameObject results = Panel("04_Results", root);
+			menu.o_finishTimeout = Label(Obj("FinishTimeout", results), string.Empty);
+			Button("BtnLobby", results, menu, "BtnLobby", "Lobby");
+
+			GameObject message = Panel("05_Message", root);
+			menu.o_message = Label(Obj("Message", message), string.Empty);
+			Button("BtnMessageOK", message, menu, "BtnMessageOK", "OK");
+
+			menu.o_netMessage = Label(Obj("NetMessage", root), string.Empty);
+		}
+
+		static GameObject Panel(string name, GameObject root)
+		{
+			GameObject go = Obj(name, root);
+			go.AddComponent<UIPanel>();
+			go.AddComponent<MenuPanel>();
+			return go;
+		}
+
+		static UILabel Label(GameObject go, string text)
+		{
+			UILabel label = go.AddComponent<UILabel>();
+			label.text = text;
+			return label;
+		}
+
+		static GameObject Button(string name, GameObject parent, MonoBehaviour target, string handler, string text)
+		{
+			GameObject go = Obj(name, parent);
+			Label(go, text);
+			go.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, handler));
+			return go;
+		}
+
+		static UIInput Input(string name, GameObject parent, MonoBehaviour target, string handler)
+		{
+			UIInput input = Obj(name, parent).AddComponent<UIInput>();
+			input.onChange.Add(new EventDelegate(target, handler));
+			return input;
+		}
+	}
+}
