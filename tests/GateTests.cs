@@ -12,11 +12,11 @@ namespace Tests
 			return "Horse,Superhorse01," + name + ",Colt01," + where + "," + gold + "," + counter + ",GENE-AD-BC-AC-BC-DG-AC;Blotter00,,0,0,1,0,5000000,9000000,10,10,10,10,10,0,0,10,0," + result + ",,Superhorse00Diff01";
 		}
 
-		static readonly string[] AtTheGate = Play.Then(Play.ToMainMenu, "click Continue", "wait 8", "click Next", "click Close", "wait 3");
+		internal static readonly string[] AtTheGate = Play.Then(Play.ToMainMenu, "click Continue", "wait 8", "click Next", "click Close", "wait 3");
 
 		static readonly string[] Save = { "click Menu", "wait 2", "click Save Game", "wait 2", "click Empty", "wait 2" };
 
-		static Play SavedAtTheGate(string building, params string[] more)
+		internal static Play SavedAtTheGate(string building, params string[] more)
 		{
 			return FarmTests.Saved(new[] { "i_seconds=100", "s_character=Girl", "currentBuilding=" + building, "money=1000", "s_season=Summer", "s_weather=Sunny", "levels=1,1,1,1,1,1", "boxes=1,2,1",
 				"horse1=" + Away("Honey", "Stable", 0, "0", "") }.Concat(more).ToArray());

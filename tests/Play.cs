@@ -97,6 +97,9 @@ namespace Tests
 			return n < blocks.Length ? blocks[n] : string.Empty;
 		}
 
+		/// <summary>What it printed after the nth command from the end (1: the last).</summary>
+		public string Back(int n) { string[] blocks = ("\n" + Output).Split("\n> "); return blocks[blocks.Length - n]; }
+
 		/// <summary>What it printed after the last command.</summary>
 		public string Last { get { string[] blocks = ("\n" + Output).Split("\n> "); return blocks[blocks.Length - 1]; } }
 

@@ -5,7 +5,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
+		float volumeValue = 1f;
+		public float volume { get { return volumeValue; } set { volumeValue = Mathf.Clamp01(value); } }
 		public bool loop;
 		public bool playOnAwake = true;
 		float playingUntil = -1f;
