@@ -72,6 +72,13 @@ namespace Host
 					Frames(1);
 					return true;
 				case "click": Engine.Hover(null); Click(rest); return true;
+				case "hold":
+					int at = rest.LastIndexOf(' ');
+					Input.Press(rest.Substring(0, at));
+					Frames((int)Math.Round(float.Parse(rest.Substring(at + 1), CultureInfo.InvariantCulture) / Time.FrameLength));
+					Input.Release(rest.Substring(0, at));
+					Frames(1);
+					return true;
 				case "touch":
 					if (!Point(rest)) return true;
 					Input.Press("mouse 0");
@@ -131,6 +138,7 @@ namespace Host
 			if (a != null) output.WriteLine("  audio " + (a.clip != null ? a.clip.name : "none") + " volume " + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + (a.isPlaying ? " playing" : " silent"));
 			if (go.particleEmitter != null) output.WriteLine("  particles " + (go.particleEmitter.emit ? "emitting" : "off"));
 			Vector3 p = go.transform.position;
+			output.WriteLine("  facing " + go.transform.eulerAngles.y.ToString("0", CultureInfo.InvariantCulture));
 			output.WriteLine("  at " + p.x.ToString("0.##", CultureInfo.InvariantCulture) + " " + p.y.ToString("0.##", CultureInfo.InvariantCulture) + " " + p.z.ToString("0.##", CultureInfo.InvariantCulture) + (go.transform.parent != null ? " in " + go.transform.parent.name : string.Empty));
 		}
 

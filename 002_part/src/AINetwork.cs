@@ -100,7 +100,7 @@ public class AINetwork : Photon.MonoBehaviour
       horseAnim.MyAINetwork = this;
     }
 
-    Global.l_players.Add(new SMCMulti_Player(s_aiName, myID, timer));
+    Global.l_players.Add(new SELLEZOMulti_Player(s_aiName, myID, timer));
   }
 
   void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)

@@ -76,7 +76,7 @@ public class ChrPlayerInput : MonoBehaviour {
 		f_turnDampening = 1f - o_playerSetup.chrControl.SpeedPercentRunning * f_maxTurnDampening;
 		
 		// Direkte lenkung setzen
-		if( !Application.isEditor ) {
+		if( Application.isMobilePlatform ) {
 			if( Input.touchCount > 0 ) {
 				if( Input.touches[0].position.x < Screen.width / 2 ) {
 					if( f_mobileTurn > 0f ) {

@@ -25,7 +25,20 @@ public class MultiMenu : MonoBehaviour
 	public UILabel o_startCountdown;
 
 	public UILabel o_countdown;
+
+	// race
+	public UILabel o_currLapTime;
+	public UISprite o_speedoMeter;
+	public UILabel o_myPosition;
+	public UILabel o_collectedPowerup;
+	public UILabel o_powerupEffect;
+	public UISprite go_powerupEffectBg01;
+	public UISprite go_powerupEffectBg02;
+
+	// results
+	public GameObject go_resultEntry;
 	public UILabel o_finishTimeout;
+
 	public UILabel o_netMessage;
 	public UILabel o_message;
 
@@ -60,11 +73,16 @@ public class MultiMenu : MonoBehaviour
 		{
 			ShowPlayers();
 		}
+		else if (en_menuState == MultiMenuState.Results)
+		{
+			ShowResults();
+		}
 	}
 
 	public void ChangeGUI(MultiMenuState aen_state)
 	{
 		en_menuState = aen_state;
+		ShowEntries(null, 0);
 		o_panelManager.BringIn((int)aen_state);
 	}
 
@@ -140,6 +158,28 @@ public class MultiMenu : MonoBehaviour
 		{
 			l_entries[ii].GetComponentsInChildren<UILabel>(true)[0].text = players[ii].name + (GameNetworkMgr.instance.PlayerIsReady(players[ii]) ? "  ready" : string.Empty);
 		}
+	}
+
+	void ShowResults()
+	{
+		ShowEntries(go_resultEntry, Global.o_results.l_list.Count);
+		for (int ii = 0; ii < l_entries.Count; ii++)
+		{
+			SMCMulti_RaceResultEntry entry = Global.o_results.l_list[ii];
+			l_entries[ii].GetComponentsInChildren<UILabel>(true)[0].text = entry.i_place + ". " + entry.s_name + "  " + entry.s_time;
+		}
+	}
+
+	public void PowerupEffectStarted(PowerupType aen_type)
+	{
+		o_powerupEffect.text = aen_type.ToString();
+	}
+
+	public void PowerupEffectEnded()
+	{
+		o_powerupEffect.text = string.Empty;
+		go_powerupEffectBg01.fillAmount = 0f;
+		go_powerupEffectBg02.fillAmount = 0f;
 	}
 
 	// lobby: the widgets' handlers

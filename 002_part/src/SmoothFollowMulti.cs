@@ -34,6 +34,8 @@ public class SmoothFollowMulti : MonoBehaviour
 	
 	private void Awake()
 	{
+		// the level reloads into the room with a second camera: the first one goes on
+		if (Instance != null) { DestroyImmediate(gameObject); return; }
 		Instance = this;
 		name = "MultiCamera";
 		SendMessage("InstantSetSepia", true);

@@ -7,12 +7,11 @@ namespace Host
 		/// <summary>The prefabs that Photon instantiates from Resources/Multi.</summary>
 		static void MultiPrefabs()
 		{
-			GameObject playerNetwork = Engine.MakeAsset(new GameObject("PlayerNetwork"));
-			playerNetwork.AddComponent<PhotonView>();
-			Engine.Prefabs["Multi/PlayerNetwork"] = playerNetwork;
-			GameObject aiNetwork = Engine.MakeAsset(new GameObject("AINetwork"));
-			aiNetwork.AddComponent<PhotonView>();
-			Engine.Prefabs["Multi/AINetwork"] = aiNetwork;
+			NetworkPrefab<PlayerNetwork>("PlayerNetwork");
+			NetworkPrefab<AINetwork>("AINetwork");
+			GameObject bucket = NetworkPrefab<DroppedBucket>("DroppedBucket");
+			bucket.AddComponent<BoxCollider>().isTrigger = true;
+			Engine.Prefabs["Multi/Racer"] = Racer();
 		}
 
 		/// <summary>The multiplayer race: the NGUI menu, the lobby (mainMenu) or the room and race (game), one of which EnableScript keeps.</summary>
@@ -31,9 +30,17 @@ namespace Host
 			Obj("Options").AddComponent<Options>();
 
 			RouteSelector routes = Obj("RouteSelector").AddComponent<RouteSelector>();
-			routes.go_routes = new[] { Obj("Route1", routes.gameObject), Obj("Route2", routes.gameObject) };
+			routes.go_routes = new[] { Route("Route1", routes.gameObject, 80, 80, 16), Route("Route2", routes.gameObject, 80, 130, 20) };
 			routes.go_minimapCamera = Obj("MinimapCamera", null, false);
 			routes.go_minimapCamera.AddComponent<Camera>();
+			GAMulti analytics = Obj("GAMulti").AddComponent<GAMulti>();
+			analytics.tr_trackers = new[] { Obj("Tracker1", analytics.gameObject).transform, Obj("Tracker2", analytics.gameObject).transform };
+
+			GameObject camera = Obj("RaceCamera");
+			camera.AddComponent<Camera>();
+			camera.AddComponent<SepiaToneEffect>();
+			camera.AddComponent<cameraSepia>();
+			camera.AddComponent<SmoothFollowMulti>();
 
 			GameObject mainMenu = Obj("mainMenu", null, false);
 			Obj("Login", mainMenu).AddComponent<Login>();
@@ -43,11 +50,13 @@ namespace Host
 			manager.AddComponent<PhotonView>().viewID = 1;
 			GameNetworkMgr networkMgr = manager.AddComponent<GameNetworkMgr>();
 			networkMgr.playerNetworkPrefab = ((GameObject)Resources.Load("Multi/PlayerNetwork")).transform;
+			networkMgr.playerPrefab = (GameObject)Resources.Load("Multi/Racer");
 			GameObject slots = Obj("StartPositions", game);
+			slots.transform.position = new Vector3(-80, 0, 0);
 			for (int i = 0; i < 8; i++)
 			{
 				GameObject slot = Obj("Startpos" + (i + 1), slots);
-				slot.transform.localPosition = new Vector3(i % 2 * 3f, 0f, -(i / 2) * 4f);
+				slot.transform.localPosition = new Vector3(i % 2 * 6f - 3f, 0f, 9f + i / 2 * 4f);
 				slot.AddComponent<Helper_Startpos>();
 			}
 			slots.AddComponent<StartPositions>();
@@ -91,8 +100,19 @@ namespace Host
 			Button("BtnLeaveRoom", room, menu, "BtnLobby", "Leave");
 
 			menu.o_countdown = Label(Obj("Countdown", Panel("02_Starting", root)), string.Empty);
-			Panel("03_InGame", root);
+			GameObject hud = Panel("03_InGame", root);
+			menu.o_currLapTime = Label(Obj("LapTime", hud), string.Empty);
+			menu.o_speedoMeter = Obj("SpeedoMeter", hud).AddComponent<UISprite>();
+			Label(Obj("PlaceCaption", hud), "Place");
+			menu.o_myPosition = Label(Obj("Place", hud), string.Empty);
+			menu.o_collectedPowerup = Label(Obj("Powerup", hud), string.Empty);
+			menu.o_powerupEffect = Label(Obj("PowerupEffect", hud), string.Empty);
+			menu.go_powerupEffectBg01 = Obj("PowerupEffectBg01", hud).AddComponent<UISprite>();
+			menu.go_powerupEffectBg02 = Obj("PowerupEffectBg02", hud).AddComponent<UISprite>();
+			menu.go_powerupEffectBg01.fillAmount = menu.go_powerupEffectBg02.fillAmount = 0f;
 			GameObject results = Panel("04_Results", root);
+			menu.go_resultEntry = Obj("ResultEntry", Obj("Results", results), false);
+			Label(menu.go_resultEntry, string.Empty);
 			menu.o_finishTimeout = Label(Obj("FinishTimeout", results), string.Empty);
 			Button("BtnLobby", results, menu, "BtnLobby", "Lobby");
 

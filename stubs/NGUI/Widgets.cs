@@ -130,6 +130,7 @@ public class UICamera : MonoBehaviour
 			else if (c is UIInput input) yield return "[input " + c.name + "] " + input.value;
 			else if (c is UIToggle toggle) yield return "[toggle " + c.name + "] " + (toggle.value ? "on" : "off");
 			else if (c is UIButton) yield return "[button " + c.name + "]";
+			else if (c is UISprite sprite) yield return "[sprite " + c.name + "] width " + sprite.width + (sprite.fillAmount < 1f ? " fill " + sprite.fillAmount.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : string.Empty);
 		}
 	}
 }

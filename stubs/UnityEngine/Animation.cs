@@ -20,6 +20,34 @@ namespace UnityEngine
 		public string stringParameter;
 	}
 
+	public struct Keyframe
+	{
+		public float time, value;
+
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	/// <summary>A curve through its keys; keys made with time and value have flat tangents, so it eases between them.</summary>
+	public class AnimationCurve
+	{
+		readonly Keyframe[] keys;
+
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+		public float Evaluate(float time)
+		{
+			if (keys.Length == 0) return 0f;
+			if (time <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (time <= keys[i].time)
+				{
+					float t = (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time);
+					return keys[i - 1].value + (keys[i].value - keys[i - 1].value) * t * t * (3f - 2f * t);
+				}
+			return keys[keys.Length - 1].value;
+		}
+	}
+
 	/// <summary>An imported clip, shared by every instance of its model, as Unity's assets are.</summary>
 	public class AnimationClip : Object
 	{

@@ -9,6 +9,12 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
 
+	[AttributeUsage(AttributeTargets.Class)]
+	public class RequireComponent : Attribute
+	{
+		public RequireComponent(Type type) { }
+	}
+
 	/// <summary>Marks a method that PUN may call over the network (Unity 4's RPC attribute).</summary>
 	[AttributeUsage(AttributeTargets.Method)]
 	public class RPC : Attribute { }

@@ -1,5 +1,5 @@
 // Stand-ins for the engine's built-in components: AudioSource (playing for its clip's length), Camera,
-// Animation, Renderer, Collider, Light, ParticleEmitter and GUITexture. Nothing is rendered or heard.
+// Animation, Renderer, Light, ParticleEmitter and GUITexture. Nothing is rendered or heard.
 namespace UnityEngine
 {
 	public class AudioSource : Behaviour
@@ -39,6 +39,14 @@ namespace UnityEngine
 
 		/// <summary>The ray from the camera through a point of the screen: it meets what the mouse points at.</summary>
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }
+
+		/// <summary>Where a point of the world shows on the screen, seen through the camera's field of view.</summary>
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 v = transform.InverseTransformPoint(p);
+			float f = Screen.height / 2f / Mathf.Tan(fieldOfView / 2f * Mathf.Deg2Rad);
+			return new Vector3(Screen.width / 2f + v.x / v.z * f, Screen.height / 2f + v.y / v.z * f, v.z);
+		}
 	}
 
 	public class Renderer : Component
@@ -46,24 +54,9 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material material = new Material();
 		public Material[] materials = new Material[0];
-	}
 
-	public class Collider : Component
-	{
-		public bool enabled = true;
-	}
-
-	public class BoxCollider : Collider
-	{
-		public Vector3 center;
-	}
-
-	public class Rigidbody : Component
-	{
-		public bool useGravity = true;
-		public bool isKinematic;
-
-		public void AddForce(float x, float y, float z) { }
+		/// <summary>The box of the model: a unit box of its object's scale.</summary>
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
 	public class HingeJoint : Component
@@ -76,6 +69,13 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
+	}
+
+	/// <summary>A text shown in the world, such as a name over a head.</summary>
+	public class TextMesh : Component
+	{
+		public string text = string.Empty;
+		public Color color = Color.white;
 	}
 
 	public class Light : Behaviour
@@ -103,25 +103,4 @@ namespace UnityEngine
 		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}
 
-	public struct RaycastHit
-	{
-		public float distance;
-		public Vector3 point;
-		public Collider collider;
-	}
-
-	public static class Physics
-	{
-		/// <summary>A ray hits the collider of the object under the mouse, as the player points at it.</summary>
-		public static bool Raycast(Ray ray, out RaycastHit hit)
-		{
-			hit = new RaycastHit();
-			GameObject target = Engine.Hovered;
-			if (target == null || target.collider == null) return false;
-			hit.collider = target.collider;
-			hit.distance = Vector3.Distance(ray.origin, target.transform.position);
-			hit.point = ray.GetPoint(hit.distance);
-			return true;
-		}
-	}
 }

@@ -1,5 +1,5 @@
 // The engine stand-in's frame loop, which Unity's player does: the life cycle of components, messages by
-// reflection, coroutines, Invoke, level loading through the host's level builders, and destruction.
+// reflection, fixed physics steps, coroutines, Invoke, level loading through the host's level builders, and destruction.
 // The host (host/) drives it: it registers LevelBuilder, calls Frame() and reads Log and GUI.Controls.
 using System;
 using System.Collections;
@@ -301,6 +301,15 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Live().ToList())
 				if (!mb.started && Running(mb)) { mb.started = true; Call(mb, "Start", null, false); }
 			if (Hovered) SendMouse(Hovered, "OnMouseOver");
+			Time.InFixedStep = true;
+			List<MonoBehaviour> fixedUpdates = Live().Where(mb => Method(mb.GetType(), "FixedUpdate", false, null) != null).ToList();
+			for (float step = 0f; step < Time.FrameLength - 1e-6f; step += Physics.FixedStep)
+			{
+				foreach (MonoBehaviour mb in fixedUpdates)
+					if (mb.started && Running(mb)) Call(mb, "FixedUpdate", null, false);
+				Physics.Step();
+			}
+			Time.InFixedStep = false;
 			foreach (MonoBehaviour mb in Live().ToList())
 				if (mb.started && Running(mb)) Call(mb, "Update", null, false);
 			foreach (Timer t in timers.Where(t => t.due <= Time.time).OrderBy(t => t.due).ToList())

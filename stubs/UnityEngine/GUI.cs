@@ -235,6 +235,19 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
+	/// <summary>GUILayout's labels, one under another in the area begun.</summary>
+	public static class GUILayout
+	{
+		static Rect area;
+		static int lines;
+
+		public static void BeginArea(Rect r) { area = r; lines = 0; }
+
+		public static void EndArea() { }
+
+		public static void Label(string text) { GUI.Label(new Rect(area.x, area.y + 20 * lines++, area.width, 20), text); }
+	}
+
 	public enum EventType { Layout, Repaint }
 
 	/// <summary>The GUI event being handled: the mouse in GUI coordinates (top-left origin, relative to the current group), as the host set it.</summary>

@@ -67,6 +67,8 @@ namespace UnityEngine
 				case KeyCode.RightArrow: return "right";
 				case KeyCode.UpArrow: return "up";
 				case KeyCode.DownArrow: return "down";
+				case KeyCode.LeftControl: return "left ctrl";
+				case KeyCode.RightControl: return "right ctrl";
 				default:
 					string n = k.ToString().ToLowerInvariant();
 					return n.StartsWith("alpha") ? n.Substring(5) : n;
@@ -98,7 +100,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Escape, Return, Space, LeftArrow, RightArrow, UpArrow, DownArrow,
+		None, Escape, Return, Space, LeftArrow, RightArrow, UpArrow, DownArrow, LeftControl, RightControl,
 		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
 		Mouse0, Mouse1, Mouse2

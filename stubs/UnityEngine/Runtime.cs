@@ -11,7 +11,8 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float time { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float deltaTime { get { return FrameLength * timeScale; } }
+		public static float deltaTime { get { return (InFixedStep ? Physics.FixedStep : FrameLength) * timeScale; } }
+		internal static bool InFixedStep;
 
 		internal static void Advance()
 		{
@@ -26,6 +27,7 @@ namespace UnityEngine
 		public static string persistentDataPath = ".";
 		public static string loadedLevelName = string.Empty;
 		public static bool isEditor { get { return false; } }
+		public static bool isMobilePlatform { get { return false; } }
 
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 
@@ -44,6 +46,7 @@ namespace UnityEngine
 		public static bool isDebugBuild { get { return false; } }
 		public static void Log(object message) { Engine.Log.Add(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Engine.Log.Add("[warning] " + message); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Engine.Log.Add("[error] " + message); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
@@ -53,6 +56,10 @@ namespace UnityEngine
 	{
 		public static void DrawIcon(Vector3 center, string name) { }
 		public static void DrawSphere(Vector3 center, float radius) { }
+		public static void DrawCube(Vector3 center, Vector3 size) { }
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static Matrix4x4 matrix = Matrix4x4.identity;
+		public static Color color = Color.white;
 	}
 
 	public static class Random

@@ -112,5 +112,18 @@ namespace UnityEngine
 		public void LookAt(Vector3 target) { Vector3 d = target - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d); }
 
 		public void LookAt(Transform target) { LookAt(target.position); }
+
+		public void LookAt(Transform target, Vector3 worldUp) { Vector3 d = target.position - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp); }
+
+		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+
+		public Matrix4x4 localToWorldMatrix
+		{
+			get
+			{
+				Vector3 x = rotation * new Vector3(lossyScale.x, 0, 0), y = rotation * new Vector3(0, lossyScale.y, 0), z = rotation * new Vector3(0, 0, lossyScale.z), p = position;
+				return new Matrix4x4 { m00 = x.x, m10 = x.y, m20 = x.z, m01 = y.x, m11 = y.y, m21 = y.z, m02 = z.x, m12 = z.y, m22 = z.z, m03 = p.x, m13 = p.y, m23 = p.z, m33 = 1 };
+			}
+		}
 	}
 }

@@ -1,0 +1,8 @@
+public enum HorseAnimState
+{
+	Idle,
+	Walk,
+	Run,
+	Jump,
+	Starting
+}

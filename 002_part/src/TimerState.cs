@@ -1,0 +1,6 @@
+public enum TimerState
+{
+	Waiting,
+	Counting,
+	Ended
+}
