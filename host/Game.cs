@@ -20,13 +20,15 @@ namespace Host
 			Application.dataPath = Path.Combine(AppContext.BaseDirectory, "Data");
 			Application.persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".magiccrystals");
 			UnityEngine.Random.seed = 1;
-			for (int i = 0; i + 1 < args.Length; i += 2)
+			for (int i = 0; i < args.Length; i += 2)
 			{
 				switch (args[i])
 				{
 					case "--data-path": Application.dataPath = Path.GetFullPath(args[i + 1]); break;
 					case "--persistent-path": Application.persistentDataPath = Path.GetFullPath(args[i + 1]); break;
 					case "--seed": UnityEngine.Random.seed = int.Parse(args[i + 1]); break;
+					case "--publisher": profile.e_publisher = (Publisher)Enum.Parse(typeof(Publisher), args[i + 1]); break;
+					case "--android": profile.b_isAndroid = true; i--; break;
 					default: writer.WriteLine("unknown option " + args[i]); return 2;
 				}
 			}

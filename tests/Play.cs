@@ -23,6 +23,10 @@ namespace Tests
 
 		public readonly string DataPath, PersistentPath;
 		public string Output { get; private set; }
+		/// <summary>The build target's options of the host (--android, --publisher NAME).</summary>
+		public string[] Build = new string[0];
+		/// <summary>A test's own call into the stand-ins, made before the program starts.</summary>
+		public Action<Play> BeforeStart;
 		Assembly game;
 		Context context;
 
@@ -63,7 +67,8 @@ namespace Tests
 			context = new Context();
 			Assembly host = context.LoadFromAssemblyName(new AssemblyName("Host"));
 			game = context.LoadFromAssemblyName(new AssemblyName("MagicCrystals"));
-			host.GetType("Host.Game").GetMethod("Run").Invoke(null, new object[] { new[] { "--data-path", DataPath, "--persistent-path", PersistentPath, "--seed", "7" }, input, output });
+			if (BeforeStart != null) BeforeStart(this);
+			host.GetType("Host.Game").GetMethod("Run").Invoke(null, new object[] { new[] { "--data-path", DataPath, "--persistent-path", PersistentPath, "--seed", "7" }.Concat(Build).ToArray(), input, output });
 			Output = output.ToString();
 			Xunit.Assert.DoesNotContain("[exception]", Output);
 			return Output;

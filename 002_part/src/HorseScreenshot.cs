@@ -99,7 +99,7 @@ public class HorseScreenshot : MonoBehaviour
 						go_mainCam.SendMessage("SetSepia", false);
 					SaveToDevice();
 				}
-				if(GUI.Button(new Rect( 50 ,450, 400, 45), s_post, "label40YellowCenter"))
+				if(profile.b_facebookEnabled && GUI.Button(new Rect( 50 ,450, 400, 45), s_post, "label40YellowCenter"))
 				{
 					s_state = "wait";
 					if(go_mainCam != null)

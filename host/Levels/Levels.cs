@@ -92,6 +92,18 @@ namespace Host
 			menu.go_saveMenu = LoadSaveMenu("SaveMenu", farmMenuObj, skin);
 			menu.go_options = OptionsMenu(farmMenuObj, skin);
 			farmMenuObj.AddComponent<escapeMenu>().go_parent = hud;
+			if (profile.e_publisher == Publisher.iOS || profile.b_isAndroid)
+			{
+				GameObject storeObj = Obj("StoreMenu", null, false);
+				StoreMenu store = storeObj.AddComponent<StoreMenu>();
+				store.go_farmMenu = farmMenuObj;
+				store.go_saveMenu = menu.go_saveMenu;
+				store.skin = skin;
+				store.t_headerHiRes = Tex("Header");
+				store.t_headerIconHiRes = Tex("StoreIcon");
+				menu.go_storeMenu = storeObj;
+				Obj("StoreHandler").AddComponent<StoreHandler>();
+			}
 			return camera;
 		}
 

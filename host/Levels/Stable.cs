@@ -34,6 +34,18 @@ namespace Host
 			for (int i = 1; i <= 12; i++) Obj("Number_" + i, table);
 			Obj("Shop").AddComponent<shop_ios>().skin = skin;
 			Obj("Breeding").AddComponent<breeding>().skin = skin;
+			GameObject facebook = Obj("Facebook");
+			facebook.AddComponent<FacebookHandler>();
+			facebook.AddComponent<SocialHandler>();
+			GameObject screenshot = Obj("HorseScreenshot");
+			Audio(screenshot, "Button");
+			horseScreenshotButton button = screenshot.AddComponent<horseScreenshotButton>();
+			button.gs_skin = skin;
+			button.t_facebook = Tex("FacebookButton");
+			HorseScreenshot picture = screenshot.AddComponent<HorseScreenshot>();
+			picture.gs_skin = skin;
+			picture.cam_facebook = Obj("FacebookCamera", null, false).AddComponent<Camera>();
+			picture.cam_facebook.gameObject.AddComponent<ScreenOverlay>();
 			GameObject ambience = Obj("StableAmbience");
 			ambience.tag = "SoundFX";
 			Audio(ambience, "StableAmbience", true);

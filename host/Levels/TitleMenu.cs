@@ -13,6 +13,7 @@ namespace Host
 
 			GameObject prof = Obj("profile", null, false);
 			profile properties = prof.AddComponent<profile>();
+			if (profile.b_isAndroid) prof.AddComponent<GPGHandler>();
 			properties.ta_itemDB = Text("items.txt");
 			properties.ta_recipes = Text("recipes.txt");
 			Obj("Tutorial", prof).AddComponent<tutorial>().skin = skin;
@@ -80,6 +81,7 @@ namespace Host
 			menu.t_cloudLowRes = new Texture[] { Tex("Cloud1"), Tex("Cloud2"), Tex("Cloud3"), Tex("Cloud4") };
 			menu.skin = skin;
 			menu.go_smoke = Obj("Smoke", null, false);
+			if (profile.b_isAndroid) menu.go_interstitialHandler = Obj("InterstitialHandler").AddComponent<InterstitialHandler>().gameObject;
 
 			mainTitle story = titleObj.AddComponent<mainTitle>();
 			story.t_background = Tex("Background");

@@ -36,6 +36,13 @@ namespace UnityEngine
 		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g != null ? g.GetComponent<Camera>() : null; } }
 		public float fieldOfView = 60f;
 		public Color backgroundColor = Color.black;
+		public RenderTexture targetTexture;
+
+		/// <summary>Renders into the target texture: nothing is drawn, so the picture is the background colour.</summary>
+		public void Render()
+		{
+			if (targetTexture != null) targetTexture.color = backgroundColor;
+		}
 
 		/// <summary>The ray from the camera through a point of the screen: it meets what the mouse points at.</summary>
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }

@@ -43,6 +43,17 @@ namespace UnityEngine
 		public static string inputString { get; private set; } = string.Empty;
 
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
+
+		/// <summary>The input manager's default buttons: Fire1 is the left mouse button or left ctrl, Jump the space bar.</summary>
+		public static bool GetButtonDown(string button)
+		{
+			switch (button)
+			{
+				case "Fire1": return mouseDown[0] || GetKeyDown("left ctrl");
+				case "Jump": return GetKeyDown("space");
+				default: return false;
+			}
+		}
 		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
 
 		public static void SetTouches(IEnumerable<Touch> touches) { touchList.Clear(); touchList.AddRange(touches); }

@@ -28,11 +28,15 @@ namespace UnityEngine
 		public static string loadedLevelName = string.Empty;
 		public static bool isEditor { get { return false; } }
 		public static bool isMobilePlatform { get { return false; } }
+		/// <summary>This machine's network: the services' stand-ins are local, so it is always there.</summary>
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 
 		public static void Quit() { Engine.QuitRequested = true; }
 	}
+
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Screen
 	{

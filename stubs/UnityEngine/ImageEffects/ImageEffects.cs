@@ -9,6 +9,8 @@ public class Blur : MonoBehaviour { }
 
 public class BlurEffect : MonoBehaviour { }
 
+public class ScreenOverlay : MonoBehaviour { }
+
 public class Bloom : MonoBehaviour
 {
 	public float bloomThreshold;
