@@ -27,7 +27,9 @@ namespace Host
 					case "--data-path": Application.dataPath = Path.GetFullPath(args[i + 1]); break;
 					case "--persistent-path": Application.persistentDataPath = Path.GetFullPath(args[i + 1]); break;
 					case "--seed": UnityEngine.Random.seed = int.Parse(args[i + 1]); break;
-					case "--publisher": profile.e_publisher = (Publisher)Enum.Parse(typeof(Publisher), args[i + 1]); break;
+					case "--publisher":
+						if (!Enum.TryParse(args[i + 1], out profile.e_publisher)) { writer.WriteLine("unknown publisher " + args[i + 1]); return 2; }
+						break;
 					case "--android": profile.b_isAndroid = true; i--; break;
 					default: writer.WriteLine("unknown option " + args[i]); return 2;
 				}
