@@ -140,6 +140,8 @@ namespace Host
 					if (go.animation.IsPlaying(state.name)) output.WriteLine("  animation " + state.name);
 			AudioSource a = go.audio;
 			if (a != null) output.WriteLine("  audio " + (a.clip != null ? a.clip.name : "none") + " volume " + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + (a.isPlaying ? " playing" : " silent"));
+			SepiaToneEffect sepia = go.GetComponent<SepiaToneEffect>();
+			if (sepia != null) output.WriteLine("  sepia " + (sepia.enabled ? "on" : "off"));
 			if (go.particleEmitter != null) output.WriteLine("  particles " + (go.particleEmitter.emit ? "emitting" : "off"));
 			Vector3 p = go.transform.position;
 			output.WriteLine("  facing " + go.transform.eulerAngles.y.ToString("0", CultureInfo.InvariantCulture));

@@ -16,14 +16,15 @@ namespace Tests
 		public void TheScreenshotOpensTheHorsesPictureAndSaveWritesThePNG()
 		{
 			Play play = new Play();
-			play.Run(Play.Then(InStable, "click buttonNull", "wait 1", "click Save", "wait 1"));
-			Assert.Contains("[texture]  400x300\n[box:boxPic]\n[button] Save\n", play.Back(3));
-			Assert.DoesNotContain("Post to Facebook", play.Back(3));
-			Assert.Contains("Alert: Picture saved / The picture of your horse is in your gallery. [OK]", play.Back(2));
+			play.Run(Play.Then(InStable, "click buttonNull", "wait 1", "look Main Camera", "click Save", "wait 1", "look Main Camera"));
+			Assert.Contains("[texture]  400x300\n[box:boxPic]\n[button] Save\n", play.Back(5));
+			Assert.DoesNotContain("Post to Facebook", play.Back(5));
+			Assert.Contains("  sepia on", play.Back(4));
+			Assert.Contains("  sepia off", play.Last);
+			Assert.Contains("Alert: Picture saved / The picture of your horse is in your gallery. [OK]", play.Back(3));
 			byte[] png = File.ReadAllBytes(Path.Combine(play.PersistentPath, "Gallery", "SMC_screenshot_1.png"));
 			Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
-			Assert.Contains("[texture] FacebookButton 100x100", play.Last);
-			Assert.Equal(false, play.Field("SepiaToneEffect", "enabled", "Main Camera"));
+			Assert.Contains("[texture] FacebookButton 100x100", play.Back(2));
 		}
 
 		[Fact]
