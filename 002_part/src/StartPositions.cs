@@ -26,9 +26,7 @@ public class StartPositions : MonoBehaviour
 			i_order[ii] = i_order[jj];
 			i_order[jj] = aux;
 		}
-		string order = string.Join(",", Array.ConvertAll(i_order, ii => ii.ToString()));
-		SetOrder(order);
-		GameNetworkMgr.instance.StartPositionOrder(order);
+		GameNetworkMgr.instance.StartPositionOrder(string.Join(",", Array.ConvertAll(i_order, ii => ii.ToString())));
 	}
 
 	public void SetOrder(string as_order)

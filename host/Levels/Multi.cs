@@ -74,8 +74,8 @@ namespace Host
 			root.AddComponent<UIPanelManager>();
 
 			GameObject lobby = Panel("00_Lobby", root);
-			menu.o_playerName = Input("PlayerName", lobby, menu, "PlayerNameChanged");
-			menu.o_roomName = Input("RoomName", lobby, menu, "RoomNameChanged");
+			menu.o_playerName = TextInput("PlayerName", lobby, menu, "PlayerNameChanged");
+			menu.o_roomName = TextInput("RoomName", lobby, menu, "RoomNameChanged");
 			menu.o_routeSelect = Button("RouteSelect", lobby, menu, "BtnRoute", string.Empty).GetComponent<UILabel>();
 			menu.o_playerNumberSelect = Button("PlayerNumberSelect", lobby, menu, "BtnPlayerNumber", string.Empty).GetComponent<UILabel>();
 			GameObject fill = Obj("FillupAI", lobby);
@@ -146,7 +146,7 @@ namespace Host
 			return go;
 		}
 
-		static UIInput Input(string name, GameObject parent, MonoBehaviour target, string handler)
+		static UIInput TextInput(string name, GameObject parent, MonoBehaviour target, string handler)
 		{
 			UIInput input = Obj(name, parent).AddComponent<UIInput>();
 			input.onChange.Add(new EventDelegate(target, handler));

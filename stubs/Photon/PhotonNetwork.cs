@@ -134,7 +134,7 @@ public static class PhotonNetwork
 		foreach (PhotonView view in views)
 		{
 			lastViewId++;
-			view.viewID = (owner != null ? owner.ID * PlayerViewIds : 0) + lastViewId + (owner != null ? 0 : SceneViewIds());
+			view.viewID = lastViewId + (owner != null ? owner.ID * PlayerViewIds : SceneViewIds());
 			view.owner = owner;
 			view.instantiationData = data;
 		}

@@ -186,6 +186,7 @@ namespace UnityEngine
 		{
 			List<Collider> all = Colliders();
 			Dictionary<Collider, Rigidbody> bodies = all.ToDictionary(c => c, c => c.attachedRigidbody);
+			if (touching.Count == 0 && bodies.Values.All(rb => rb == null)) return;
 			foreach (Rigidbody rb in bodies.Values.Where(rb => rb != null && !rb.isKinematic).Distinct().ToList())
 			{
 				if (rb.useGravity) rb.velocity += gravity * FixedStep;
@@ -198,7 +199,7 @@ namespace UnityEngine
 				{
 					if (c.isTrigger || bodies[c] != null) continue;
 					Bounds b = c.bounds;
-					if (c.isTrigger || bodies[c] == rb || t.position.x < b.min.x || t.position.x > b.max.x || t.position.z < b.min.z || t.position.z > b.max.z) continue;
+					if (t.position.x < b.min.x || t.position.x > b.max.x || t.position.z < b.min.z || t.position.z > b.max.z) continue;
 					if (b.max.y <= t.position.y + 0.5f) top = Mathf.Max(top, b.max.y);
 				}
 				if (t.position.y < top)
