@@ -206,7 +206,7 @@ public class profile : MonoBehaviour
 		int i_place = ParseInt(as_horse[24].Split(';')[0]);
 		string s_trophy = as_horse[4].Substring(0, as_horse[4].Length - 2) + "Trophy0" + i_place;
 		if (i_place <= 3 && GetItemProperty(s_trophy, "type") == "Trophy" && !as_horse[7].Contains(s_trophy)) as_horse[7] += ";" + s_trophy;
-		Info("Derby" + i_place + "_icon," + (ParseInt(as_horse[5]) > 0 ? "-1," + ParseInt(as_horse[5]) : "0," + as_horse[2] + " " + dictionary.GetWord("M_Place" + i_place, language, 2)));
+		Info("Derby" + i_place + "_icon," + (i_place <= 3 && ParseInt(as_horse[5]) > 0 ? "-1," + ParseInt(as_horse[5]) : "0," + as_horse[2] + " " + dictionary.GetWord("M_Place" + i_place, language, 2)));
 		as_horse[5] = "0";
 	}
 

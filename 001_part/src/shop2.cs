@@ -563,7 +563,7 @@ public class shop2 : MonoBehaviour
 
 	public virtual void SetIconActiveFlag()
 	{
-		foreach (Item o_item in o_items)
+		foreach (Item o_item in o_items.Concat(o_shownItems))
 		{
 			o_item.b_active = profile.money >= o_item.gold;
 		}

@@ -412,6 +412,7 @@ public class shop_ios : MonoBehaviour
 		if( b_shop )
 		    s_itemType = as_itemType;
 		i_iconIdx = 0;
+		i_itemSelected = -1;
 		ShowIcons( i_showType );
 		SetIconActiveFlag();
 	}
