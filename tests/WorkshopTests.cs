@@ -31,8 +31,8 @@ namespace Tests
 		/// <summary>The four arrows of a level-1 recipe, each met with the arrow keys as it crosses the mark, or let fall; then the result.</summary>
 		static string[] Arrows(bool hit)
 		{
-			List<string> c = new List<string> { "wait 9" };
-			for (int i = 0; i < 4; i++) c.AddRange(hit ? new[] { "key left+right+up+down", "wait 3.933" } : new[] { "wait 4" });
+			List<string> c = new List<string> { "wait 7" };
+			for (int i = 0; i < 4; i++) c.AddRange(hit ? new[] { "key left+right+up+down", "wait 3.967" } : new[] { "wait 4" });
 			c.AddRange(new[] { "wait 3", "click buttonOK", "wait 3" });
 			return c.ToArray();
 		}
@@ -60,7 +60,7 @@ namespace Tests
 			Play play = SavedIn("Granary", 1000);
 			play.Run(Play.Then(Inside, Play.Then(PutIn("Mortar", "Herb01_icon_off", "Herb02_icon_on", "Herb03_icon_on"), Play.Then(Arrows(true), "click buttonOK", "wait 1", "click Close",
 				"touch Mortar", "touch Head", "wait 1", "click Honey", "wait 1", "click Menu", "wait 2", "click Save Game", "wait 2", "click Empty", "wait 2"))));
-			Assert.Contains("[label] 90 %", play.Output);
+			Assert.Contains("[label] 100 %", play.Output);
 			Assert.Contains(";Potion01", Items(play));
 			Assert.Contains("[label] Strength: 20/100 / Speed: 10/100 / Stamina: 20/100 / ", play.Output);
 			Assert.Equal(1000 - 15 - 20 - 25, play.Static("profile", "money"));

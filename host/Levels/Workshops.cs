@@ -104,7 +104,7 @@ namespace Host
 			m.go_upArrow = Arrow("MixArrowUp");
 			m.go_downArrow = Arrow("MixArrowDown");
 			m.go_arrowStartLocator = Obj("ArrowStart");
-			m.go_arrowStartLocator.transform.position = new Vector3(0, 3, 0);
+			m.go_arrowStartLocator.transform.position = new Vector3(0, 2, 0);
 			m.go_arrowFireStartLocator = Obj("ArrowFireStart");
 			m.go_arrowFireEndLocator = Obj("ArrowFireEnd");
 			m.go_arrowFireEndLocator.transform.position = new Vector3(0, -1, 0);
