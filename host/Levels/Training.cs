@@ -55,8 +55,6 @@ namespace Host
 			GameObject camera = Obj("Main Camera");
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>();
-			foreach (string horseType in new[] { "Superhorse01", "Superhorse02", "Superhorse03", "Superhorse04", "Superhorse05" }) Obj(horseType);
-
 			GameObject rhythmObj = Obj("Rhythm", null, false);
 			GameObject trainingObj = Obj("Training");
 			Audio(trainingObj, "Finish");
@@ -87,6 +85,7 @@ namespace Host
 				}
 
 			GameObject now = Obj("NowObject");
+			foreach (string horseType in new[] { "Superhorse01", "Superhorse02", "Superhorse03", "Superhorse04", "Superhorse05" }) Obj(horseType, now);
 			pull p = now.AddComponent<pull>();
 			p.go_trainingA = Obj("TrackA", null, false);
 			p.go_trainingB = Obj("TrackB", null, false);
