@@ -19,7 +19,7 @@ namespace Tests
 		internal static Play SavedAtTheGate(string building, params string[] more)
 		{
 			return FarmTests.Saved(new[] { "i_seconds=100", "s_character=Girl", "currentBuilding=" + building, "money=1000", "s_season=Summer", "s_weather=Sunny", "levels=1,1,1,1,1,1", "boxes=1,2,1",
-				"horse1=" + Away("Honey", "Stable", 0, "0", "") }.Concat(more).ToArray());
+				"horse1=" + Away("Honey", "Stable", 0, "500", "") }.Concat(more).ToArray());
 		}
 
 		[Fact]
@@ -33,11 +33,11 @@ namespace Tests
 			string[] honey = ((string[])play.Static("profile", "horsesProperties"))[1].Split(',');
 			Assert.Equal("Trottle01", honey[4]);
 			int place = int.Parse(honey[24].Split(';')[0]);
-			Assert.Equal(place <= 3 ? new[] { 300, 200, 100 }[place - 1] : 0, int.Parse(honey[5]));
 			play.Run(Play.Then(Play.ToMainMenu, "click Continue", "wait 8", "wait 300", "wait 20"));
 			honey = ((string[])play.Static("profile", "horsesProperties"))[1].Split(',');
 			Assert.Equal("Stable", honey[4]);
 			Assert.Equal(place.ToString(), honey[24].Split(';')[0]);
+			Assert.Equal(1000 + (place <= 3 ? new[] { 300, 200, 100 }[place - 1] : 0), play.Static("profile", "money"));
 		}
 
 		[Fact]

@@ -76,7 +76,7 @@ namespace Tests
 		public void APoorRunEndsWithItsResultAndTheHorseBackHomeWithTheCoinsMetOnTheTrack()
 		{
 			Play play = SavedInTheCorral(1, 1);
-			play.Run(Play.Then(InCorral, Play.Then(Start("TrainingA"), "wait 150", "click buttonOK", "wait 12")));
+			play.Run(Play.Then(InCorral, Play.Then(Start("TrainingA"), "wait 150", "click buttonOK", "wait 40")));
 			Assert.Contains("[label] 0 %", play.Output);
 			Assert.Contains("level: Corral_ios", play.Last);
 			string[] honey = Honey(play);
@@ -84,6 +84,7 @@ namespace Tests
 			Assert.Equal(new[] { "10", "10", "10", "10", "10" }, honey.Skip(15).Take(5));
 			Assert.InRange(int.Parse(honey[13]), 3800000, 4000000);
 			Assert.True((int)play.Static("profile", "money") > 1000);
+			Assert.Contains((string[])play.Field("profile", "s_itemInventory", "profile"), i => i.Split(',')[2] == "Metal03");
 		}
 
 		[Fact]

@@ -55,6 +55,16 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnIngredientTheMoneyNoLongerCoversAfterAPurchaseIsRefused()
+		{
+			Play play = SavedIn("Blacksmith", 200);
+			play.Run(Play.Then(Inside, "touch Anvil", "wait 1", "click Close", "wait 1", "click Metal08_icon_off", "wait 1", "click Metal06_icon_off", "wait 1", "click Metal09_icon_off", "wait 1"));
+			Assert.Contains("[label] You do not have enough gold.", play.Last);
+			Assert.Equal(200 - 90 - 70, play.Static("profile", "money"));
+			Assert.Equal(1, Pieces(play, "Metal09"));
+		}
+
+		[Fact]
 		public void AGoodRoundMakesThePotionThatGivesTheHorseItsBonusAndItHoldsAfterASave()
 		{
 			Play play = SavedIn("Granary", 1000);

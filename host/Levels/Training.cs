@@ -177,12 +177,12 @@ namespace Host
 			tick.transform.localPosition = new Vector3(0, 0, 12);
 			tick.AddComponent<animTick>().b_last = true;
 			go.AddComponent<block>().s_wrongAnim = "PullBad1,2,0.3";
-			if (kind == 1 || kind == 3)
+			if (kind == 1 || kind == 3 || kind == 4)
 			{
-				GameObject pickup = Obj(kind == 1 ? "Coins" : "Herb", go);
+				GameObject pickup = Obj(kind == 1 ? "Coins" : kind == 3 ? "Herb" : "Metal", go);
 				pickup.transform.localPosition = new Vector3(0, 0, 11);
 				collectible c = pickup.AddComponent<collectible>();
-				c.s_item = kind == 1 ? "Coins" : "Herb03_icon_off";
+				c.s_item = kind == 1 ? "Coins" : kind == 3 ? "Herb03_icon_off" : "Metal03_icon_off";
 				c.i_amount = 20;
 			}
 			return go;

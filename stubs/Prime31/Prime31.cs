@@ -73,7 +73,7 @@ namespace Prime31
 		static string Next(string extension)
 		{
 			string dir = Folder.Of("Facebook");
-			return Path.Combine(dir, "post" + (Directory.GetFiles(dir, "post*").Length + 1) + extension);
+			return Path.Combine(dir, "post" + (Directory.GetFiles(dir, "post*").Select(Path.GetFileNameWithoutExtension).Distinct().Count() + 1) + extension);
 		}
 
 		public void postMessageWithLinkAndLinkToImage(string message, string link, string linkName, string linkToImage, string caption, Action<string, object> completionHandler)
