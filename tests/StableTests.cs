@@ -65,7 +65,7 @@ namespace Tests
 			Play play = SavedInTheStable(5000, 1, Honey);
 			play.Run(Play.Then(InStable, "click toggleShop", "wait 1", "touch FeederItem", "wait 1", "click Feeder01_icon_off", "click Buy", "wait 2",
 				"touch SpongeItem", "click Sponge01_icon_off", "touch SpongeItem", "wait 1", "look Inside/InsideBuilding/Feeder/Feeder01",
-				"touch DrugItem", "click Drug01_icon_on", "touch FeederItem", "wait 1", "touch DrugItem", "click Drug01_icon_on", "touch FeederItem", "wait 1",
+				"touch DrugItem", "click Drug01_icon_off", "touch FeederItem", "wait 1", "touch DrugItem", "click Drug01_icon_off", "touch FeederItem", "wait 1",
 				"click toggleShop", "wait 1", "click Menu", "wait 2", "click Save Game", "wait 2", "click Empty", "wait 2"));
 			Assert.Equal(5000 - 150 - 100 - 50, play.Static("profile", "money"));
 			string items = Horses(play)[1].Split(',')[7];
@@ -74,7 +74,7 @@ namespace Tests
 			Assert.DoesNotContain("Feeder00", items);
 			Assert.Equal(1, items.Split(';').Count(i => i == "Drug01"));
 			Assert.Contains("Feeder01: active", play.After(21));
-			Assert.Contains("no control Drug01_icon_on", play.After(27));
+			Assert.Contains("no control Drug01_icon_off", play.After(27));
 			play.Run(Play.Then(Play.ToMainMenu, "click Continue", "wait 8"));
 			Assert.Equal(4700, play.Static("profile", "money"));
 			Assert.Equal(items, Horses(play)[1].Split(',')[7]);
