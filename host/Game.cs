@@ -125,11 +125,13 @@ namespace Host
 		}
 
 		/// <summary>Prints what a player sees and hears of a GameObject: whether it is there, its look, its animation, its sound, its particles and where it is.</summary>
-		static void Look(string name)
+		static void Look(string what)
 		{
-			GameObject go = Engine.Named(name);
-			if (go == null) { output.WriteLine("no object " + name); return; }
-			output.WriteLine(name + ": " + (go.activeInHierarchy ? "active" : "inactive"));
+			string name = what;
+			int n = Nth(ref name);
+			GameObject go = Engine.Named(name, n);
+			if (go == null) { output.WriteLine("no object " + what); return; }
+			output.WriteLine(what + ": " + (go.activeInHierarchy ? "active" : "inactive"));
 			Renderer r = go.renderer;
 			if (r != null)
 				foreach (Material m in r.materials.Length > 0 ? r.materials : new[] { r.material })
@@ -176,11 +178,18 @@ namespace Host
 			Frames(1);
 		}
 
+		/// <summary>The N of a command's closing " #N" (1 where it has none), taken off the text.</summary>
+		static int Nth(ref string rest)
+		{
+			int hash = rest.LastIndexOf(" #", StringComparison.Ordinal);
+			if (hash < 0 || !int.TryParse(rest.Substring(hash + 2), out int n)) return 1;
+			rest = rest.Substring(0, hash).Trim();
+			return n;
+		}
+
 		static void Click(string rest)
 		{
-			int n = 1;
-			int hash = rest.LastIndexOf(" #", StringComparison.Ordinal);
-			if (hash >= 0 && int.TryParse(rest.Substring(hash + 2), out int parsed)) { n = parsed; rest = rest.Substring(0, hash).Trim(); }
+			int n = Nth(ref rest);
 			GUIControl target = GUI.Controls.Where(c => c.Shows(rest)).Skip(n - 1).FirstOrDefault();
 			if (target == null) { output.WriteLine("no control " + rest + (n > 1 ? " #" + n : string.Empty)); return; }
 			Input.mousePosition = new Vector3(target.rect.center.x, Screen.height - target.rect.center.y, 0);

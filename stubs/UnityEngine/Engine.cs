@@ -356,11 +356,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>The first object of the scene with that name or path (root/child/...), an active one before one that is not, as a player may look for it;
-		/// "NAME #N" is the Nth active one of that name.</summary>
-		public static GameObject Named(string name)
+		/// with n the Nth active one of that name.</summary>
+		public static GameObject Named(string name, int n = 1)
 		{
-			int hash = name.LastIndexOf(" #", StringComparison.Ordinal), n = 1;
-			if (hash < 0 || !int.TryParse(name.Substring(hash + 2), out n)) n = 1; else name = name.Substring(0, hash);
 			string[] path = name.Split(new[] { '/' }, 2);
 			GameObject found = Objects.Where(g => g.name == path[0] && g.activeInHierarchy).Skip(n - 1).FirstOrDefault() ?? (n == 1 ? Objects.FirstOrDefault(g => g.name == path[0]) : null);
 			return found == null || path.Length == 1 ? found : found.transform.Find(path[1])?.gameObject;
