@@ -50,6 +50,9 @@ namespace Tests
 			play.Run(Play.Then(InOptions, "click Graphics", "wait 2", "slide 1 1", "slide 2 0.2", "click buttonCancel", "wait 2"));
 			Assert.Equal(6, play.Type("UnityEngine.QualitySettings").GetMethod("GetQualityLevel").Invoke(null, null));
 			Assert.Equal(0.5f, play.Static("profile", "f_brightness"));
+			play.Run(Play.Then(InOptions, "click Graphics", "wait 2", "slide 2 0.8", "click buttonOK", "wait 2", "click Graphics", "wait 2", "slide 2 0.3", "click buttonCancel", "wait 2"));
+			Assert.Equal(0.8f, play.Static("profile", "f_brightness"));
+			Assert.Equal(0.8f, play.Static("UnityEngine.RenderSettings", "ambientLight").GetType().GetField("r").GetValue(play.Static("UnityEngine.RenderSettings", "ambientLight")));
 		}
 
 		[Fact]
@@ -62,6 +65,9 @@ namespace Tests
 			Assert.Equal(0.4f, play.Field("UnityEngine.AudioSource", "volume", "StableAmbience"));
 			Assert.InRange((float)play.Field("UnityEngine.AudioSource", "volume", "Spring"), 0f, 0.3f);
 			Assert.Contains("[slider:hSlider] = 0.3\n", play.After(20));
+			play.Run(Play.Then(InOptions, "click Sound", "wait 2", "slide 2 0.4", "click buttonOK", "wait 2", "click Sound", "wait 2", "slide 2 0.7", "click buttonCancel", "wait 2"));
+			Assert.Equal(0.4f, play.Static("profile", "f_soundVolume"));
+			Assert.Equal(0.4f, play.Field("UnityEngine.AudioSource", "volume", "StableAmbience"));
 		}
 
 		[Fact]
@@ -94,11 +100,11 @@ namespace Tests
 		{
 			Play play = new Play();
 			play.Run(Play.Then(InOptions, "click Sound", "wait 2", "slide 1 0.3", "click buttonOK", "wait 2", "click Settings", "wait 2", "click toggleOff #2", "click buttonOK", "wait 2", "click Back", "wait 2"));
-			play.Run("wait 1");
+			play.Run(Play.ToMainMenu);
 			Assert.Equal(0.3f, play.Static("profile", "f_musicVolume"));
 			Assert.False((bool)play.Static("profile", "b_autoSave"));
 			play.Run(Play.Then(InOptions, "click Sound", "wait 2", "slide 1 0.9", "click buttonOK", "wait 2", "key escape", "wait 2"));
-			play.Run("wait 1");
+			play.Run(Play.ToMainMenu);
 			Assert.Equal(0.3f, play.Static("profile", "f_musicVolume"));
 		}
 	}

@@ -37,6 +37,10 @@ namespace Tests
 			Assert.Contains("image:ClockBody", play.After(13));
 			Assert.Contains("[label] Ginger\n[texture] OrangeBar 35x16\n[texture] CyanBar 176x16", play.After(15));
 			Assert.Contains("[toggle:toggleBuyColt] = off", play.Last);
+
+			play = SavedInTheStable(5000, 2, Honey, Storm);
+			play.Run(Play.Then(InStable, Play.Then(new[] { "click buttonNext", "wait 3" }, Enumerable.Repeat(new[] { "wait 0.5", "look PegasusWings(Clone)" }, 12).SelectMany(c => c).ToArray())));
+			Assert.Contains("  animation ", play.Output.Substring(play.Output.IndexOf("> look PegasusWings")));
 		}
 
 		[Fact]
@@ -119,6 +123,10 @@ namespace Tests
 			Assert.Contains("[label] There is no free box for a colt. Upgrade the well first.", play.Last);
 			Assert.Equal(2, play.Field("profile", "horseNumber", "profile"));
 			Assert.Equal(string.Empty, Horses(play)[1].Split(',')[25]);
+
+			play = SavedInTheStable(5000, 8, new[] { "Honey", "Storm", "Ginger", "Amber", "Blaze", "Cloud", "Dusty" }.Select(n => Honey.Replace("Honey", n)).ToArray());
+			play.Run(Play.Then(InStable, "click buttonBreeding", "wait 1", "click Next", "click Close", "wait 1"));
+			Assert.Contains("[button] Storm - I.\n[button] Ginger - I.\n[button] Amber - I.\n[button] Blaze - I.\n[button] Cloud - I.\n[button:buttonNull]", play.Last);
 		}
 
 		[Fact]

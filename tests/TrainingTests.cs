@@ -42,8 +42,9 @@ namespace Tests
 
 		static float Z(string look) { string[] at = look.Substring(look.IndexOf("  at ") + 5).Split('\n')[0].Split(' '); return float.Parse(at[2], System.Globalization.CultureInfo.InvariantCulture); }
 
-		/// <summary>A player on the obstacle track: watching the next arrow and the horse's run, pressing the arrow's key when the horse is at it.</summary>
-		static Func<string, string> Rider(string[] first)
+		/// <summary>A player on the obstacle track: watching the next arrow and the horse's run, pressing the arrow's key when the horse is at it
+		/// (or that far past it).</summary>
+		static Func<string, string> Rider(string[] first, float past = -0.8f)
 		{
 			Queue<string> plan = new Queue<string>(first);
 			string icon = null;
@@ -54,7 +55,7 @@ namespace Tests
 				string last = output.Substring(output.LastIndexOf("\n> ") + 1);
 				if (done) return null;
 				if (last.StartsWith("> look Icon")) { icon = last; return "look NowObject"; }
-				if (last.StartsWith("> look NowObject") && icon.Contains("Icon: active") && Z(last) >= Z(icon) - 0.8f)
+				if (last.StartsWith("> look NowObject") && icon.Contains("Icon: active") && Z(last) >= Z(icon) + past)
 					return "key " + icon.Substring(icon.IndexOf(" in ") + 4).Split('\n')[0].ToLowerInvariant();
 				if (last.Contains("[button:buttonOK]") && last.Contains(" %")) { done = true; foreach (string c in new[] { "wait 3", "click buttonOK", "wait 12" }) plan.Enqueue(c); return plan.Dequeue(); }
 				return last.StartsWith("> look NowObject") ? "wait 0.0333" : "look Icon";
@@ -70,6 +71,10 @@ namespace Tests
 			string[] honey = Honey(play);
 			Assert.Equal("Stable", honey[4]);
 			Assert.True(int.Parse(honey[15]) > 10 && int.Parse(honey[17]) > 10);
+			play = SavedInTheCorral(1, 1);
+			play.Run(Rider(Play.Then(InCorral, Start("TrainingA")), 1.85f));
+			Assert.Contains("[label] Late", play.Output);
+			Assert.Contains("level: Corral_ios", play.Output);
 		}
 
 		[Fact]

@@ -52,6 +52,10 @@ namespace Tests
 			play.Run(Play.Then(Inside, "touch Anvil", "wait 1", "click Close", "wait 1", "click Metal04_icon_off", "wait 1"));
 			Assert.Equal(1000 - 50, play.Static("profile", "money"));
 			Assert.Equal(0, Pieces(play, "Metal04"));
+
+			play = SavedIn("Granary", 1000, File.ReadAllLines(Path.Combine(new Play().DataPath, "items.txt")).Where(l => l.StartsWith("Herb,,Herb09,")).Select(l => "inventory=" + l).ToArray());
+			play.Run(Play.Then(Inside, "touch Mortar", "wait 1", "click Close", "wait 1", "click Herb09_icon_off", "wait 1", "click buttonEmpty #10", "wait 1"));
+			Assert.DoesNotContain("Herb", play.Last);
 		}
 
 		[Fact]

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// a mark on a training track: b_last marks where a block ends; the mark of the end block ends the run when the horse reaches it
+// a mark on a training track: b_last marks where a block ends; the last mark of the end block ends the run when the horse reaches it
 [System.Serializable]
 public class animTick : MonoBehaviour
 {
@@ -18,6 +18,6 @@ public class animTick : MonoBehaviour
 	{
 		if (b_passed || tr_pull.position.z < transform.position.z) return;
 		b_passed = true;
-		if (transform.parent.name.StartsWith("TrainingEnd")) SendMessageUpwards("EndTraining", SendMessageOptions.DontRequireReceiver);
+		if (b_last && transform.parent.name.StartsWith("TrainingEnd")) SendMessageUpwards("EndTraining", SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -401,8 +401,9 @@ public class block : MonoBehaviour
                 }
                 i--;
                 start = final;
-                final += lenght * offsetleft[i];
+                if (i >= 0) final += lenght * offsetleft[i];
             }
+            if (i < 0) i = offsetleft.Length - 1;
             tr_icon.SendMessage("PressKey", leftways[i]);
             SendMessageUpwards("BonusCount", leftways[i]);
             SendMessageUpwards("IncSuccessKey", 2 - i);
@@ -426,8 +427,9 @@ public class block : MonoBehaviour
                 }
                 i++;
                 start = final;
-                final += lenght * offsetleft[i];
+                if (i < offsetleft.Length) final += lenght * offsetleft[i];
             }
+            if (i == offsetleft.Length) i = offsetleft.Length - 1;
             tr_icon.SendMessage("PressKey", rightways[i]);
             SendMessageUpwards("BonusCount", rightways[i]);
             SendMessageUpwards("IncSuccessKey", i + 3);

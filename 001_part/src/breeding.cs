@@ -142,7 +142,7 @@ public class breeding : MonoBehaviour
         	{
         		ls = str.Split(","[0]);
         		
-        		if (ls[0] == "Horse" && li_horse != properties.boxIdx && properties.GetBreedingMood(li_horse))
+        		if (ls[0] == "Horse" && li_horse != properties.boxIdx && properties.GetBreedingMood(li_horse) && i_positionIdx < r_positions.Length)
         		{
         			s = ls[2] + " - " + s_romanNumbers[UnityScript.Lang.UnityBuiltins.parseInt(ls[11])];
         			if (GUI.Button (r_positions[i_positionIdx], s, "buttonName") && !profile.b_demo)

@@ -372,7 +372,7 @@ public class building : MonoBehaviour
 	public virtual void  SetAnswer (bool ab_answer){
 		if (ab_answer == true) {					
 			StartCoroutine(Upgrade());
-		} else b_clickEnabled = true;
+		} else b_clickEnabled = b_tooltipEnabled = true;
 	}
 	
 	public virtual void  SetGUI (object  ab_value){

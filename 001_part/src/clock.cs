@@ -158,11 +158,11 @@ public class clock : MonoBehaviour
 			
 			GUI.Label(new Rect(0,64,256,256),t_body,"labelNull");
 			
-			GUIUtility.RotateAroundPivot(360f/6f,new Vector2(128,156));
+			GUIUtility.RotateAroundPivot(360f/12f,new Vector2(128,156));
 			GUI.DrawTexture(new Rect(120,110,16,64),t_clockHandHour);	
 			GUI.matrix=tRotation;
 			
-			GUIUtility.RotateAroundPivot(150f,new Vector2(128,156));
+			GUIUtility.RotateAroundPivot(75f,new Vector2(128,156));
 			GUI.DrawTexture(new Rect(120,50,16,128),t_clockHandMinute);
 			GUI.matrix=tRotation;
 			

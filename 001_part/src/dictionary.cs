@@ -81,7 +81,7 @@ public class dictionary : MonoBehaviour
 			language=profile.language;
 			if(language=="english") str=Application.dataPath+"/qdtsDBunicode_EN.txt";
 			else if(language=="french") str=Application.dataPath+"/qdtsDBunicode_FR.txt";
-			else if(language=="espanol") str=Application.dataPath+"/qdtsDBunicode_ES.txt";
+			else if(language=="spanish") str=Application.dataPath+"/qdtsDBunicode_ES.txt";
 			else if(language=="german") str=Application.dataPath+"/qdtsDBunicode_DE.txt";
 			else if(language=="russian") str=Application.dataPath+"/qdtsDBunicode_RU.txt";
 			else if(language=="magyar") str=Application.dataPath+"/qdtsDBunicode_HU.txt";
@@ -92,7 +92,7 @@ public class dictionary : MonoBehaviour
 			
 			if(language=="english") str=Application.dataPath+"/qdtsDBunicode_EN.txt";
 			else if(language=="french") str=Application.dataPath+"/qdtsDBunicode_FR.txt";
-			else if(language=="espanol") str=Application.dataPath+"/qdtsDBunicode_ES.txt";
+			else if(language=="spanish") str=Application.dataPath+"/qdtsDBunicode_ES.txt";
 			else if(language=="german") str=Application.dataPath+"/qdtsDBunicode_DE.txt";
 			else if(language=="russian") str=Application.dataPath+"/qdtsDBunicode_RU.txt";
 			else if(language=="magyar") str=Application.dataPath+"/qdtsDBunicode_HU.txt";

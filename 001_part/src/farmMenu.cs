@@ -19,7 +19,7 @@ public class farmMenu : MonoBehaviour
     private int i_width;
     private int i_height;
     private bool b_fade;
-    private int f_alpha;
+    private float f_alpha;
     public Texture t_headerHiRes;
     public Texture t_headerIconHiRes;
     public Texture t_texture;
@@ -60,7 +60,7 @@ public class farmMenu : MonoBehaviour
         if(b_fade)
         {
             GUI.depth = -11;
-            f_alpha = (int)guiGlobal.Fade(1, 1.0f, f_alpha, 1);
+            f_alpha = guiGlobal.Fade(1, 1.0f, f_alpha, 1);
             GUI.color = new Color(Color.white.r, Color.white.g, Color.white.b, f_alpha);
             GUI.DrawTexture(new Rect(0, 0, i_width, i_height), t_texture);
             if(f_alpha >= 1)
@@ -229,7 +229,7 @@ public class farmMenu : MonoBehaviour
         {
             if(ab_value)
                 properties.SaveGame(properties.i_currentSaveIdx);
-            f_alpha = (int)f_temp;
+            f_alpha = f_temp;
             b_fade = true;
         }
     }

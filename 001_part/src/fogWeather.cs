@@ -33,10 +33,10 @@ public class fogWeather : MonoBehaviour
         if(s_fogWeathers.Contains(profile.s_weather) && !b_active)
         {
             RenderSettings.fogDensity += 0.002f * Time.deltaTime;
+            s_prevWeather = this.name;
             if(RenderSettings.fogDensity >= f_maxDensity)
             {
                 b_active = true;
-                s_prevWeather = this.name;
                 RenderSettings.fogDensity = f_maxDensity;
             }
         }
@@ -45,9 +45,9 @@ public class fogWeather : MonoBehaviour
         if(!s_fogWeathers.Contains(profile.s_weather) && s_prevWeather == this.name)
         {
             RenderSettings.fogDensity -= 0.002f * Time.deltaTime;
+            b_active = false;
             if(RenderSettings.fogDensity <= f_minDensity)
             {
-                b_active = false;
                 s_prevWeather = string.Empty;
                 RenderSettings.fogDensity = f_minDensity;
             }

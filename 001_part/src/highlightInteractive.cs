@@ -109,6 +109,10 @@ public class highlightInteractive : MonoBehaviour {
 			b_sepiaEnabled=false;
 	}
 	
+	public virtual void OnEnable () {
+		if (sc_sepia!=null) InvokeRepeating("CheckSepia",1,1);
+	}
+	
 	public virtual void OnDisable () {
 		b_highlighting=false;
 		CancelInvoke("DoHighlight");

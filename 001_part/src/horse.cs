@@ -159,49 +159,50 @@ public class horse : MonoBehaviour
 					animationEvent7.time = 0.5f;
 					animationEvent7.functionName = "IdleSound";
 					base.animation["Idle4"].clip.AddEvent(animationEvent7);
-					if (RuntimeServices.EqualityOperator(this.s_horseProperties[1], "Superhorse02"))
-					{
-						AnimationEvent animationEvent8 = new AnimationEvent();
-						animationEvent8.time = 0.1f;
-						animationEvent8.functionName = "PegazusWingAnimationCanter";
-						animationEvent8.stringParameter = "Canter1";
-						base.animation["Canter1"].clip.AddEvent(animationEvent8);
-						AnimationEvent animationEvent9 = new AnimationEvent();
-						animationEvent9.time = 0.1f;
-						animationEvent9.functionName = "PegazusWingAnimationJump";
-						animationEvent9.stringParameter = "Jump1";
-						base.animation["Jump1"].clip.AddEvent(animationEvent9);
-						base.animation["Jump2"].clip.AddEvent(animationEvent9);
-						base.animation["Jump3"].clip.AddEvent(animationEvent9);
-						AnimationEvent animationEvent10 = new AnimationEvent();
-						animationEvent10.time = 0.1f;
-						animationEvent10.functionName = "PegazusWingAnimationWalk";
-						animationEvent10.stringParameter = "Walk1";
-						base.animation["Walk1"].clip.AddEvent(animationEvent10);
-						base.animation["WalkFun1"].clip.AddEvent(animationEvent10);
-						base.animation["WalkFun2"].clip.AddEvent(animationEvent10);
-						AnimationEvent animationEvent11 = new AnimationEvent();
-						animationEvent11.time = 0.1f;
-						animationEvent11.functionName = "PegazusWingAnimationIdle";
-						animationEvent11.stringParameter = "Idle";
-						base.animation["Amble1"].clip.AddEvent(animationEvent11);
-						base.animation["AmbleBad1"].clip.AddEvent(animationEvent11);
-						base.animation["Gallop1"].clip.AddEvent(animationEvent11);
-						base.animation["Idle1"].clip.AddEvent(animationEvent11);
-						base.animation["Idle2"].clip.AddEvent(animationEvent11);
-						base.animation["Idle3"].clip.AddEvent(animationEvent11);
-						base.animation["Idle4"].clip.AddEvent(animationEvent11);
-						base.animation["IdleDrink1"].clip.AddEvent(animationEvent11);
-						base.animation["IdleEat1"].clip.AddEvent(animationEvent11);
-						base.animation["IdleSick1"].clip.AddEvent(animationEvent11);
-						base.animation["Kick1"].clip.AddEvent(animationEvent11);
-						base.animation["Pull1"].clip.AddEvent(animationEvent11);
-						base.animation["PullBad1"].clip.AddEvent(animationEvent11);
-						base.animation["PullBadIdle1"].clip.AddEvent(animationEvent11);
-						base.animation["PullUp1"].clip.AddEvent(animationEvent11);
-						base.animation["Trot1"].clip.AddEvent(animationEvent11);
-					}
 				}
+			}
+			if (!profile.b_wingAnimationsSetUp && RuntimeServices.EqualityOperator(this.s_horseProperties[0], "Horse") && RuntimeServices.EqualityOperator(this.s_horseProperties[1], "Superhorse02"))
+			{
+				profile.b_wingAnimationsSetUp = true;
+				AnimationEvent animationEvent8 = new AnimationEvent();
+				animationEvent8.time = 0.1f;
+				animationEvent8.functionName = "PegazusWingAnimationCanter";
+				animationEvent8.stringParameter = "Canter1";
+				base.animation["Canter1"].clip.AddEvent(animationEvent8);
+				AnimationEvent animationEvent9 = new AnimationEvent();
+				animationEvent9.time = 0.1f;
+				animationEvent9.functionName = "PegazusWingAnimationJump";
+				animationEvent9.stringParameter = "Jump1";
+				base.animation["Jump1"].clip.AddEvent(animationEvent9);
+				base.animation["Jump2"].clip.AddEvent(animationEvent9);
+				base.animation["Jump3"].clip.AddEvent(animationEvent9);
+				AnimationEvent animationEvent10 = new AnimationEvent();
+				animationEvent10.time = 0.1f;
+				animationEvent10.functionName = "PegazusWingAnimationWalk";
+				animationEvent10.stringParameter = "Walk1";
+				base.animation["Walk1"].clip.AddEvent(animationEvent10);
+				base.animation["WalkFun1"].clip.AddEvent(animationEvent10);
+				base.animation["WalkFun2"].clip.AddEvent(animationEvent10);
+				AnimationEvent animationEvent11 = new AnimationEvent();
+				animationEvent11.time = 0.1f;
+				animationEvent11.functionName = "PegazusWingAnimationIdle";
+				animationEvent11.stringParameter = "Idle";
+				base.animation["Amble1"].clip.AddEvent(animationEvent11);
+				base.animation["AmbleBad1"].clip.AddEvent(animationEvent11);
+				base.animation["Gallop1"].clip.AddEvent(animationEvent11);
+				base.animation["Idle1"].clip.AddEvent(animationEvent11);
+				base.animation["Idle2"].clip.AddEvent(animationEvent11);
+				base.animation["Idle3"].clip.AddEvent(animationEvent11);
+				base.animation["Idle4"].clip.AddEvent(animationEvent11);
+				base.animation["IdleDrink1"].clip.AddEvent(animationEvent11);
+				base.animation["IdleEat1"].clip.AddEvent(animationEvent11);
+				base.animation["IdleSick1"].clip.AddEvent(animationEvent11);
+				base.animation["Kick1"].clip.AddEvent(animationEvent11);
+				base.animation["Pull1"].clip.AddEvent(animationEvent11);
+				base.animation["PullBad1"].clip.AddEvent(animationEvent11);
+				base.animation["PullBadIdle1"].clip.AddEvent(animationEvent11);
+				base.animation["PullUp1"].clip.AddEvent(animationEvent11);
+				base.animation["Trot1"].clip.AddEvent(animationEvent11);
 			}
 		}
 		if (RuntimeServices.EqualityOperator(this.s_horseProperties[0], "Colt"))

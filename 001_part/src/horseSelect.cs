@@ -617,8 +617,9 @@ public class horseSelect : MonoBehaviour
 			Destroy(properties.g_horse);
 		}
 		if (ai_direction != 0) {
-			GetNextHorse(properties.boxIdx, ai_direction);
-			StartCoroutine_Auto(HorseIn());
+			if (GetNextHorse(properties.boxIdx, ai_direction) != 1) {
+				StartCoroutine_Auto(HorseIn());
+			}
 		} else {
 			b_enableMenu = true;
 		}

@@ -50,6 +50,7 @@ public class horseShoe : MonoBehaviour
 	{
 		if (b_ready)
 		{
+			b_pickUp = false;
 			SetParticle(true);
 			ShowShoes(true);
 		}

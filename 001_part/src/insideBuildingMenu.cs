@@ -169,7 +169,7 @@ public class insideBuildingMenu : UnityEngine.MonoBehaviour
 	
 		UnityEngine.GUI.Label(new UnityEngine.Rect( (float)((i_width <= 1024) ? (254) : (224)),(float)184,(float)120,(float)64),s_farm,"labelBuilding");
 		
-		UnityEngine.GUI.enabled = !b_onlyColt;
+		UnityEngine.GUI.enabled = b_enabled && !b_onlyColt;
 		
 		if(b_gate)
 		{

@@ -93,6 +93,7 @@ public class languageMenu : UnityEngine.MonoBehaviour
 
     public virtual void OnEnable()
     {
+        profile.LoadOptions();
         go_musicCenter.SetActive(true);
     }
 

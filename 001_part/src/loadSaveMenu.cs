@@ -154,7 +154,7 @@ public class loadSaveMenu : MonoBehaviour
 					if(i == 5) s_displayTime = "Auto"; //5 - автозагрузка
 					
 					if(!b_isLoad && i != 5 || b_isLoad && (i_sec != 0 || seconds != 0))
-					GUI.enabled = true; //активация кнопки в случае активации сохранения или "загрузки" не автозагрузка
+					GUI.enabled = b_buttonsEnabled; //активация кнопки в случае активации сохранения или "загрузки" не автозагрузка
 					else
 					GUI.enabled = false; //выключение кнопки
 					//автозагрузку нельзя перезаписать
@@ -215,7 +215,7 @@ public class loadSaveMenu : MonoBehaviour
 					if(j == 5) s_displayTime = "Auto";
 					
 					if(!b_isLoad && j != 5 || b_isLoad && (i_sec != 0 || seconds != 0))
-					GUI.enabled = true; //activate the button
+					GUI.enabled = b_buttonsEnabled; //activate the button
 					else
 					GUI.enabled = false; //deactivate the button
 					if (GUI.Button (new Rect(10, 225+(j * 65), 550 - 20, 80 - 10), s_displayTime, "buttonEmpty"))

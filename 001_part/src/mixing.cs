@@ -242,10 +242,6 @@ public class mixing : UnityEngine.MonoBehaviour
         {
             UnityEngine.GUIUtility.ScaleAroundPivot(new UnityEngine.Vector2(@global.f_screenScale, @global.f_screenScale), new UnityEngine.Vector2(0, 0));
         }
-        if (!profile.b_hiRes)
-        {
-            return;
-        }
         UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(i_width / 2 - 320, i_height / 2 - 320, 640, 610));
         UnityEngine.GUI.Box(new UnityEngine.Rect(0, 180, 640, 430), string.Empty, "boxGreenNoAlpha");
         UnityEngine.GUI.Label(new UnityEngine.Rect(255, 155, 340, 70), s_windowLabel, "labelUpgrade40YellowCenterFrame");
@@ -254,7 +250,10 @@ public class mixing : UnityEngine.MonoBehaviour
         {
             UnityEngine.Graphics.DrawTexture(new UnityEngine.Rect(450, 365, 128, 128), t_seal);
         }
-        UnityEngine.Graphics.DrawTexture(new UnityEngine.Rect(0, 0, 256, 256), t_character);
+        if (profile.b_hiRes)
+        {
+            UnityEngine.Graphics.DrawTexture(new UnityEngine.Rect(0, 0, 256, 256), t_character);
+        }
         UnityEngine.GUI.Label(new UnityEngine.Rect(77, 246, 400, 250), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(s_boo, "\n"), s_early), "\n"), s_late), "\n"), s_good), "\n"), s_perfect).ToString(), "labelUpgrade40Yellow");
         UnityEngine.GUI.Label(new UnityEngine.Rect(235, 246, 100, 250), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, i_boo), "\n"), i_early), "\n"), i_late), "\n"), i_good), "\n"), i_perfect).ToString(), "labelUpgrade40RedRight");
         UnityEngine.Graphics.DrawTexture(new UnityEngine.Rect(45, 505, 550, 2), t_horizontalBar);

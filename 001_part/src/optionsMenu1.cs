@@ -13,13 +13,14 @@ public class optionsMenu1 : MonoBehaviour
 
     private bool b_menuEnabled;
     private float f_brightnessSave;
+    private Color c_ambientLightSave;
     private int i_qualitySave;
     private int i_quality;
 
     private int i_width;
     private int i_height;
     
-    public void Start()
+    public void OnEnable()
     {
         this.i_width = Screen.width;
         this.i_height = Screen.height;
@@ -33,6 +34,7 @@ public class optionsMenu1 : MonoBehaviour
         i_qualitySave = QualitySettings.GetQualityLevel();
         i_quality = QualitySettings.GetQualityLevel();
         f_brightnessSave = profile.f_brightness;
+        c_ambientLightSave = RenderSettings.ambientLight;
     }
 
 
@@ -103,6 +105,7 @@ public class optionsMenu1 : MonoBehaviour
 
         QualitySettings.SetQualityLevel(i_qualitySave);
         profile.f_brightness = f_brightnessSave;
+        RenderSettings.ambientLight = c_ambientLightSave;
 
         ((Component) this).gameObject.SendMessage("QuitMenu");
     }

@@ -22,7 +22,7 @@ public class optionsMenu2 : MonoBehaviour
 	public Texture t_headerHiRes;
 	public Texture t_headerIconHiRes;
 	
-	public void Start() 
+	public void OnEnable() 
 	{
 		i_width = Screen.width; 
 		i_height = Screen.height;
@@ -104,6 +104,7 @@ public class optionsMenu2 : MonoBehaviour
 		yield return new WaitForSeconds(f_length);
 		profile.f_musicVolume = f_musicVolumeSave;
 		profile.f_soundVolume = f_soundVolumeSave;
+		SetFXVolume("SoundFX", profile.f_soundVolume);
 		gameObject.SendMessage("QuitMenu");
 	}
 	

@@ -13,20 +13,21 @@ public class profile : MonoBehaviour
 	public static bool b_isAndroid = false;
 	public static bool b_hiRes = true;
 
-	// options, kept by SaveOptions
-	public static string language = PlayerPrefs.GetString("language", "english");
-	public static float f_soundVolume = PlayerPrefs.GetFloat("f_soundVolume", 1f);
-	public static float f_musicVolume = PlayerPrefs.GetFloat("f_musicVolume", 1f);
-	public static bool b_tutorial = PlayerPrefs.GetInt("b_tutorial", 1) == 1;
-	public static bool b_autoSave = PlayerPrefs.GetInt("b_autoSave", 1) == 1;
-	public static bool b_facebookEnabled = PlayerPrefs.GetInt("b_facebookEnabled", 0) == 1;
-	public static float f_brightness = PlayerPrefs.GetFloat("f_brightness", 0.5f);
+	// options, kept by SaveOptions and read by LoadOptions
+	public static string language = "english";
+	public static float f_soundVolume = 1f;
+	public static float f_musicVolume = 1f;
+	public static bool b_tutorial = true;
+	public static bool b_autoSave = true;
+	public static bool b_facebookEnabled = false;
+	public static float f_brightness = 0.5f;
 
 	// state of the session
 	public static bool b_ready = true;
 	public static bool b_newGame = false;
 	public static bool b_gui = true;
 	public static bool b_horseAnimationsSetUp = false;
+	public static bool b_wingAnimationsSetUp = false;
 	public static string currentBuilding = string.Empty;
 	public static string s_tutorialText = string.Empty;
 	public static string currentTraining = string.Empty;
@@ -58,7 +59,7 @@ public class profile : MonoBehaviour
 	public UnityScript.Lang.Array s_goodMixtures = new UnityScript.Lang.Array();
 	public UnityScript.Lang.Array s_completedQuests = new UnityScript.Lang.Array();
 	public int i_crystals;
-	public int i_currentSaveIdx = PlayerPrefs.GetInt("i_currentSaveIdx");
+	public int i_currentSaveIdx;
 
 	public GameObject g_horse;
 	public GameObject go_item;
@@ -98,6 +99,7 @@ public class profile : MonoBehaviour
 	public void Awake()
 	{
 		DontDestroyOnLoad(this);
+		i_currentSaveIdx = PlayerPrefs.GetInt("i_currentSaveIdx");
 		guiGlobal.Init();
 		itemProperties = ta_itemDB.text.Replace("\r", string.Empty).Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 		s_herbCombination = ta_recipes.text.Replace("\r", string.Empty).Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
@@ -549,6 +551,18 @@ public class profile : MonoBehaviour
 			case "Gate": return gateLevel;
 		}
 		return 1;
+	}
+
+	// the preferences are read on the main thread, before the first screen uses them, as Unity allows no PlayerPrefs in an initializer
+	public static void LoadOptions()
+	{
+		language = PlayerPrefs.GetString("language", language);
+		f_soundVolume = PlayerPrefs.GetFloat("f_soundVolume", f_soundVolume);
+		f_musicVolume = PlayerPrefs.GetFloat("f_musicVolume", f_musicVolume);
+		b_tutorial = PlayerPrefs.GetInt("b_tutorial", b_tutorial ? 1 : 0) == 1;
+		b_autoSave = PlayerPrefs.GetInt("b_autoSave", b_autoSave ? 1 : 0) == 1;
+		b_facebookEnabled = PlayerPrefs.GetInt("b_facebookEnabled", b_facebookEnabled ? 1 : 0) == 1;
+		f_brightness = PlayerPrefs.GetFloat("f_brightness", f_brightness);
 	}
 
 	public void SaveOptions()

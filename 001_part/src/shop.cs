@@ -364,6 +364,10 @@ public class shop : MonoBehaviour
             {
                 v_iconOffset = new Vector2(v_position.x - 100, v_position.y - 200);
             }
+            else
+            {
+                return;
+            }
         }
         else
         {

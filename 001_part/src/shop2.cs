@@ -273,6 +273,7 @@ public class shop2 : MonoBehaviour
 					}
 					GUI.Label(new Rect(rect.x + 15, rect.y + 5, 32f, 32f), string.Empty + o_shownItems[i].i_piece, "labelYellow20CenterFrame");
 				}
+				GUI.enabled = true;
 			}
 			if (GUI.Button(new Rect(0f, 0f, Screen.width, Screen.height), text: string.Empty, style: "buttonEmpty") && go_manufacturer != null)
 			{

@@ -243,6 +243,14 @@ public class shop_ios : MonoBehaviour
 						v_iconOffset = new Vector2( i_width/2, i_height/2 + 400 );
 						i_maxIcon = 3;
 						break;
+					case "Anvil" :
+						v_iconPosition = IconPositions( 210, 135, 405, 5 );
+						i_maxIcon = 3;
+						break;
+					case "Mortar" :
+						v_iconPosition = IconPositions( 240, 155, 385, 5 );
+						i_maxIcon = 3;
+						break;
 				}
 				if( s_itemType != string.Empty )
 				{

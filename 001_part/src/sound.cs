@@ -78,7 +78,10 @@ public class sound : MonoBehaviour
 			f_counter -= 0.1f;
 			if (!(f_counter > 0))
 			{
-				audio.clip = ac_clips[UnityEngine.Random.Range(0, ac_clips.Length)];
+				if (ac_clips.Length > 0)
+				{
+					audio.clip = ac_clips[UnityEngine.Random.Range(0, ac_clips.Length)];
+				}
 				f_counter = UnityEngine.Random.Range(0.8f * f_frequency, 1.2f * f_frequency);
 				audio.Play();
 			}
