@@ -80,10 +80,10 @@ public class block : MonoBehaviour
         delta = default(Vector2);
         if (b_getKey)
         {
-            if (Input.GetKey("up")) InputUp();
-            if (Input.GetKey("down")) InputDown();
-            if (Input.GetKey("left")) InputLeft();
-            if (Input.GetKey("right")) InputRight();
+            if (Input.GetKeyDown("up")) InputUp();
+            if (Input.GetKeyDown("down")) InputDown();
+            if (Input.GetKeyDown("left")) InputLeft();
+            if (Input.GetKeyDown("right")) InputRight();
         }
         if (UnityEngine.Application.isEditor && b_getKey)
         {

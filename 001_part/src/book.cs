@@ -398,6 +398,7 @@ public class book : MonoBehaviour
 		{
 			b_okCancelClicked = true;
 			
+			i_bookFadeDirection = -1;
 			StartCoroutine(ShowBook(-1));
 			go_tutorial.SendMessage("InitAttention", dictionary.GetWord("M_Attention", profile.language, 2)+";"+dictionary.GetWord("M_NotEnoughMoney", profile.language, 3));
 			go_tutorial.SendMessage("ResetCaller");

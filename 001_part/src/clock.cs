@@ -58,7 +58,11 @@ public class clock : MonoBehaviour
 			}
 		}
 		
-		if((f_guiAlpha<=0)&&(i_guiFadeDirection==-1)) Destroy(gameObject);
+		if((f_guiAlpha<=0)&&(i_guiFadeDirection==-1))
+		{
+			if(b_tooltip) mouseCursor.SetTooltip(false,string.Empty);
+			Destroy(gameObject);
+		}
 	} // Update
 	
 	void OnGUI()

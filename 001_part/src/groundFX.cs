@@ -11,6 +11,7 @@ public class groundFX : MonoBehaviour {
 	}
 	
 	public virtual void OnTriggerEnter (Collider other) {
+		s_season=profile.s_season;
 		if (other.gameObject.audio!=null&&other.gameObject.audio.clip!=ac_audio)	other.gameObject.audio.clip=ac_audio;
 		other.gameObject.SendMessage("SetParticleSeason",s_season,SendMessageOptions.DontRequireReceiver);
 		other.gameObject.SendMessage("SetParticle",go_particle,SendMessageOptions.DontRequireReceiver);					

@@ -14,6 +14,7 @@ public class guiAnim : MonoBehaviour {
 	public virtual void Start () {		
 		f_counter=f_time;
 		t_currentFrame=t_frames[0];
+		i_frameIdx=1;
 	}
 	
 	public virtual void FixedUpdate () {
@@ -45,6 +46,7 @@ public class guiAnim : MonoBehaviour {
 			}else{
 				i_frameIdx=0;
 				t_currentFrame=t_frames[i_frameIdx];
+				i_frameIdx++;
 			}
 		}
 	}

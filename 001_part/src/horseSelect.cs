@@ -673,8 +673,8 @@ public class horseSelect : MonoBehaviour
 		var s_horse_var = new string[] { };
 		if (!profile.horsesProperties[properties.boxIdx].StartsWith("Empty") && profile.horsesProperties[properties.boxIdx] != string.Empty) {
 			s_horse_var = profile.horsesProperties[properties.boxIdx].Split(","[0]);
+			i_counter = (int) UnityBuiltins.parseInt(s_horse_var[6]);
 		}
-		i_counter = (int) UnityBuiltins.parseInt(s_horse_var[6]);
 		if (0 < i_counter) {
 			StartCoroutine_Auto(ShowCounter2((int) i_counter));
 		}

@@ -118,6 +118,7 @@ public class horseShoe : MonoBehaviour
 	{
 		if (b_ready)
 		{
+			b_pickUp = false;
 			SetParticle(true);
 			ShowShoes(true);
 			mouseCursor.SetCursor("DefaultCursor_icon");

@@ -94,6 +94,7 @@ public class medicine : UnityEngine.MonoBehaviour
     {
         if (b_ready)
         {
+            b_pickUp = false;
             SetParticle(true);
             mouseCursor.SetCursor("DefaultCursor_icon");
             properties.o_currentIcon.Clear();

@@ -281,6 +281,7 @@ public class mixing : UnityEngine.MonoBehaviour
         @global.b_panelOpen = true;
         @global.b_autoSaveEnabled = false;
         f_result = 0;
+        b_counterWait = true;
         b_successMixing = false;
         i_combinationLevel = ai_combinationLevel;
         f_speed = f_arrowSpeed[ai_combinationLevel - 1];

@@ -88,7 +88,7 @@ public class mixingArrow : MonoBehaviour {
 		{
 			Vector2 swipeVector = new Vector2();
 			
-			if(Input.GetKey(s_key))
+			if(Input.GetKeyDown(s_key))
 				CorrectInput();
 			
 			//Проверка нажатий в среде Unity

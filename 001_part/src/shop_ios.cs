@@ -405,6 +405,8 @@ public class shop_ios : MonoBehaviour
 		{
 		    if( b_manufacturerPosition )
 				v_iconOffset = new Vector2( v.x - 100, v.y - 200 );
+		    else
+				return;
 		}
 		else
 		    v_iconOffset = v;

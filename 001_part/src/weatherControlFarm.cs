@@ -106,6 +106,13 @@ public class weatherControlFarm : MonoBehaviour
         }
     }
 
+    // Check again when enabled after a stop (Start checks first).
+    public void OnEnable()
+    {
+        if(s_weather != null)
+            InvokeRepeating("WeatherCheck", 0.25f, 0.25f);
+    }
+
     // Throw in some cleanup.
     public void OnDisable()
     {

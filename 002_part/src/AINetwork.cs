@@ -279,7 +279,7 @@ public class AINetwork : Photon.MonoBehaviour
   {
     GameNetworkMgr.onRoomLeft -= onRoomLeft;
 
-    if (tr_followedObject.gameObject != null) Destroy(tr_followedObject.gameObject);
+    if (tr_followedObject != null) Destroy(tr_followedObject.gameObject);
   }
   #endregion
 }

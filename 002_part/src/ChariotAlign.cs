@@ -29,7 +29,7 @@ public class ChariotAlign : MonoBehaviour {
 			pos = tr.TransformPoint(0, 0, -f_chariotLength);
 			hit = Physics.Raycast(pos, Vector3.up*-1, f_chariotHeight);
 			euler = tr.localRotation.eulerAngles;
-			if (hit == false && euler.x > -30) {
+			if (hit == false && Mathf.DeltaAngle(0, euler.x) > -30) {
 				euler.x--;
 				tr.localRotation = Quaternion.Euler(euler);
 			} else {

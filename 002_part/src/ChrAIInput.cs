@@ -21,6 +21,7 @@ public class ChrAIInput : MonoBehaviour {
 
 		if (o_playerSetup.chrControl == null) {
 			Destroy(this);
+			return;
 		}
 
 		o_playerSetup.chrControl.enabled = false;

@@ -150,7 +150,7 @@ public class ChrController : MonoBehaviour {
 			if( currentSpeed <= currentMaxSpeed && accelerationMods >= 0.0f ) {
 				currentSpeed = Mathf.Clamp( currentSpeed + accel * ( accelerationCurve.Evaluate( SpeedPercent ) + accelerationMods ) * Time.deltaTime * Mathf.Sign( moveInput.z ),0.0f, currentMaxSpeed );
 			} else {
-				currentSpeed = Mathf.Clamp( currentSpeed - accel * ( deccelerationCurve.Evaluate( SpeedPercent ) +  Mathf.Abs( accelerationMods ) ) * Time.deltaTime * Mathf.Sign( moveInput.z ), currentMaxSpeed, maxSpeed);
+				currentSpeed = Mathf.Clamp( currentSpeed - accel * ( deccelerationCurve.Evaluate( SpeedPercent ) +  Mathf.Abs( accelerationMods ) ) * Time.deltaTime * Mathf.Sign( moveInput.z ), Mathf.Min( currentSpeed, currentMaxSpeed ), maxSpeed);
 			}
 		} else {
 			currentSpeed *= 0.98f;

@@ -40,6 +40,7 @@ public class ChrPlayerInput : MonoBehaviour {
 		o_playerSetup = GetComponent<PlayerSetup>();
 		if( o_playerSetup.chrControl == null ) {
 			Destroy( this );
+			return;
 		}
 		o_playerSetup.chrControl.enabled = false;
 		autoAccelerate = PlayerPrefs.GetInt( "AutoAccelerate" ) == 1;

@@ -58,5 +58,10 @@ public class HoofCollider : MonoBehaviour
 			Destroy(go_horseParticle);
 			go_horseParticle = null;
 		}
+		if(go_horseParticleSlowing != null)
+		{
+			Destroy(go_horseParticleSlowing);
+			go_horseParticleSlowing = null;
+		}
 	}
 }

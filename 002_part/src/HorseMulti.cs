@@ -6,6 +6,8 @@ public class HorseMulti : MonoBehaviour
 	private GameObject go_mesh;
 	private Transform t_neck;
 	private string s_superhorse;
+	// the clip that has the wing events: the horses share their clips, so the events go in once
+	private static AnimationClip ac_wingEvents;
 	
 	internal PlayerNetwork myPlayerNetwork = null;
 	internal AINetwork myAINetwork = null;
@@ -71,8 +73,9 @@ public class HorseMulti : MonoBehaviour
 		animation["Jump2"].wrapMode = WrapMode.Once;
 		animation["Jump3"].wrapMode = WrapMode.Once;
 		
-		if(s_superhorse == "Superhorse02")
+		if(s_superhorse == "Superhorse02" && animation["Canter1"].clip != ac_wingEvents)
 		{
+			ac_wingEvents = animation["Canter1"].clip;
 			AnimationEvent animationEvent = new AnimationEvent();
 			animationEvent.time = 0.1f;
 			animationEvent.functionName = "PegazusWingAnimationCanter";

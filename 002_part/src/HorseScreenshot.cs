@@ -116,6 +116,8 @@ public class HorseScreenshot : MonoBehaviour
 				
 				if(go_mainCam != null)
 					go_mainCam.SendMessage("SetSepia", false);
+				Destroy(screenShot);
+				Destroy(screenShotPreview);
 				screenShot = null;
 				screenShotPreview = null;
 			}
@@ -127,10 +129,12 @@ public class HorseScreenshot : MonoBehaviour
 	{
 		if(screenShot != null)
 		{
+			Destroy(screenShot);
 			screenShot = null;
 		}
 		if(screenShotPreview != null)
 		{
+			Destroy(screenShotPreview);
 			screenShotPreview = null;
 		}
 		

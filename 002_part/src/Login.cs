@@ -87,7 +87,7 @@ public class Login : MonoBehaviour {
 				if (MultiMenu.Instance.CurrNetMessageState != NetMessageState.Connecting) {
 					MultiMenu.Instance.SetNetMessage("Connecting...", NetMessageState.Connecting);
 				}
-			} else {
+			} else if (!connectFailed) {
 				if (MultiMenu.Instance.CurrNetMessageState != NetMessageState.NotConnected) {
 					MultiMenu.Instance.SetNetMessage("Not connected.", NetMessageState.NotConnected);
 				}
@@ -197,6 +197,9 @@ public class Login : MonoBehaviour {
 		// It should only be set to false in one place (here) or the game won't load.
 		while (PhotonNetwork.room == null)
 			yield return 0;      // Wait one frame             
+		// Photon calls both OnCreatedRoom and OnJoinedRoom for a room this player creates: the level loads once
+		if (!this.enabled)
+			yield break;
 
 		PhotonNetwork.isMessageQueueRunning = false;
 		Application.LoadLevel(Application.loadedLevelName);

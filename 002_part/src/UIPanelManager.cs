@@ -105,6 +105,8 @@ public class UIPanelManager : MonoBehaviour
         l_panels[ii].go_root.SendMessage("Dismiss");
       }
     }
+
+    i_activeID = -1;
   }
 
   public void DismissImmediate()
