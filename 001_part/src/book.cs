@@ -371,15 +371,15 @@ public class book : MonoBehaviour
 	//check for mixture in disk
 	public virtual bool GetRecipeStatus (string as_mixture)
 	{
-		bool lb_x = false;
+		bool lb_found = false;
 		
 		//iterate through good mixtures and obtain them
-		for (int i=0; i < properties.s_goodMixtures.length && !lb_x; i++)
+		for (int i=0; i < properties.s_goodMixtures.length && !lb_found; i++)
 		{
-			if (Equals(properties.s_goodMixtures[i], as_mixture)) lb_x = true;
+			if (Equals(properties.s_goodMixtures[i], as_mixture)) lb_found = true;
 		}
 		
-		return lb_x;
+		return lb_found;
 	}
 	
 	//buy mixture

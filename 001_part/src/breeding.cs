@@ -174,16 +174,16 @@ public class breeding : MonoBehaviour
     //check whether the current horse can no longer breed
     public virtual bool BreedingOver ()
     {
-    	bool lb_x = false;
+    	bool lb_over = false;
     	string[] ls = null;
     	
     	if ((!profile.horsesProperties[properties.boxIdx].StartsWith("Empty")) && (profile.horsesProperties[properties.boxIdx] != string.Empty))
     	{
     		ls = profile.horsesProperties[properties.boxIdx].Split(","[0]);
-    		lb_x = (ls[25] == "NoBreed");
+    		lb_over = (ls[25] == "NoBreed");
     	}
     	
-    	return lb_x;
+    	return lb_over;
     }
     
     public virtual void BreedHorses (int ai_horse1, int ai_horse2)
