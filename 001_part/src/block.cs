@@ -355,8 +355,8 @@ public class block : MonoBehaviour
         string[] leftways = new string[]{"Perfect", "Good", "Early"};
         string[] rightways = new string[]{"Perfect", "Good", "Late"};
         bool isOK = true;
-        float lenght;
-        lenght = default(float);
+        float f_length;
+        f_length = default(float);
         bool found = true;
         int i;
         i = default(int);
@@ -385,10 +385,10 @@ public class block : MonoBehaviour
         tr_end = tr_parent.Find("End");
         if (!(tr_icon.position.z < go_pull.transform.position.z))
         {
-            lenght = (tr_icon.position.z - tr_start.position.z) / 100;
+            f_length = (tr_icon.position.z - tr_start.position.z) / 100;
             i = offsetleft.Length - 1;
             start = tr_start.position.z;
-            final = tr_start.position.z + lenght * offsetleft[i];
+            final = tr_start.position.z + f_length * offsetleft[i];
             while (found && i >= 0)
             {
                 if (!(go_pull.transform.position.z < start))
@@ -401,7 +401,7 @@ public class block : MonoBehaviour
                 }
                 i--;
                 start = final;
-                if (i >= 0) final += lenght * offsetleft[i];
+                if (i >= 0) final += f_length * offsetleft[i];
             }
             if (i < 0) i = offsetleft.Length - 1;
             tr_icon.SendMessage("PressKey", leftways[i]);
@@ -411,10 +411,10 @@ public class block : MonoBehaviour
         }
         if (!(tr_icon.position.z >= go_pull.transform.position.z))
         {
-            lenght = (tr_end.position.z - tr_icon.position.z) / 100;
+            f_length = (tr_end.position.z - tr_icon.position.z) / 100;
             i = 0;
             start = tr_icon.position.z;
-            final = tr_icon.position.z + lenght * offsetleft[i];
+            final = tr_icon.position.z + f_length * offsetleft[i];
             while (found && i < offsetleft.Length)
             {
                 if (!(go_pull.transform.position.z < start))
@@ -427,7 +427,7 @@ public class block : MonoBehaviour
                 }
                 i++;
                 start = final;
-                if (i < offsetleft.Length) final += lenght * offsetleft[i];
+                if (i < offsetleft.Length) final += f_length * offsetleft[i];
             }
             if (i == offsetleft.Length) i = offsetleft.Length - 1;
             tr_icon.SendMessage("PressKey", rightways[i]);
