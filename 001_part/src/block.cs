@@ -25,9 +25,9 @@ public class block : MonoBehaviour
 
     private GameObject go_pull;
 
-    private UnityScript.Lang.Array s_tmp1 = new UnityScript.Lang.Array();
+    private UnityScript.Lang.Array s_wrongAnimList = new UnityScript.Lang.Array();
 
-    private string[] s_tmp2;
+    private string[] s_wrongAnims;
 
     private Transform tr_parent;
 
@@ -200,9 +200,9 @@ public class block : MonoBehaviour
         {
             b_disabled = true;
             BroadcastMessage("Disable");
-            s_tmp1.Add(s_wrongAnim);
-            s_tmp2 = (string[]) s_tmp1.ToBuiltin(typeof(string));
-            SendMessageUpwards("ApplyAnimation", s_tmp2, SendMessageOptions.DontRequireReceiver);
+            s_wrongAnimList.Add(s_wrongAnim);
+            s_wrongAnims = (string[]) s_wrongAnimList.ToBuiltin(typeof(string));
+            SendMessageUpwards("ApplyAnimation", s_wrongAnims, SendMessageOptions.DontRequireReceiver);
         }
     }
 
