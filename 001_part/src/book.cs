@@ -327,7 +327,7 @@ public class book : MonoBehaviour
 	public virtual void GetPage (int ai_page)
 	{
 		string[] ls = null;
-		string[] ls1 = null;
+		string[] ls_item = null;
 		
 		s_text = string.Empty;
 		s_text = (string)s_pages[ai_page-1];
@@ -336,11 +336,11 @@ public class book : MonoBehaviour
 		b_buy = GetRecipeStatus(s_text);
 		
 		ls = s_text.Split(","[0]);
-		ls1 = properties.GetItemProperties(ls[3]);
+		ls_item = properties.GetItemProperties(ls[3]);
 		
 		if (!b_buy)
 		{
-			i_recipePrice = (UnityScript.Lang.UnityBuiltins.parseInt(ls1[5]) * 3); //money reword * 3
+			i_recipePrice = (UnityScript.Lang.UnityBuiltins.parseInt(ls_item[5]) * 3); //money reword * 3
 			LoadComponentsIcon("Unknown");
 			
 			s_descriptionData = "?\n";
@@ -354,12 +354,12 @@ public class book : MonoBehaviour
 		{
 			LoadComponentsIcon(s_text);
 			
-			s_descriptionData = ls1[15] + "\n";
-			s_descriptionData += ls1[16] + "\n";
-			s_descriptionData += ls1[17] + "\n";
-			s_descriptionData += ls1[18] + "\n";
-			s_descriptionData += ls1[19] + "\n";
-			s_descriptionData += ls1[22] + "\n";
+			s_descriptionData = ls_item[15] + "\n";
+			s_descriptionData += ls_item[16] + "\n";
+			s_descriptionData += ls_item[17] + "\n";
+			s_descriptionData += ls_item[18] + "\n";
+			s_descriptionData += ls_item[19] + "\n";
+			s_descriptionData += ls_item[22] + "\n";
 		}
 		
 		if (profile.currentBuilding == "Granary") s_infoLabel = dictionary.GetWord("M_" + ls[3], profile.language, 3);
@@ -425,7 +425,7 @@ public class book : MonoBehaviour
 	
 	public virtual void SwitchBlur (bool ab_switch)
 	{
-		BlurEffect go = (BlurEffect)go_camera.GetComponent("BlurEffect");
-		go.enabled = ab_switch;
+		BlurEffect sc_blur = (BlurEffect)go_camera.GetComponent("BlurEffect");
+		sc_blur.enabled = ab_switch;
 	}
 }
