@@ -48,10 +48,10 @@ public class farm : MonoBehaviour
     void DrawBonus(string as_bonus)
     {
         GameObject go_locators = null;
-        ArrayList a_images = new ArrayList();
+        ArrayList a_locators = new ArrayList();
         GameObject go_temp = null;
-        int i_rng;
-        int i_rng2;
+        int i_locatorCount;
+        int i_locatorIdx;
 
         if(as_bonus == "Rainbow")
         {
@@ -59,14 +59,14 @@ public class farm : MonoBehaviour
             foreach(Transform child in go_locators.transform)
             {
                 if(child.name == "rainbow")
-                    a_images.Add(child);
+                    a_locators.Add(child);
             }
 
-            i_rng = a_images.Count;
-            i_rng2 = UnityEngine.Random.Range(0, i_rng);
+            i_locatorCount = a_locators.Count;
+            i_locatorIdx = UnityEngine.Random.Range(0, i_locatorCount);
             go_temp = (GameObject)Instantiate(go_rainbow);
             go_temp.name = "Rainbow";
-            go_temp.transform.parent = (Transform)a_images[i_rng2];
+            go_temp.transform.parent = (Transform)a_locators[i_locatorIdx];
             go_temp.transform.localPosition = new UnityEngine.Vector3(0,0,0);
             go_temp.transform.localRotation = UnityEngine.Quaternion.identity;
         }
@@ -77,14 +77,14 @@ public class farm : MonoBehaviour
             foreach(Transform child in go_locators.transform)
             {
                 if(child.gameObject.name == "clover")
-                    a_images.Add(child);
+                    a_locators.Add(child);
             }
 
-            i_rng = a_images.Count;
-            i_rng2 = UnityEngine.Random.Range(0, i_rng);
+            i_locatorCount = a_locators.Count;
+            i_locatorIdx = UnityEngine.Random.Range(0, i_locatorCount);
             go_temp = (GameObject)Instantiate(go_clover);
             go_temp.name = "Clover";
-            go_temp.transform.parent = (Transform)a_images[i_rng2];
+            go_temp.transform.parent = (Transform)a_locators[i_locatorIdx];
             go_temp.transform.localPosition = new UnityEngine.Vector3(0,0,0);
             go_temp.transform.localRotation = UnityEngine.Quaternion.identity;
         }
