@@ -209,7 +209,6 @@ public class farmMenu : MonoBehaviour
 
     void SetAnswer(bool ab_value)
     {
-        float f_temp = 1f;
         i_answerIdx++;
         if(i_answerIdx == 1)
         {
@@ -229,7 +228,7 @@ public class farmMenu : MonoBehaviour
         {
             if(ab_value)
                 properties.SaveGame(properties.i_currentSaveIdx);
-            f_alpha = f_temp;
+            f_alpha = 1f;
             b_fade = true;
         }
     }
