@@ -49,8 +49,7 @@ public class building : MonoBehaviour
 		properties = (profile)prof.GetComponent(typeof(profile));
 		go_tutorial = GameObject.Find("Tutorial");
 		s_tutorialText = "Empty";
-		string[] romanNumbers = { "0.", "I.", "II.", "III.", "IV.", "V." };
-		s_romanNumbers = romanNumbers;
+		s_romanNumbers = new string[] { "0.", "I.", "II.", "III.", "IV.", "V." };
 		buildingType = ((GameObject)transform.parent.gameObject).name.Substring(0, ((GameObject)transform.parent.gameObject).name.Length - 1);
 		s_enter = dictionary.GetWord("M_Enter", profile.language, 2);		
 		s_upgrade = dictionary.GetWord("M_Upgrade", profile.language, 2);
