@@ -50,11 +50,11 @@ public class building : MonoBehaviour
 		go_tutorial = GameObject.Find("Tutorial");
 		s_tutorialText = "Empty";
 		s_romanNumbers = new string[] { "0.", "I.", "II.", "III.", "IV.", "V." };
-		buildingType = ((GameObject)transform.parent.gameObject).name.Substring(0, ((GameObject)transform.parent.gameObject).name.Length - 1);
+		buildingType = transform.parent.gameObject.name.Substring(0, transform.parent.gameObject.name.Length - 1);
 		s_enter = dictionary.GetWord("M_Enter", profile.language, 2);		
 		s_upgrade = dictionary.GetWord("M_Upgrade", profile.language, 2);
 		s_label = dictionary.GetWord("M_" + buildingType, profile.language, 2);
-		buildingLevel = int.Parse(((GameObject)transform.parent.gameObject).name.Substring(((GameObject)transform.parent.gameObject).name.Length - 1, 1));
+		buildingLevel = int.Parse(transform.parent.gameObject.name.Substring(transform.parent.gameObject.name.Length - 1, 1));
 		s_tooltip = dictionary.GetWord("T_" + buildingType, profile.language, 2) + " - " + s_romanNumbers[buildingLevel];		
 		
 		switch(buildingType){
@@ -95,7 +95,7 @@ public class building : MonoBehaviour
 				break;			
 		}
 
-		((GameObject)transform.parent.gameObject).name = buildingType;
+		transform.parent.gameObject.name = buildingType;
 		foreach (Transform child in transform.parent) {
 			if (child.name.StartsWith("Select")) {
 				go_select = child.gameObject;
@@ -160,7 +160,7 @@ public class building : MonoBehaviour
 			if (profile.b_tutorial == true) mouseCursor.SetTooltip(false, string.Empty);
 			if (! (profile.b_tutorial)) ShowBuildingMenu (); else {
 				if (profile.s_tutorialText != s_tutorialText) {
-					((GameObject)transform.parent.parent.parent.gameObject).BroadcastMessage("SetGUI", false);
+					transform.parent.parent.parent.gameObject.BroadcastMessage("SetGUI", false);
 					s_tutorialText = dictionary.GetWord("M_" + buildingType, profile.language, 2) + ";";
 					s_tutorialText += dictionary.GetWord("M_" + buildingType + "Tutorial", profile.language, 3);
 					profile.s_tutorialText = s_tutorialText;
@@ -216,7 +216,7 @@ public class building : MonoBehaviour
 	public virtual void  ShowBuildingMenu (){
 		b_gui = !b_gui; 
 		if (b_gui == true) {
-			((GameObject)transform.parent.parent.parent.gameObject).BroadcastMessage("SetGUI", false);
+			transform.parent.parent.parent.gameObject.BroadcastMessage("SetGUI", false);
 			b_gui = true;	
 			if (buildingType == "InfoBuilding") {
 				b_gui = false;
@@ -359,8 +359,8 @@ public class building : MonoBehaviour
                 child.particleEmitter.emit = false;
             }
             
-			Destroy(((GameObject)transform.parent.gameObject));
-			go_building = (GameObject)Instantiate (Resources.Load ("Buildings/" + ((string)buildingType) + ((object)idx)));	
+			Destroy(transform.parent.gameObject);
+			go_building = (GameObject)Instantiate (Resources.Load ("Buildings/" + buildingType + idx));	
 			go_building.name = buildingType + idx ;
 			go_building.transform.parent = go_parent.transform;
 			go_building.transform.localPosition = new Vector3(0, 0, 0);
