@@ -59,7 +59,7 @@ public class anvil : MonoBehaviour
                 if (profile.b_tutorial && !b_shopActive)
                 {
                     go_tutorial.SendMessage("InitTutorial", s_tutorialText);
-                    go_tutorial.SendMessage("RegisterCaller", (object) gameObject);
+                    go_tutorial.SendMessage("RegisterCaller", gameObject);
                 }
                 else
                 {
@@ -143,7 +143,7 @@ public class anvil : MonoBehaviour
             go_horseShoe.SetActive(true);
             go_horseShoe.SendMessage("ShoeReady", s_itemName);
             go_tutorial.SendMessage("InitAttention", dictionary.GetWord("M_Attention", profile.language, 2) + ";" + dictionary.GetWord("M_Mixsuccess", profile.language, 3));
-            go_tutorial.SendMessage("RegisterCaller", (object) gameObject);
+            go_tutorial.SendMessage("RegisterCaller", gameObject);
             b_active = true;
             s_itemName = string.Empty;
         }
