@@ -48,7 +48,7 @@ public class buildingSeason : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator SeasonChange() {
-		string s_prevSeason = ((string)((string)s_season));
+		string s_prevSeason = ((string)s_season);
 		s_season = profile.s_season;
 		if (((profile.s_season) == "Winter") || ((s_prevSeason) == "Winter")) {
 			int i_rand = UnityEngine.Random.Range(0, 10);
