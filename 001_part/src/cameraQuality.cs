@@ -7,7 +7,7 @@ public class cameraQuality : MonoBehaviour {
 	public MonoBehaviour sc_sunShaft;
 	
 	public virtual void Start() {
-		if ((QualitySettings.GetQualityLevel()) == (UnityBuiltins.parseInt(0))) {
+		if ((QualitySettings.GetQualityLevel()) == 0) {
 			if ((sc_bloomEffect) != (null)) {
 				sc_bloomEffect.enabled = false;
 			}
