@@ -129,11 +129,9 @@ public class breeding : MonoBehaviour
 		int li_horse = 0;
 		int li_count = 0;
 		string[] ls = null;
-		Rect r;
 		string s;
 		
-		r = new Rect((Screen.width / 2) - 640, Screen.height - 330, 600, 330);
-		GUI.BeginGroup(r); //start parent group
+		GUI.BeginGroup(new Rect((Screen.width / 2) - 640, Screen.height - 330, 600, 330)); //start parent group
 
 			i_positionIdx = 0;
 			
