@@ -17,9 +17,9 @@ public class weather : MonoBehaviour
 
         if(profile.currentBuilding == "Farm" && go_particles.Count == 0)
         {
-            foreach(GameObject g_fx in go_particleFX)
+            foreach(GameObject go_fx in go_particleFX)
             {
-                go_contents = (GameObject)Instantiate(g_fx);
+                go_contents = (GameObject)Instantiate(go_fx);
                 go_contents.transform.parent = this.transform;
 
                 go_particles.Add(go_contents);
