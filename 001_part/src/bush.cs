@@ -47,22 +47,22 @@ public class bush : MonoBehaviour {
 	}
 	
 	public virtual void LoadTexture() {
-		string a_season = null;
-		Texture a_texture = null;
+		string s_season = null;
+		Texture t_texture = null;
 		switch (profile.s_season) {
 			case "Spring":
-				a_season = "Summer";
+				s_season = "Summer";
 				break;
 			default:
-				a_season = profile.s_season;
+				s_season = profile.s_season;
 				break;
 		}
-		a_texture = ((Texture)Resources.Load(("Bush/SmallTree_") + (a_season)));
+		t_texture = ((Texture)Resources.Load(("Bush/SmallTree_") + (s_season)));
 		if ((renderer.material.GetTexture("_MainTex")) == null) {
-			renderer.material.SetTexture("_MainTex", a_texture);
+			renderer.material.SetTexture("_MainTex", t_texture);
 		}
 		else {
-			renderer.material.SetTexture("_MainTex2", a_texture);
+			renderer.material.SetTexture("_MainTex2", t_texture);
 		}
 	}
 }
