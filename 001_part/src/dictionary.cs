@@ -52,23 +52,23 @@ public class dictionary : MonoBehaviour
 	
 	public static string GetWord(string as_label,string as_language,int ai_columnIdx)
 	{
-		string as_value=string.Empty;
+		string s_value=string.Empty;
 		string[] tempArray=new string[]{};
-		string as_word=string.Empty;
+		string s_word=string.Empty;
 		
-		as_word=as_label+" ERROR";
+		s_word=as_label+" ERROR";
 		
-		as_value=(string)h_data[as_label];
+		s_value=(string)h_data[as_label];
 		
-		if((!string.IsNullOrEmpty(as_value))&&(as_value!=string.Empty)) 
+		if((!string.IsNullOrEmpty(s_value))&&(s_value!=string.Empty)) 
 		{
-			tempArray=as_value.Split("@"[0]);
-			as_word=tempArray[ai_columnIdx-2];
+			tempArray=s_value.Split("@"[0]);
+			s_word=tempArray[ai_columnIdx-2];
 			// CHANGING THE \n SYMBOLS TO \n AND PUT IT INTO A GUI.LABEL ... IT DOES THE TRICK
-			as_word=as_word.Replace("\\n","\n");
+			s_word=s_word.Replace("\\n","\n");
 		}
 	
-		return as_word;
+		return s_word;
 	} // GetWord
 	
 	public static void Reload()
@@ -109,9 +109,9 @@ public class dictionary : MonoBehaviour
 	
 	public void GetWord2(string as_label)
 	{
-		string as_value;
+		string s_value;
 		
-		as_value=GetWord(as_label,"english",2);
-		go_caller.SendMessage("SendWord",as_value);
+		s_value=GetWord(as_label,"english",2);
+		go_caller.SendMessage("SendWord",s_value);
 	} // GetWord2
 } // CLASS
