@@ -23,8 +23,8 @@ public class fogWeather : MonoBehaviour
     {
         RenderSettings.fogDensity = f_minDensity;
 
-        foreach(string as_weather in s_foggyWeathers)
-            s_fogWeathers.Add(as_weather);
+        foreach(string s_weather in s_foggyWeathers)
+            s_fogWeathers.Add(s_weather);
     }
 
     void Update()
