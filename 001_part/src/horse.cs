@@ -290,21 +290,20 @@ public class horse : MonoBehaviour
 					","[0]
 				});
 				object coerce = this.s_horseProperties[9];
-				string a;
+				string s_illnessCounter;
 				if (!(coerce is string))
 				{
-					a = (string)RuntimeServices.Coerce(coerce, typeof(string));
+					s_illnessCounter = (string)RuntimeServices.Coerce(coerce, typeof(string));
 				}
 				else
 				{
-					a = (string)coerce;
+					s_illnessCounter = (string)coerce;
 				}
-				string nativeString = a;
-				if (!this.b_healing && !RuntimeServices.EqualityOperator(this.s_horseProperties[8], string.Empty) && UnityBuiltins.parseInt(nativeString) > 0)
+				if (!this.b_healing && !RuntimeServices.EqualityOperator(this.s_horseProperties[8], string.Empty) && UnityBuiltins.parseInt(s_illnessCounter) > 0)
 				{
 					this.HealingStart();
 				}
-				if (this.b_healing && RuntimeServices.EqualityOperator(this.s_horseProperties[8], string.Empty) && UnityBuiltins.parseInt(nativeString) == 0)
+				if (this.b_healing && RuntimeServices.EqualityOperator(this.s_horseProperties[8], string.Empty) && UnityBuiltins.parseInt(s_illnessCounter) == 0)
 				{
 					this.HealingEnd();
 				}
