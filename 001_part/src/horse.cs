@@ -843,21 +843,21 @@ public class horse : MonoBehaviour
 		result = null;
 		int i_rnd;
 		i_rnd = default(int);
-		int i_i;
-		i_i = default(int);
+		int i_anim;
+		i_anim = default(int);
 		i_rnd = UnityEngine.Random.Range(1, 101);
-		while (i_rnd > this.i_animChance[i_i])
+		while (i_rnd > this.i_animChance[i_anim])
 		{
-			i_rnd -= this.i_animChance[i_i];
-			i_i++;
+			i_rnd -= this.i_animChance[i_anim];
+			i_anim++;
 		}
 		if (RuntimeServices.EqualityOperator(this.s_horseProperties[0], "Colt") && !this.b_coltDown)
 		{
-			result = this.s_idles[i_i];
+			result = this.s_idles[i_anim];
 		}
 		if (RuntimeServices.EqualityOperator(this.s_horseProperties[0], "Colt") && this.b_coltDown)
 		{
-			result = this.s_groundIdles[i_i];
+			result = this.s_groundIdles[i_anim];
 		}
 		if (RuntimeServices.EqualityOperator(this.s_horseProperties[0], "Horse"))
 		{
@@ -865,21 +865,21 @@ public class horse : MonoBehaviour
 			{
 			case 0:
 				{
-					result = this.s_idles[i_i];
+					result = this.s_idles[i_anim];
 					while (result == this.s_animationOld)
 					{
 						if (!(result != "Idle1"))
 						{
 							break;
 						}
-						i_i = 0;
+						i_anim = 0;
 						i_rnd = UnityEngine.Random.Range(1, 101);
-						while (i_rnd > this.i_animChance[i_i])
+						while (i_rnd > this.i_animChance[i_anim])
 						{
-							i_rnd -= this.i_animChance[i_i];
-							i_i++;
+							i_rnd -= this.i_animChance[i_anim];
+							i_anim++;
 						}
-						result = this.s_idles[i_i];
+						result = this.s_idles[i_anim];
 					}
 					break;
 				}
