@@ -923,21 +923,21 @@ public class horse : MonoBehaviour
 
 	public void FollowMouse()
 	{
-		int fullRows;
-		fullRows = default(int);
-		int result;
-		result = default(int);
-		fullRows = (int)(Input.mousePosition.x / (Screen.width / 3));
-		result = fullRows + 1;
-		fullRows = (int)(Input.mousePosition.y / (Screen.height / 3));
-		result += (2 - fullRows) * 3;
-		if (result != this.i_headPoseIdx)
+		int i_screenThird;
+		i_screenThird = default(int);
+		int i_pose;
+		i_pose = default(int);
+		i_screenThird = (int)(Input.mousePosition.x / (Screen.width / 3));
+		i_pose = i_screenThird + 1;
+		i_screenThird = (int)(Input.mousePosition.y / (Screen.height / 3));
+		i_pose += (2 - i_screenThird) * 3;
+		if (i_pose != this.i_headPoseIdx)
 		{
-			this.i_headPoseIdx = result;
-			if (result > 0 && result < 10)
+			this.i_headPoseIdx = i_pose;
+			if (i_pose > 0 && i_pose < 10)
 			{
 				this.b_headPositioned = true;
-				base.animation.CrossFadeQueued(RuntimeServices.op_Addition("HeadPose", result), 0.8f, QueueMode.PlayNow);
+				base.animation.CrossFadeQueued(RuntimeServices.op_Addition("HeadPose", i_pose), 0.8f, QueueMode.PlayNow);
 			}
 		}
 	}
