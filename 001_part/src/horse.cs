@@ -728,19 +728,19 @@ public class horse : MonoBehaviour
 				}
 				profile.b_ready = false;
 				object obj = array[13];
-				string animChance9 = obj as string;
-				if (animChance9 == null)
+				string s_relax = obj as string;
+				if (s_relax == null)
 				{
-					animChance9 = (string)RuntimeServices.Coerce(obj, typeof(string));
+					s_relax = (string)RuntimeServices.Coerce(obj, typeof(string));
 				}
-				i_relax = int.Parse(animChance9) + this.properties.o_currentItem.relaxRegeneration;
+				i_relax = int.Parse(s_relax) + this.properties.o_currentItem.relaxRegeneration;
 				object obj2 = array[14];
-				string animChance = obj2 as string;
-				if (animChance == null)
+				string s_mood = obj2 as string;
+				if (s_mood == null)
 				{
-					animChance = (string)RuntimeServices.Coerce(obj2, typeof(string));
+					s_mood = (string)RuntimeServices.Coerce(obj2, typeof(string));
 				}
-				i_mood = int.Parse(animChance) + this.properties.o_currentItem.moodRegeneration;
+				i_mood = int.Parse(s_mood) + this.properties.o_currentItem.moodRegeneration;
 				f_amount *= 2f;
 				array[13] = i_relax + f_amount * 100000f > 10000000f ? "10000000" : RuntimeServices.op_Addition(string.Empty, UnityBuiltins.parseInt(i_relax + f_amount * 100000f));
 				array[14] = i_mood + f_amount * 100000f > 10000000f ? "10000000" : RuntimeServices.op_Addition(string.Empty, UnityBuiltins.parseInt(i_mood + f_amount * 100000f));
@@ -1085,14 +1085,14 @@ public class horse : MonoBehaviour
 	public void HealingEnd()
 	{
 		this.b_healing = false;
-		Transform hitboxChild;
+		Transform particleChild;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.go_healingParticle.transform);
 		while (enumerator.MoveNext())
 		{
 			object obj2 = enumerator.Current;
-			hitboxChild = (Transform)RuntimeServices.Coerce(obj2, typeof(Transform));
-			hitboxChild.particleEmitter.emit = false;
-			UnityRuntimeServices.Update(enumerator, hitboxChild);
+			particleChild = (Transform)RuntimeServices.Coerce(obj2, typeof(Transform));
+			particleChild.particleEmitter.emit = false;
+			UnityRuntimeServices.Update(enumerator, particleChild);
 		}
 		UnityEngine.Object.Destroy(this.go_healingParticle, 3f);
 	}
