@@ -459,9 +459,9 @@ public class horse : MonoBehaviour
 
 	public void SetHenna(string as_henna)
 	{
-		Texture s_texture = null;
-		s_texture = (Texture)Resources.Load(RuntimeServices.op_Addition("Horses/", as_henna));
-		go_mesh.renderer.materials[0].SetTexture("_HennaTex", s_texture);
+		Texture t_henna = null;
+		t_henna = (Texture)Resources.Load(RuntimeServices.op_Addition("Horses/", as_henna));
+		go_mesh.renderer.materials[0].SetTexture("_HennaTex", t_henna);
 	}
 
 	public void HorseTouch(string as_collider)
@@ -602,26 +602,26 @@ public class horse : MonoBehaviour
 
 	public void HorseIconTouch(string as_collider)
 	{
-		GameObject go_shopIos;
-		go_shopIos = null;
-		shop_ios s_shopHandler;
-		s_shopHandler = null;
-		shop2 s_shopHandler2;
-		s_shopHandler2 = null;
+		GameObject go_shop;
+		go_shop = null;
+		shop_ios sc_shop;
+		sc_shop = null;
+		shop2 sc_shop2;
+		sc_shop2 = null;
 		bool b_state;
 		b_state = false;
 		if (as_collider.EndsWith(this.properties.o_currentIcon.s_collider))
 		{
-			go_shopIos = GameObject.Find("Shop");
-			s_shopHandler = (shop_ios)go_shopIos.GetComponent(typeof(shop_ios));
-			s_shopHandler2 = (shop2)go_shopIos.GetComponent(typeof(shop2));
-			if (s_shopHandler != null)
+			go_shop = GameObject.Find("Shop");
+			sc_shop = (shop_ios)go_shop.GetComponent(typeof(shop_ios));
+			sc_shop2 = (shop2)go_shop.GetComponent(typeof(shop2));
+			if (sc_shop != null)
 			{
-				b_state = s_shopHandler.BuyItem(this.properties.o_currentIcon);
+				b_state = sc_shop.BuyItem(this.properties.o_currentIcon);
 			}
-			if (s_shopHandler2 != null)
+			if (sc_shop2 != null)
 			{
-				b_state = s_shopHandler2.BuyItem(this.properties.o_currentIcon);
+				b_state = sc_shop2.BuyItem(this.properties.o_currentIcon);
 			}
 			if (this.properties.go_item != null)
 			{
