@@ -507,29 +507,29 @@ public class horseSelect : MonoBehaviour
 		GameObject go_prefab = null;
 		string s_name = null;
 		string s_itemNumber = null;
-		Object asd = null;
+		Object o_prefab = null;
 		a_items = as_items.Split(";"[0]);
-		foreach (GameObject a in go_items) {
-			if (a != null) {
-				Destroy(a);
+		foreach (GameObject go_item in go_items) {
+			if (go_item != null) {
+				Destroy(go_item);
 			}
 		}
 		go_items.Clear();
-		foreach (string uaa in a_items) {
-			go_hook = GameObject.Find("/Inside/InsideBuilding/" + uaa.Substring(0, uaa.Length - 2));
+		foreach (string s_item in a_items) {
+			go_hook = GameObject.Find("/Inside/InsideBuilding/" + s_item.Substring(0, s_item.Length - 2));
 			if (go_hook != null) {
-				if (uaa.StartsWith("Name")) {
-					s_itemNumber = uaa.Substring(4, 2);
+				if (s_item.StartsWith("Name")) {
+					s_itemNumber = s_item.Substring(4, 2);
 					t_texture = (Texture) Resources.Load("Icons/Henna" + s_itemNumber + "_icon");
 					go_hook.renderer.material.SetTexture("_MainTex", t_texture);
 					s_currentHorse = profile.horsesProperties[properties.boxIdx].Split(","[0]);
 					((charSheet) go_hook.GetComponent(typeof(charSheet))).SetProperties(properties.GetHorsePropertiesWithItems(s_currentHorse));
 				} else {
-					s_name = properties.GetItemProperty(uaa, "prefab");
-					asd = Resources.Load("Items/" + s_name);
-					if (asd != null) {
-						go_prefab = (GameObject) Instantiate(((Object) asd));
-						go_prefab.name = uaa;
+					s_name = properties.GetItemProperty(s_item, "prefab");
+					o_prefab = Resources.Load("Items/" + s_name);
+					if (o_prefab != null) {
+						go_prefab = (GameObject) Instantiate(o_prefab);
+						go_prefab.name = s_item;
 						go_prefab.transform.parent = go_hook.transform;
 						go_prefab.transform.localPosition = new Vector3(0, 0, 0);
 						go_prefab.transform.localRotation = Quaternion.identity;
