@@ -170,21 +170,21 @@ public class horseSelect : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		string[] a = null;
-		Rect o = new Rect();
+		string[] s_horse = null;
+		Rect r_name = new Rect();
 		if (b_gui && profile.b_gui) {
 			if (global.b_screenScaleMod) {
 				GUIUtility.ScaleAroundPivot(new Vector2(global.f_screenScale, global.f_screenScale), new Vector2(0, 0));
 			}
 			GUI.depth = 20;
 			if (!profile.horsesProperties[properties.boxIdx].StartsWith("Empty") && profile.horsesProperties[properties.boxIdx] != string.Empty) {
-				a = profile.horsesProperties[properties.boxIdx].Split(","[0]);
+				s_horse = profile.horsesProperties[properties.boxIdx].Split(","[0]);
 			}
 			if (b_showHorseInfo) {
 				GUI.skin = null;
 				if (b_description) {
 					b_description = false;
-					s_description = GetHorseDescription((string[]) a);
+					s_description = GetHorseDescription(s_horse);
 				}
 				guiGlobal.InfoWindow2(new Rect(i_width / 2 - 190, i_height - 229, 380, 200), (string[]) s_description);
 			}
@@ -229,12 +229,12 @@ public class horseSelect : MonoBehaviour
 				}
 			}
 			if (!profile.horsesProperties[properties.boxIdx].StartsWith("Empty") && profile.horsesProperties[properties.boxIdx] != string.Empty) {
-				if (a[0] == "Horse" || a[0] == "Colt" && profile.currentBuilding == "Stable") {
-					i_relax = (int) UnityBuiltins.parseInt(a[13]);
-					i_mood = (int) UnityBuiltins.parseInt(a[14]);
-					o = new Rect(297, 30, 430, 40);
-					GUI.Label(o, (string) a[2], "labelHorseName");
-					if (o.Contains(Event.current.mousePosition)) {
+				if (s_horse[0] == "Horse" || s_horse[0] == "Colt" && profile.currentBuilding == "Stable") {
+					i_relax = UnityBuiltins.parseInt(s_horse[13]);
+					i_mood = UnityBuiltins.parseInt(s_horse[14]);
+					r_name = new Rect(297, 30, 430, 40);
+					GUI.Label(r_name, s_horse[2], "labelHorseName");
+					if (r_name.Contains(Event.current.mousePosition)) {
 						b_showHorseInfo = true;
 						if (b_firstHit) {
 							b_description = true;
@@ -244,13 +244,13 @@ public class horseSelect : MonoBehaviour
 						b_firstHit = true;
 						b_showHorseInfo = false;
 					}
-					if (o.Contains(Event.current.mousePosition) && !b_horseTooltip && profile.b_tutorial) {
+					if (r_name.Contains(Event.current.mousePosition) && !b_horseTooltip && profile.b_tutorial) {
 						if (!b_horseTooltip) {
 							mouseCursor.SetTooltip(true, s_horseTooltip);
 						}
 						b_horseTooltip = true;
 					}
-					if (!o.Contains(Event.current.mousePosition) && b_horseTooltip) {
+					if (!r_name.Contains(Event.current.mousePosition) && b_horseTooltip) {
 						b_horseTooltip = false;
 						if (profile.b_tutorial) {
 							mouseCursor.SetTooltip(false, string.Empty);
