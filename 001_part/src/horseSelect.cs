@@ -638,9 +638,7 @@ public class horseSelect : MonoBehaviour
 			go_clock.SendMessage("Hide", false);
 		}
 		if (!s_horseProperties[6].Equals("0")) {
-			var o = (string) s_horseProperties[6]; // TEMP VARIABLE
-			var s_temp = (string) o;
-			StartCoroutine_Auto(ShowCounter2((int) UnityBuiltins.parseInt(s_temp)));
+			StartCoroutine_Auto(ShowCounter2(UnityBuiltins.parseInt((string) s_horseProperties[6])));
 		}
 		go_shopOrStory.SendMessage("Refresh", (int) i_return);
 		f_distance = Vector3.Distance(go_horseRootStart.transform.position, go_horseRootCenter.transform.position);
