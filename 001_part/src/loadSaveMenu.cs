@@ -96,7 +96,7 @@ public class loadSaveMenu : MonoBehaviour
 	
 	public void WindowFunction (int windowID) 
 	{
-		int i_sec;
+		int i_hour;
 		int i_min;
 		int seconds;
 		string s_displayTime;
@@ -128,16 +128,16 @@ public class loadSaveMenu : MonoBehaviour
 						seconds = 0;
 					}
 					
-					i_sec = seconds / 3600;
-					seconds -= i_sec * 3600;
+					i_hour = seconds / 3600;
+					seconds -= i_hour * 3600;
 					i_min = seconds / 60;
 					
-					if(i_sec == 0 && seconds == 0)
+					if(i_hour == 0 && seconds == 0)
 					{
 						s_displayTime = dictionary.GetWord("M_Empty", profile.language, 2);
 					}else //набираем строку из двух значений - "чч:мм"
 					{
-						s_tempString = "0" + i_sec;
+						s_tempString = "0" + i_hour;
 						s_tempString = s_tempString.Substring(s_tempString.Length - 2, 2);
 						s_displayTime = s_tempString + ":";
 						s_tempString = "0" + i_min;
@@ -153,7 +153,7 @@ public class loadSaveMenu : MonoBehaviour
 					
 					if(i == 5) s_displayTime = "Auto"; //5 - автозагрузка
 					
-					if(!b_isLoad && i != 5 || b_isLoad && (i_sec != 0 || seconds != 0))
+					if(!b_isLoad && i != 5 || b_isLoad && (i_hour != 0 || seconds != 0))
 					GUI.enabled = b_buttonsEnabled; //активация кнопки в случае активации сохранения или "загрузки" не автозагрузка
 					else
 					GUI.enabled = false; //выключение кнопки
@@ -190,16 +190,16 @@ public class loadSaveMenu : MonoBehaviour
 						seconds = 0;
 					}
 					
-					i_sec = seconds / 3600;
-					seconds -= i_sec * 3600;
+					i_hour = seconds / 3600;
+					seconds -= i_hour * 3600;
 					i_min = seconds / 60;
 					
-					if(i_sec == 0 && seconds == 0)
+					if(i_hour == 0 && seconds == 0)
 					{
 						s_displayTime = dictionary.GetWord("M_Empty", profile.language, 2);
 					}else
 					{
-						s_tempString = "0" + i_sec;
+						s_tempString = "0" + i_hour;
 						s_tempString = s_tempString.Substring(s_tempString.Length - 2, 2);
 						s_displayTime = s_tempString + ":";
 						s_tempString = "0" + i_min;
@@ -214,7 +214,7 @@ public class loadSaveMenu : MonoBehaviour
 					
 					if(j == 5) s_displayTime = "Auto";
 					
-					if(!b_isLoad && j != 5 || b_isLoad && (i_sec != 0 || seconds != 0))
+					if(!b_isLoad && j != 5 || b_isLoad && (i_hour != 0 || seconds != 0))
 					GUI.enabled = b_buttonsEnabled; //activate the button
 					else
 					GUI.enabled = false; //deactivate the button
