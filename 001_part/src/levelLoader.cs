@@ -177,9 +177,9 @@ public class levelLoader : MonoBehaviour
 
     public virtual void LoadLevelName(string as_levelName)
     {
-        int num = default(int);
-        num = UnityEngine.Random.Range(1, 12);
-        s_loadingTip = dictionary.GetWord(RuntimeServices.op_Addition("LoadingTip_", num.ToString("00")), profile.language, 2);
+        int i_tip = default(int);
+        i_tip = UnityEngine.Random.Range(1, 12);
+        s_loadingTip = dictionary.GetWord(RuntimeServices.op_Addition("LoadingTip_", i_tip.ToString("00")), profile.language, 2);
         b_guiTexture = true;
         profile.b_ready = false;
         f_fade = f_fadeRate;
@@ -220,14 +220,14 @@ public class levelLoader : MonoBehaviour
 
     public virtual void TutorialClose()
     {
-        GameObject go_horse = default(GameObject);
+        GameObject go_horseSelect = default(GameObject);
         GameObject go_training = default(GameObject);
-        go_horse = GameObject.Find("HorseSelect");
+        go_horseSelect = GameObject.Find("HorseSelect");
         go_training = GameObject.Find("Training");
-        if (go_horse != null && profile.b_newGame)
+        if (go_horseSelect != null && profile.b_newGame)
         {
             profile.b_newGame = false;
-            go_horse.SendMessage("ShowCounter");
+            go_horseSelect.SendMessage("ShowCounter");
         }
         if (go_training != null)
         {
