@@ -80,8 +80,8 @@ public class itemCollider : MonoBehaviour
         int i_relax;
         profile.b_ready = false;
         strArray = (UnityScript.Lang.Array)profile.horsesProperties[ai_horseIdx].Split(","[0]);
-        var p = (string)strArray[13];
-        i_relax = UnityBuiltins.parseInt(p) + 1500000;
+        var s_relax = (string)strArray[13];
+        i_relax = UnityBuiltins.parseInt(s_relax) + 1500000;
         i_relax = i_relax <= 10000000 ? i_relax : 10000000;
         strArray[13] = RuntimeServices.op_Addition(string.Empty, i_relax);
         profile.horsesProperties[ai_horseIdx] = strArray.join(",");
