@@ -14,7 +14,6 @@ public class horseParticle : UnityEngine.MonoBehaviour
 
     public virtual void Emit(System.String as_season)
     {
-        System.String a;
         if (this.pe_snowEmitter == (UnityEngine.Object) null)
             this.Init();
         if (this.IsInvoking("StopEmit"))
@@ -22,10 +21,9 @@ public class horseParticle : UnityEngine.MonoBehaviour
             this.CancelInvoke("StopEmit");
             this.pe_currEmitter.emit = false;
         }
-        a = as_season;
-        if (a == "Winter")
+        if (as_season == "Winter")
             this.pe_currEmitter = this.pe_snowEmitter;
-        else if (a == "Inside")
+        else if (as_season == "Inside")
             this.pe_currEmitter = this.pe_insideEmitter;
         else
             this.pe_currEmitter = this.pe_sandEmitter;
