@@ -53,14 +53,13 @@ public class horseClick : UnityEngine.MonoBehaviour
         {
             if (this.go_hoofParticle == (UnityEngine.Object) null)
             {
-                horseClick horseClick = this;
                 object obj = ago_particle;
                 if (!(ago_particle is UnityEngine.Object))
                     obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(UnityEngine.Object));
                 object obj2 = UnityEngine.Object.Instantiate((UnityEngine.Object) obj, new UnityEngine.Vector3(this.tr_this.position.x, (float) 0, this.tr_this.position.z), UnityEngine.Quaternion.identity);
                 if (!(obj2 is UnityEngine.GameObject))
                     obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(UnityEngine.GameObject));
-                horseClick.go_hoofParticle = (UnityEngine.GameObject) obj2;
+                this.go_hoofParticle = (UnityEngine.GameObject) obj2;
                 this.tr_hoofParticle = this.go_hoofParticle.transform;
             }
             this.tr_hoofParticle.position = this.tr_this.position;
