@@ -35,7 +35,7 @@ public class mainMenu : MonoBehaviour
 	private int i_height;
 
 	private List<Cloud> o_clouds = new List<Cloud>();
-	private Cloud o_temp;
+	private Cloud o_cloud;
 	private int i_maxIdx;
 	
 	private GameObject go_levelLoader;
@@ -77,17 +77,17 @@ public class mainMenu : MonoBehaviour
 		//задаем параметры облакам и добавляем их в список
 		for(int i = 0; i <= i_maxIdx; i++)
 		{
-			o_temp = new Cloud();
+			o_cloud = new Cloud();
 			if(profile.b_hiRes)
 			{
-				o_temp.f_x = 256 * i; //начальная позиция по x
-				o_temp.t_cloud = t_cloudHiRes[Random.Range(0, 4)]; //случайная текстура облака
+				o_cloud.f_x = 256 * i; //начальная позиция по x
+				o_cloud.t_cloud = t_cloudHiRes[Random.Range(0, 4)]; //случайная текстура облака
 			}else
 			{
-				o_temp.t_cloud = t_cloudLowRes[Random.Range(0, 4)];
+				o_cloud.t_cloud = t_cloudLowRes[Random.Range(0, 4)];
 			}
 			
-			o_clouds.Add(o_temp); //добавляем в список
+			o_clouds.Add(o_cloud); //добавляем в список
 		}
 		
 		if(go_interstitialHandler != null) go_interstitialHandler.SendMessage("DisplayInterstitial"); //если есть обработчик - отправляем сообщение
