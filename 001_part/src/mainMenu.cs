@@ -39,7 +39,7 @@ public class mainMenu : MonoBehaviour
 	private int i_maxIdx;
 	
 	private GameObject go_levelLoader;
-	private int i_idx;
+	private int i_saveIdx;
 	
 	private bool b_currentSaveFileExists;
 	private string s_path;		
@@ -59,19 +59,19 @@ public class mainMenu : MonoBehaviour
 		
 		i_maxIdx = i_width / 256;
 		
-		i_idx = PlayerPrefs.GetInt("i_currentSaveIdx");
+		i_saveIdx = PlayerPrefs.GetInt("i_currentSaveIdx");
 		
-		if(profile.e_publisher == Publisher.None) b_currentSaveFileExists = File.Exists(Application.dataPath + "/save" + i_idx + ".dat"); //без издателя - файл в папке данных
-		if(profile.e_publisher == Publisher.Steam) b_currentSaveFileExists = SteamAPI.CloudExists("save" + i_idx + ".dat"); //Steam - проверяем облако
+		if(profile.e_publisher == Publisher.None) b_currentSaveFileExists = File.Exists(Application.dataPath + "/save" + i_saveIdx + ".dat"); //без издателя - файл в папке данных
+		if(profile.e_publisher == Publisher.Steam) b_currentSaveFileExists = SteamAPI.CloudExists("save" + i_saveIdx + ".dat"); //Steam - проверяем облако
 		if(profile.e_publisher == Publisher.Apple) //ищем файл в Library домашней папки
 		{
 			s_path = System.Environment.GetEnvironmentVariable ("HOME");
 			s_path += "/Library/Secret of the Magic Crystals";
-			b_currentSaveFileExists = File.Exists(s_path + "/save" + i_idx + ".dat");
+			b_currentSaveFileExists = File.Exists(s_path + "/save" + i_saveIdx + ".dat");
 		}
-		if(profile.e_publisher == Publisher.Google) b_currentSaveFileExists = PlayerPrefs.HasKey("save" + i_idx + ".dat"); //сохранение хранится в PlayerPrefs
-		if(profile.e_publisher == Publisher.iOS) b_currentSaveFileExists = File.Exists(Application.persistentDataPath + "/save" + i_idx + ".dat"); //ищем файл в persistentDataPath
-		if(profile.b_isAndroid) b_currentSaveFileExists = File.Exists(Application.persistentDataPath + "/save" + i_idx + ".dat");
+		if(profile.e_publisher == Publisher.Google) b_currentSaveFileExists = PlayerPrefs.HasKey("save" + i_saveIdx + ".dat"); //сохранение хранится в PlayerPrefs
+		if(profile.e_publisher == Publisher.iOS) b_currentSaveFileExists = File.Exists(Application.persistentDataPath + "/save" + i_saveIdx + ".dat"); //ищем файл в persistentDataPath
+		if(profile.b_isAndroid) b_currentSaveFileExists = File.Exists(Application.persistentDataPath + "/save" + i_saveIdx + ".dat");
 		
 		
 		//задаем параметры облакам и добавляем их в список
@@ -215,7 +215,7 @@ public class mainMenu : MonoBehaviour
 		float f_length;
 		f_length = profile.PlayAudioClip("Button", transform.position, profile.f_soundVolume);
 		yield return new WaitForSeconds(f_length);
-		properties.LoadGame(i_idx);
+		properties.LoadGame(i_saveIdx);
 	}
 	
 	public IEnumerator NewGameMenu()
