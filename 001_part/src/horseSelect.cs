@@ -76,7 +76,7 @@ public class horseSelect : MonoBehaviour
 		go_boxCollider = GameObject.Find("/Inside/InsideBuilding/Horse");
 		go_table = GameObject.Find("Table");
 		go_horseFade = GameObject.Find("HorseFade");
-		s_infoLabel = (string) dictionary.GetWord("M_Info", profile.language, 2);
+		s_infoLabel = dictionary.GetWord("M_Info", profile.language, 2);
 		if (profile.currentBuilding == "Stable") {
 			yield return new WaitForSeconds(0.5f);
 			if (profile.horsesProperties[properties.boxIdx].StartsWith("Empty")) {
@@ -98,7 +98,7 @@ public class horseSelect : MonoBehaviour
 		go_quest = GameObject.Find("Quest");
 		if (0 < profile.horsesProperties[properties.boxIdx].Length) {
 			var s_horse_var = profile.horsesProperties[properties.boxIdx].Split(","[0]);
-			b_ill = string.Empty != (string) s_horse_var[8];
+			b_ill = string.Empty != s_horse_var[8];
 		}
 		if (profile.currentBuilding == "Gate") {
 			go_derby.SetActive(false);
@@ -126,11 +126,11 @@ public class horseSelect : MonoBehaviour
 				properties.g_horse.SendMessage("RunIdles", true);
 			}
 		}
-		s_prevHorseTooltip = (string) dictionary.GetWord("T_Previous", profile.language, 2);
-		s_nextHorseTooltip = (string) dictionary.GetWord("T_Next", profile.language, 2);
-		s_moodTooltip = (string) dictionary.GetWord("T_Mood", profile.language, 2);
-		s_relaxTooltip = (string) dictionary.GetWord("T_Relax", profile.language, 2);
-		s_horseTooltip = (string) dictionary.GetWord("T_HorseInfo", profile.language, 2);
+		s_prevHorseTooltip = dictionary.GetWord("T_Previous", profile.language, 2);
+		s_nextHorseTooltip = dictionary.GetWord("T_Next", profile.language, 2);
+		s_moodTooltip = dictionary.GetWord("T_Mood", profile.language, 2);
+		s_relaxTooltip = dictionary.GetWord("T_Relax", profile.language, 2);
+		s_horseTooltip = dictionary.GetWord("T_HorseInfo", profile.language, 2);
 	}
 
 	public virtual void Update()
@@ -186,7 +186,7 @@ public class horseSelect : MonoBehaviour
 					b_description = false;
 					s_description = GetHorseDescription(s_horse);
 				}
-				guiGlobal.InfoWindow2(new Rect(i_width / 2 - 190, i_height - 229, 380, 200), (string[]) s_description);
+				guiGlobal.InfoWindow2(new Rect(i_width / 2 - 190, i_height - 229, 380, 200), s_description);
 			}
 			GUI.skin = skin;
 			GUI.BeginGroup(new Rect(i_width / 2 - 512, i_height - 128, 1024, 128));
@@ -272,7 +272,7 @@ public class horseSelect : MonoBehaviour
 						f_lerp -= Time.deltaTime * 2;
 						if (0 >= f_lerp) {
 							b_moodFlashOut = false;
-							i_moodOld = (int) i_mood;
+							i_moodOld = i_mood;
 							b_moodFlash = false;
 						}
 					}
@@ -324,18 +324,18 @@ public class horseSelect : MonoBehaviour
 		b_description = true;
 		b_newHorse = true;
 		Destroy(properties.g_horse);
-		i_type = (int) GetNextHorse(properties.boxIdx - 1, 1);
+		i_type = GetNextHorse(properties.boxIdx - 1, 1);
 		if (i_type == 1 && profile.currentBuilding != "Stable") {
 			b_enableMenu = false;
 		}
-		go_shopOrStory.SendMessage("Refresh", (int) i_type);
+		go_shopOrStory.SendMessage("Refresh", i_type);
 		b_showHorseInfo = false;
 		mouseCursor.SetCursor("DefaultCursor_icon");
 		properties.o_currentItem.Clear();
 		if (properties.go_item != null) {
 			properties.go_item.SendMessage("PutDownItem", SendMessageOptions.DontRequireReceiver);
 		}
-		return (int) i_type;
+		return i_type;
 	}
 
 	public virtual int GetNextHorse(int ai_fromIdx, int ai_direction) // Zwraca typ konia i ładuje go do sceny. Ustawia też index konia
@@ -353,7 +353,7 @@ public class horseSelect : MonoBehaviour
 		if ((bool) go_shopOrStory) {
 			go_shopOrStory.SendMessage("SetShopIcon", true, SendMessageOptions.DontRequireReceiver);
 		}
-		i_horse = (int) (ai_fromIdx + ai_direction);
+		i_horse = ai_fromIdx + ai_direction;
 		while (b_flag) {
 			if (i_horse == 13) {
 				i_horse = 1;
@@ -363,30 +363,30 @@ public class horseSelect : MonoBehaviour
 			}
 			if (0 < profile.horsesProperties[i_horse].Length) {
 				s_horse = profile.horsesProperties[i_horse].Split(","[0]);
-				b_ill = string.Empty != (string) s_horse[8];
+				b_ill = string.Empty != s_horse[8];
 				if (profile.currentBuilding == "Stable") {
 					if (s_horse[4] == "Stable") {
-						var s_horseType = (string) s_horse[0];
+						var s_horseType = s_horse[0];
 						if (s_horseType == "Horse") {
-							properties.boxIdx = (int) i_horse;
-							properties.g_horse = (GameObject) ShowHorse((int) properties.boxIdx);
+							properties.boxIdx = i_horse;
+							properties.g_horse = ShowHorse(properties.boxIdx);
 							ShowHorseItems();
 							i_type = 1;
 							b_flag = false;
 							go_shopOrStory.SendMessage("SetShop", false);
 						} else if (s_horseType == "Colt") {
-							properties.boxIdx = (int) i_horse;
-							properties.g_horse = (GameObject) ShowHorse((int) properties.boxIdx);
+							properties.boxIdx = i_horse;
+							properties.g_horse = ShowHorse(properties.boxIdx);
 							ShowHorseItems();
 							if (go_coltStone != null) {
 								go_coltStone.SetActive(true);
 							}
 							i_type = 3;
 							b_flag = false;
-							StartCoroutine_Auto(ShowCounter2((int) UnityBuiltins.parseInt(s_horse[6])));
+							StartCoroutine_Auto(ShowCounter2(UnityBuiltins.parseInt(s_horse[6])));
 							go_shopOrStory.SendMessage("SetShopIcon", false, SendMessageOptions.DontRequireReceiver);
 						} else if (s_horseType == "Empty") {
-							properties.boxIdx = (int) i_horse;
+							properties.boxIdx = i_horse;
 							Destroy(properties.g_horse);
 							properties.g_horse = null;
 							i_type = 0;
@@ -394,26 +394,26 @@ public class horseSelect : MonoBehaviour
 							go_shopOrStory.SendMessage("SetShop", false);
 						}
 					} else {
-						properties.boxIdx = (int) i_horse;
-						StartCoroutine_Auto(ShowCounter2((int) UnityBuiltins.parseInt(s_horse[6])));
+						properties.boxIdx = i_horse;
+						StartCoroutine_Auto(ShowCounter2(UnityBuiltins.parseInt(s_horse[6])));
 						Destroy(properties.g_horse);
 						properties.g_horse = null;
-						ShowItems((string) s_horse[7]);
+						ShowItems(s_horse[7]);
 						i_type = 2;
 						b_flag = false;
 					}
 				} else {
 					if (s_horse[0] != "Colt") {
 						if (s_horse[4] == "Stable") {
-							properties.boxIdx = (int) i_horse;
-							properties.g_horse = (GameObject) ShowHorse((int) properties.boxIdx);
+							properties.boxIdx = i_horse;
+							properties.g_horse = ShowHorse(properties.boxIdx);
 							StartCoroutine_Auto(HorseIn());
 							ShowHorseItems();
 							i_type = 1;
 							b_flag = false;
 						} else {
-							properties.boxIdx = (int) i_horse;
-							StartCoroutine_Auto(ShowCounter2((int) UnityBuiltins.parseInt(s_horse[6])));
+							properties.boxIdx = i_horse;
+							StartCoroutine_Auto(ShowCounter2(UnityBuiltins.parseInt(s_horse[6])));
 							Destroy(properties.g_horse);
 							properties.g_horse = null;
 							i_type = 2;
@@ -423,16 +423,16 @@ public class horseSelect : MonoBehaviour
 				}
 			}
 			if (go_table != null) {
-				go_table.SendMessage("Refresh", (int) properties.boxIdx);
+				go_table.SendMessage("Refresh", properties.boxIdx);
 			}
-			i_horse = (int) i_horse + ai_direction;
+			i_horse = i_horse + ai_direction;
 			++i_counter;
 			if (i_counter == 13) {
 				b_flag = false;
 				i_type = 2;
 			}
 		}
-		return (int) i_type;
+		return i_type;
 	}
 
 	public virtual string[] GetHorseDescription(string[] as_horse_var)
@@ -448,23 +448,23 @@ public class horseSelect : MonoBehaviour
 		var s_reflex = "0";
 		var s_intelligence = "0";
 		var s_strength = "0";
-		var s_level = (string) as_horse_var[11];
-		s_name = (string) dictionary.GetWord(as_horse_var[1], profile.language, 2);
-		s_horseInfo = (string) dictionary.GetWord("M_Level", profile.language, 2) + ": " + s_level;
+		var s_level = as_horse_var[11];
+		s_name = dictionary.GetWord(as_horse_var[1], profile.language, 2);
+		s_horseInfo = dictionary.GetWord("M_Level", profile.language, 2) + ": " + s_level;
 		s_currentHorse = properties.GetHorsePropertiesWithItems(as_horse_var);
-		s_strength = (string) as_horse_var[15];
-		s_firstInfo += (string) dictionary.GetWord("M_Strength", profile.language, 2) + ": " + s_currentHorse[15] + "/" + (int) (UnityBuiltins.parseInt(s_level) * 100) + "\n";
-		s_speed = (string) as_horse_var[16];
-		s_firstInfo += (string) dictionary.GetWord("M_Speed", profile.language, 2) + ": " + s_currentHorse[16] + "/" + (int) (UnityBuiltins.parseInt(s_level) * 100) + "\n";
-		s_stamina = (string) as_horse_var[17];
-		s_firstInfo += (string) dictionary.GetWord("M_Stamina", profile.language, 2) + ": " + s_currentHorse[17] + "/" + (int) (UnityBuiltins.parseInt(s_level) * 100) + "\n";
-		s_dexterity = (string) as_horse_var[18];
-		s_secondInfo += (string) dictionary.GetWord("M_Dexterity", profile.language, 2) + ": " + s_currentHorse[18] + "/" + (int) (UnityBuiltins.parseInt(s_level) * 100) + "\n";
-		s_reflex = (string) as_horse_var[19];
-		s_secondInfo += (string) dictionary.GetWord("M_Reflex", profile.language, 2) + ": " + s_currentHorse[19] + "/" + (int) (UnityBuiltins.parseInt(s_level) * 100) + "\n";
-		s_intelligence = (string) as_horse_var[22];
-		s_secondInfo += (string) dictionary.GetWord("M_Intelligence", profile.language, 2) + ": " + s_currentHorse[22] + "/100\n";
-		return (string[]) new string[]{s_horseInfo, s_name, s_firstInfo, s_secondInfo, s_level, s_strength, s_speed, s_stamina, s_dexterity, s_reflex, s_intelligence};
+		s_strength = as_horse_var[15];
+		s_firstInfo += dictionary.GetWord("M_Strength", profile.language, 2) + ": " + s_currentHorse[15] + "/" + (UnityBuiltins.parseInt(s_level) * 100) + "\n";
+		s_speed = as_horse_var[16];
+		s_firstInfo += dictionary.GetWord("M_Speed", profile.language, 2) + ": " + s_currentHorse[16] + "/" + (UnityBuiltins.parseInt(s_level) * 100) + "\n";
+		s_stamina = as_horse_var[17];
+		s_firstInfo += dictionary.GetWord("M_Stamina", profile.language, 2) + ": " + s_currentHorse[17] + "/" + (UnityBuiltins.parseInt(s_level) * 100) + "\n";
+		s_dexterity = as_horse_var[18];
+		s_secondInfo += dictionary.GetWord("M_Dexterity", profile.language, 2) + ": " + s_currentHorse[18] + "/" + (UnityBuiltins.parseInt(s_level) * 100) + "\n";
+		s_reflex = as_horse_var[19];
+		s_secondInfo += dictionary.GetWord("M_Reflex", profile.language, 2) + ": " + s_currentHorse[19] + "/" + (UnityBuiltins.parseInt(s_level) * 100) + "\n";
+		s_intelligence = as_horse_var[22];
+		s_secondInfo += dictionary.GetWord("M_Intelligence", profile.language, 2) + ": " + s_currentHorse[22] + "/100\n";
+		return new string[]{s_horseInfo, s_name, s_firstInfo, s_secondInfo, s_level, s_strength, s_speed, s_stamina, s_dexterity, s_reflex, s_intelligence};
 	}
 
 	public virtual GameObject ShowHorse(int ai_horseIdx) // Ładuje i zwraca prefab konia na podstawie profile.horsesProperties[]
@@ -480,8 +480,8 @@ public class horseSelect : MonoBehaviour
 			go_horse = (GameObject) Instantiate(Resources.Load("Horses/Superhorse_iOS"), go_horseRootStart.transform.position, go_horseRootStart.transform.rotation);
 		}
 		s_socks = s_currentHorse[7].Split(";"[0]);
-		s_socksColor = (string) s_socks[0];
-		go_horse.SendMessage("SetHorseMaterial", (string) (s_currentHorse[0] + "," + s_socksColor));
+		s_socksColor = s_socks[0];
+		go_horse.SendMessage("SetHorseMaterial", s_currentHorse[0] + "," + s_socksColor);
 		f_inLerp = 1;
 		return go_horse;
 	}
@@ -492,7 +492,7 @@ public class horseSelect : MonoBehaviour
 		if (profile.horsesProperties[properties.boxIdx] != string.Empty) {
 			s_currentHorse = profile.horsesProperties[properties.boxIdx].Split(","[0]);
 			if (s_currentHorse[0] != "Empty") {
-				ShowItems((string) s_currentHorse[7]);
+				ShowItems(s_currentHorse[7]);
 			}
 		}
 	}
@@ -579,9 +579,9 @@ public class horseSelect : MonoBehaviour
 			properties.o_currentItem.Clear();
 			properties.o_currentIcon.Clear();
 			Destroy(properties.g_horse);
-			i_return = (int) GetNextHorse(properties.boxIdx, ai_direction);
-			ShowEmptyBoxCollider((int) i_return);
-			go_shopOrStory.SendMessage("Refresh", (int) i_return);
+			i_return = GetNextHorse(properties.boxIdx, ai_direction);
+			ShowEmptyBoxCollider(i_return);
+			go_shopOrStory.SendMessage("Refresh", i_return);
 			yield return new WaitForSeconds(0.1f);
 			if (properties.g_horse != null) {
 				properties.g_horse.SendMessage("RunIdles", true);
@@ -607,13 +607,13 @@ public class horseSelect : MonoBehaviour
 			properties.g_horse.SendMessage("RunIdles", false);
 			f_outLerp = 1;
 			f_distance = Vector3.Distance(go_horseRootEnd.transform.position, go_horseRootCenter.transform.position);
-			b_ill = string.Empty != (string) s_horse_var[8];
+			b_ill = string.Empty != s_horse_var[8];
 			if (b_ill) {
 				f_time = f_distance / 1f;
 			} else {
 				f_time = f_distance / 1.6f;
 			}
-			yield return new WaitForSeconds((float) f_time);
+			yield return new WaitForSeconds(f_time);
 			Destroy(properties.g_horse);
 		}
 		if (ai_direction != 0) {
@@ -640,7 +640,7 @@ public class horseSelect : MonoBehaviour
 		if (!s_horseProperties[6].Equals("0")) {
 			StartCoroutine_Auto(ShowCounter2(UnityBuiltins.parseInt((string) s_horseProperties[6])));
 		}
-		go_shopOrStory.SendMessage("Refresh", (int) i_return);
+		go_shopOrStory.SendMessage("Refresh", i_return);
 		f_distance = Vector3.Distance(go_horseRootStart.transform.position, go_horseRootCenter.transform.position);
 		if (b_ill) {
 			f_time = f_distance / 1f;
@@ -649,19 +649,19 @@ public class horseSelect : MonoBehaviour
 		}
 		b_newHorse = true;
 		if (properties.g_horse != null) {
-			yield return new WaitForSeconds((float) f_time);
+			yield return new WaitForSeconds(f_time);
 		}
 		b_enableMenu = true;
 	}
 
 	public virtual IEnumerator ShowCounter2(int ai_counter)
 	{
-		if (!((bool) profile.b_newGame) && 1 < ai_counter) {
+		if (!profile.b_newGame && 1 < ai_counter) {
 			if (go_clock != null) {
 				yield return new WaitForSeconds(2);
 			}
 			go_clock = (GameObject) Instantiate(Resources.Load("GUI/Clock"));
-			go_clock.SendMessage("SetCounter", (int) ai_counter);
+			go_clock.SendMessage("SetCounter", ai_counter);
 		}
 	}
 
@@ -671,10 +671,10 @@ public class horseSelect : MonoBehaviour
 		var s_horse_var = new string[] { };
 		if (!profile.horsesProperties[properties.boxIdx].StartsWith("Empty") && profile.horsesProperties[properties.boxIdx] != string.Empty) {
 			s_horse_var = profile.horsesProperties[properties.boxIdx].Split(","[0]);
-			i_counter = (int) UnityBuiltins.parseInt(s_horse_var[6]);
+			i_counter = UnityBuiltins.parseInt(s_horse_var[6]);
 		}
 		if (0 < i_counter) {
-			StartCoroutine_Auto(ShowCounter2((int) i_counter));
+			StartCoroutine_Auto(ShowCounter2(i_counter));
 		}
 	}
 
