@@ -88,8 +88,7 @@ public class horseShoe : MonoBehaviour
 		gameObject.SetActive(false);
 		BoxCollider component = (BoxCollider)go_anvil.GetComponent(typeof(BoxCollider));
 		Vector3 center = component.center;
-		float num = 0f;
-		center.y = num;
+		center.y = 0f;
 		component.center = center;
 	}
 	
