@@ -33,7 +33,7 @@ public class intro : MonoBehaviour
             i_width = @global.i_modWidth;
             i_height = @global.i_modHeight;
         }
-        i_picWidth = (int)((float)Convert.ToSingle(i_height) / Convert.ToSingle(t_picture.height) * t_picture.width);
+        i_picWidth = (int)(Convert.ToSingle(i_height) / Convert.ToSingle(t_picture.height) * t_picture.width);
         i_picXoffset = (i_width - i_picWidth) / 2;
         if (b_autoStart)
             StartCoroutine_Auto(Show());
