@@ -290,21 +290,20 @@ public class horse : MonoBehaviour
 					","[0]
 				});
 				object coerce = this.s_horseProperties[9];
-				string a;
+				string s_illnessCounter;
 				if (!(coerce is string))
 				{
-					a = (string)RuntimeServices.Coerce(coerce, typeof(string));
+					s_illnessCounter = (string)RuntimeServices.Coerce(coerce, typeof(string));
 				}
 				else
 				{
-					a = (string)coerce;
+					s_illnessCounter = (string)coerce;
 				}
-				string nativeString = a;
-				if (!this.b_healing && !RuntimeServices.EqualityOperator(this.s_horseProperties[8], string.Empty) && UnityBuiltins.parseInt(nativeString) > 0)
+				if (!this.b_healing && !RuntimeServices.EqualityOperator(this.s_horseProperties[8], string.Empty) && UnityBuiltins.parseInt(s_illnessCounter) > 0)
 				{
 					this.HealingStart();
 				}
-				if (this.b_healing && RuntimeServices.EqualityOperator(this.s_horseProperties[8], string.Empty) && UnityBuiltins.parseInt(nativeString) == 0)
+				if (this.b_healing && RuntimeServices.EqualityOperator(this.s_horseProperties[8], string.Empty) && UnityBuiltins.parseInt(s_illnessCounter) == 0)
 				{
 					this.HealingEnd();
 				}
@@ -460,9 +459,9 @@ public class horse : MonoBehaviour
 
 	public void SetHenna(string as_henna)
 	{
-		Texture s_texture = null;
-		s_texture = (Texture)Resources.Load(RuntimeServices.op_Addition("Horses/", as_henna));
-		go_mesh.renderer.materials[0].SetTexture("_HennaTex", s_texture);
+		Texture t_henna = null;
+		t_henna = (Texture)Resources.Load(RuntimeServices.op_Addition("Horses/", as_henna));
+		go_mesh.renderer.materials[0].SetTexture("_HennaTex", t_henna);
 	}
 
 	public void HorseTouch(string as_collider)
@@ -603,26 +602,26 @@ public class horse : MonoBehaviour
 
 	public void HorseIconTouch(string as_collider)
 	{
-		GameObject go_shopIos;
-		go_shopIos = null;
-		shop_ios s_shopHandler;
-		s_shopHandler = null;
-		shop2 s_shopHandler2;
-		s_shopHandler2 = null;
+		GameObject go_shop;
+		go_shop = null;
+		shop_ios sc_shop;
+		sc_shop = null;
+		shop2 sc_shop2;
+		sc_shop2 = null;
 		bool b_state;
 		b_state = false;
 		if (as_collider.EndsWith(this.properties.o_currentIcon.s_collider))
 		{
-			go_shopIos = GameObject.Find("Shop");
-			s_shopHandler = (shop_ios)go_shopIos.GetComponent(typeof(shop_ios));
-			s_shopHandler2 = (shop2)go_shopIos.GetComponent(typeof(shop2));
-			if (s_shopHandler != null)
+			go_shop = GameObject.Find("Shop");
+			sc_shop = (shop_ios)go_shop.GetComponent(typeof(shop_ios));
+			sc_shop2 = (shop2)go_shop.GetComponent(typeof(shop2));
+			if (sc_shop != null)
 			{
-				b_state = s_shopHandler.BuyItem(this.properties.o_currentIcon);
+				b_state = sc_shop.BuyItem(this.properties.o_currentIcon);
 			}
-			if (s_shopHandler2 != null)
+			if (sc_shop2 != null)
 			{
-				b_state = s_shopHandler2.BuyItem(this.properties.o_currentIcon);
+				b_state = sc_shop2.BuyItem(this.properties.o_currentIcon);
 			}
 			if (this.properties.go_item != null)
 			{
@@ -729,19 +728,19 @@ public class horse : MonoBehaviour
 				}
 				profile.b_ready = false;
 				object obj = array[13];
-				string animChance9 = obj as string;
-				if (animChance9 == null)
+				string s_relax = obj as string;
+				if (s_relax == null)
 				{
-					animChance9 = (string)RuntimeServices.Coerce(obj, typeof(string));
+					s_relax = (string)RuntimeServices.Coerce(obj, typeof(string));
 				}
-				i_relax = int.Parse(animChance9) + this.properties.o_currentItem.relaxRegeneration;
+				i_relax = int.Parse(s_relax) + this.properties.o_currentItem.relaxRegeneration;
 				object obj2 = array[14];
-				string animChance = obj2 as string;
-				if (animChance == null)
+				string s_mood = obj2 as string;
+				if (s_mood == null)
 				{
-					animChance = (string)RuntimeServices.Coerce(obj2, typeof(string));
+					s_mood = (string)RuntimeServices.Coerce(obj2, typeof(string));
 				}
-				i_mood = int.Parse(animChance) + this.properties.o_currentItem.moodRegeneration;
+				i_mood = int.Parse(s_mood) + this.properties.o_currentItem.moodRegeneration;
 				f_amount *= 2f;
 				array[13] = i_relax + f_amount * 100000f > 10000000f ? "10000000" : RuntimeServices.op_Addition(string.Empty, UnityBuiltins.parseInt(i_relax + f_amount * 100000f));
 				array[14] = i_mood + f_amount * 100000f > 10000000f ? "10000000" : RuntimeServices.op_Addition(string.Empty, UnityBuiltins.parseInt(i_mood + f_amount * 100000f));
@@ -844,21 +843,21 @@ public class horse : MonoBehaviour
 		result = null;
 		int i_rnd;
 		i_rnd = default(int);
-		int i_i;
-		i_i = default(int);
+		int i_anim;
+		i_anim = default(int);
 		i_rnd = UnityEngine.Random.Range(1, 101);
-		while (i_rnd > this.i_animChance[i_i])
+		while (i_rnd > this.i_animChance[i_anim])
 		{
-			i_rnd -= this.i_animChance[i_i];
-			i_i++;
+			i_rnd -= this.i_animChance[i_anim];
+			i_anim++;
 		}
 		if (RuntimeServices.EqualityOperator(this.s_horseProperties[0], "Colt") && !this.b_coltDown)
 		{
-			result = this.s_idles[i_i];
+			result = this.s_idles[i_anim];
 		}
 		if (RuntimeServices.EqualityOperator(this.s_horseProperties[0], "Colt") && this.b_coltDown)
 		{
-			result = this.s_groundIdles[i_i];
+			result = this.s_groundIdles[i_anim];
 		}
 		if (RuntimeServices.EqualityOperator(this.s_horseProperties[0], "Horse"))
 		{
@@ -866,21 +865,21 @@ public class horse : MonoBehaviour
 			{
 			case 0:
 				{
-					result = this.s_idles[i_i];
+					result = this.s_idles[i_anim];
 					while (result == this.s_animationOld)
 					{
 						if (!(result != "Idle1"))
 						{
 							break;
 						}
-						i_i = 0;
+						i_anim = 0;
 						i_rnd = UnityEngine.Random.Range(1, 101);
-						while (i_rnd > this.i_animChance[i_i])
+						while (i_rnd > this.i_animChance[i_anim])
 						{
-							i_rnd -= this.i_animChance[i_i];
-							i_i++;
+							i_rnd -= this.i_animChance[i_anim];
+							i_anim++;
 						}
-						result = this.s_idles[i_i];
+						result = this.s_idles[i_anim];
 					}
 					break;
 				}
@@ -924,21 +923,21 @@ public class horse : MonoBehaviour
 
 	public void FollowMouse()
 	{
-		int fullRows;
-		fullRows = default(int);
-		int result;
-		result = default(int);
-		fullRows = (int)(Input.mousePosition.x / (Screen.width / 3));
-		result = fullRows + 1;
-		fullRows = (int)(Input.mousePosition.y / (Screen.height / 3));
-		result += (2 - fullRows) * 3;
-		if (result != this.i_headPoseIdx)
+		int i_screenThird;
+		i_screenThird = default(int);
+		int i_pose;
+		i_pose = default(int);
+		i_screenThird = (int)(Input.mousePosition.x / (Screen.width / 3));
+		i_pose = i_screenThird + 1;
+		i_screenThird = (int)(Input.mousePosition.y / (Screen.height / 3));
+		i_pose += (2 - i_screenThird) * 3;
+		if (i_pose != this.i_headPoseIdx)
 		{
-			this.i_headPoseIdx = result;
-			if (result > 0 && result < 10)
+			this.i_headPoseIdx = i_pose;
+			if (i_pose > 0 && i_pose < 10)
 			{
 				this.b_headPositioned = true;
-				base.animation.CrossFadeQueued(RuntimeServices.op_Addition("HeadPose", result), 0.8f, QueueMode.PlayNow);
+				base.animation.CrossFadeQueued(RuntimeServices.op_Addition("HeadPose", i_pose), 0.8f, QueueMode.PlayNow);
 			}
 		}
 	}
@@ -1086,14 +1085,14 @@ public class horse : MonoBehaviour
 	public void HealingEnd()
 	{
 		this.b_healing = false;
-		Transform hitboxChild;
+		Transform particleChild;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.go_healingParticle.transform);
 		while (enumerator.MoveNext())
 		{
 			object obj2 = enumerator.Current;
-			hitboxChild = (Transform)RuntimeServices.Coerce(obj2, typeof(Transform));
-			hitboxChild.particleEmitter.emit = false;
-			UnityRuntimeServices.Update(enumerator, hitboxChild);
+			particleChild = (Transform)RuntimeServices.Coerce(obj2, typeof(Transform));
+			particleChild.particleEmitter.emit = false;
+			UnityRuntimeServices.Update(enumerator, particleChild);
 		}
 		UnityEngine.Object.Destroy(this.go_healingParticle, 3f);
 	}
