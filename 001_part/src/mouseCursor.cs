@@ -56,7 +56,7 @@ public class mouseCursor : MonoBehaviour
 
     public void OnGUI()
     {
-        int i_width;
+        int i_tooltipWidth;
         Vector2 v_position;
 
         if(b_gui && profile.b_gui)
@@ -71,13 +71,13 @@ public class mouseCursor : MonoBehaviour
             {
                 if(b_tooltip)
                 {
-                    i_width = (int)((GUIStyle)GUI.skin.GetStyle("labelTooltip")).CalcSize(new GUIContent(s_tooltip)).x;
+                    i_tooltipWidth = (int)GUI.skin.GetStyle("labelTooltip").CalcSize(new GUIContent(s_tooltip)).x;
                     v_position = new Vector2(x + 43, y + 2);
-                    v_position.x = this.i_width <= v_position.x + i_width + 50 ? v_position.x - i_width - 50 : v_position.x;
+                    v_position.x = this.i_width <= v_position.x + i_tooltipWidth + 50 ? v_position.x - i_tooltipWidth - 50 : v_position.x;
                     v_position.y = this.i_height - v_position.y <= 55 ? this.i_height - 55 : v_position.y;
 
                     if(s_tooltip != string.Empty && s_cursorType == "DefaultCursor_icon")
-                        GUI.Label(new Rect(v_position.x, v_position.y, i_width + 20, 55), s_tooltip, "labelTooltip");
+                        GUI.Label(new Rect(v_position.x, v_position.y, i_tooltipWidth + 20, 55), s_tooltip, "labelTooltip");
                 }
 
                 if(t_currentIcon != null)
