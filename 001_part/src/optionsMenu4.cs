@@ -52,9 +52,7 @@ public class optionsMenu4 : MonoBehaviour {
 		b_english = b_french = b_espanol = b_german = b_hungarian = b_russian = false;
 		
 		// read current language
-		string language		=	profile.language;
-		
-		switch (language)
+		switch (profile.language)
 		{
 			case "english":
 				b_english		=	true;
@@ -260,7 +258,7 @@ public class optionsMenu4 : MonoBehaviour {
 	public virtual IEnumerator SelectLanguage(string as_language){
 		float	f_length					=	0;
 
-		GameObject dictionary				=	null;
+		GameObject go_dictionary				=	null;
 		f_length							=	profile.PlayAudioClip(
 												"Button",
 												this.transform.position,
@@ -270,8 +268,8 @@ public class optionsMenu4 : MonoBehaviour {
 
 		s_language							=	as_language;
 
-		dictionary					=	GameObject.Find("Dictionary");
-		dictionary.SendMessage("Init", as_language);
+		go_dictionary					=	GameObject.Find("Dictionary");
+		go_dictionary.SendMessage("Init", as_language);
 	}
 
 	public virtual IEnumerator ButtonOK(){
@@ -298,9 +296,9 @@ public class optionsMenu4 : MonoBehaviour {
 	public virtual IEnumerator ButtonCancel(){
 		float	f_length				=	0;
 
-		GameObject dictionary			=	null;
-		dictionary						=	GameObject.Find("Dictionary");
-		dictionary.SendMessage("Init", profile.language);
+		GameObject go_dictionary			=	null;
+		go_dictionary						=	GameObject.Find("Dictionary");
+		go_dictionary.SendMessage("Init", profile.language);
 		
 		f_length						=	profile.PlayAudioClip("Button",
 													this.transform.position,
