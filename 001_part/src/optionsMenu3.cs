@@ -14,7 +14,7 @@ public class optionsMenu3 : MonoBehaviour
 	private bool b_menuEnabled;
 	
 	private bool b_autoSaveSave;
-	private bool b_tutorial;
+	private bool b_tutorialSave;
 	
 	private bool b_autoSaveOn;
 	private bool b_autoSaveOff;
@@ -22,7 +22,7 @@ public class optionsMenu3 : MonoBehaviour
 	private bool b_tutorialOn;
 	private bool b_tutorialOff;
 	
-	private bool b_facebook;
+	private bool b_facebookSave;
 	private bool b_facebookOn;
 	private bool b_facebookOff;
 	
@@ -51,11 +51,11 @@ public class optionsMenu3 : MonoBehaviour
 		b_autoSaveOn = (profile.b_autoSave) ? true : false;
 		b_autoSaveOff = (profile.b_autoSave) ? false : true;	
 		
-		b_tutorial = profile.b_tutorial;
+		b_tutorialSave = profile.b_tutorial;
 		b_tutorialOn = (profile.b_tutorial) ? true : false;
 		b_tutorialOff = (profile.b_tutorial) ? false : true;	
 	
-		b_facebook = profile.b_facebookEnabled;
+		b_facebookSave = profile.b_facebookEnabled;
 		b_facebookOn = (profile.b_facebookEnabled) ? true : false;
 		b_facebookOff = (profile.b_facebookEnabled) ? false : true;	
 		
@@ -158,8 +158,8 @@ public class optionsMenu3 : MonoBehaviour
 		f_length = profile.PlayAudioClip("Button", transform.position, profile.f_soundVolume);
 		yield return new WaitForSeconds(f_length);
 		profile.b_autoSave = b_autoSaveSave;	
-		profile.b_tutorial = b_tutorial;	
-		profile.b_facebookEnabled = b_facebook;	
+		profile.b_tutorial = b_tutorialSave;	
+		profile.b_facebookEnabled = b_facebookSave;	
 		gameObject.SendMessage("QuitMenu");
 	}
 	
