@@ -10,7 +10,7 @@ public class prefab : MonoBehaviour {
 	public GameObject[]		go_prefabs	=	new GameObject[1];
 	
 	public bool				b_show						=	false;
-	private bool			b_sown						=	false;
+	private bool			b_shown						=	false;
 	
 	public bool				b_showOnPlay				=	true;
 	
@@ -24,13 +24,13 @@ public class prefab : MonoBehaviour {
 	}
 	
 	public virtual void OnDrawGizmos(){
-		if (b_show && !b_sown) {
-			b_sown	=	true;
+		if (b_show && !b_shown) {
+			b_shown	=	true;
 			ShowPrefab();
 		}
 		
-		if (!b_show && b_sown) {
-			b_sown	=	false;
+		if (!b_show && b_shown) {
+			b_shown	=	false;
 			HidePrefab();
 		}
 	}
