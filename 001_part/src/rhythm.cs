@@ -79,7 +79,7 @@ public class rhythm
 
 	private string s_currentAnim;
 
-	private string s_snimSave;
+	private string s_animSave;
 
 	private List<GameObject> o_combo = new List<GameObject>();
 
@@ -114,11 +114,11 @@ public class rhythm
 		this.i_currentLevel = this.i_level;
 		this.s_currentComboId = "Start";
 		if (profile.currentTraining.StartsWith("TrainingC")) {
-			this.s_snimSave = this.s_currentAnim = this.s_baseAnimsC[this.i_level - 1];
+			this.s_animSave = this.s_currentAnim = this.s_baseAnimsC[this.i_level - 1];
 			this.s_type = "C";
 		}
 		if (profile.currentTraining.StartsWith("TrainingD")) {
-			this.s_snimSave = this.s_currentAnim = this.s_baseAnimsD[this.i_level - 1];
+			this.s_animSave = this.s_currentAnim = this.s_baseAnimsD[this.i_level - 1];
 			this.s_type = "D";
 		}
 		this.s_comboAnim = this.GetComboAnim(this.s_type);
@@ -129,7 +129,7 @@ public class rhythm
 	
 	public virtual void Update () {
 		this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z - (this.f_buttonSpeed[this.i_currentLevel - 1] * Time.deltaTime));
-		if (this.s_snimSave != this.s_currentAnim) {
+		if (this.s_animSave != this.s_currentAnim) {
 			this.SetAnim(this.s_currentAnim);
 		}
 	}
@@ -358,7 +358,7 @@ public class rhythm
 	
 	public virtual void SetAnim (string as_anim) {
 		string[] anim = null;
-		this.s_snimSave = as_anim;
+		this.s_animSave = as_anim;
 		anim = as_anim.Split(","[0]);
 		this.properties.g_horse.animation.CrossFade(anim[0], this.ConvertFloat(anim[2]));
 		pull.f_speed = this.ConvertFloat(anim[1]);
