@@ -107,7 +107,7 @@ public class rhythm
 
 	public virtual void Start () {
 		this.prof = GameObject.Find("profile");
-		this.properties = ((profile)this.prof.GetComponent<profile>());
+		this.properties = this.prof.GetComponent<profile>();
 		this.go_showInfo = GameObject.Find("ShowInfo");
 		this.s_training = this.properties.GetItemProperties(profile.currentTraining);
 		this.i_level = UnityBuiltins.parseInt(this.s_training[11]);
@@ -136,24 +136,24 @@ public class rhythm
 	
 	public virtual void AddCombo (int ai_comboIdx) {
 		List<GameObject> list = new List<GameObject>();
-		GameObject go = ((GameObject)null);
-		int m = default(int);
-		int b = default(int);
-		int t = default(int);
-		int lr = default(int);
-		GameObject go_end = ((GameObject)null);
+		GameObject go = null;
+		int i_buttonsLeft = default(int);
+		int i_gaps = default(int);
+		int i_button = default(int);
+		int i_lastButton = default(int);
+		GameObject go_end = null;
 		int i = default(int);
 		int j = default(int);
 		this.i_comboCounter--;
-		lr = t = -1;
+		i_lastButton = i_button = -1;
 		this.go_training.SendMessage("IncComboNumber");
-		m = this.i_comboButtonsNumber[this.i_currentLevel - 1];
-		while (m > 0) {
-			while (lr == t) {
-				t = UnityEngine.Random.Range(0, 4);
+		i_buttonsLeft = this.i_comboButtonsNumber[this.i_currentLevel - 1];
+		while (i_buttonsLeft > 0) {
+			while (i_lastButton == i_button) {
+				i_button = UnityEngine.Random.Range(0, 4);
 			}
-			lr = t;
-			string s_button = this.s_buttons[t];
+			i_lastButton = i_button;
+			string s_button = this.s_buttons[i_button];
 			if (s_button=="up") {
 				go = ((GameObject)UnityEngine.Object.Instantiate(this.go_upArrow, new Vector3(0, 3, this.f_distance), Quaternion.identity));
 			} else if (s_button=="down") {
@@ -165,16 +165,16 @@ public class rhythm
 			}
 			go.SendMessage("SetComboId", ai_comboIdx);
 			list.Add(go);
-			b = UnityEngine.Random.Range(this.i_buttonsMinDistance[this.i_level - 1], this.i_buttonsMaxDistance[this.i_level - 1] + 1);
-			for (i = 0; i < b; i++) {
+			i_gaps = UnityEngine.Random.Range(this.i_buttonsMinDistance[this.i_level - 1], this.i_buttonsMaxDistance[this.i_level - 1] + 1);
+			for (i = 0; i < i_gaps; i++) {
 				go = ((GameObject)UnityEngine.Object.Instantiate(this.go_nullArrow, new Vector3(0, 3, this.f_distance), Quaternion.identity));
 				go.SendMessage("SetComboId", ai_comboIdx);
 				list.Add(go);
 			}
-			m--;
-			if (m == 0) {
-				b = this.i_comboDistance[this.i_level - 1];
-				for (i = 0; i < b; i++) {
+			i_buttonsLeft--;
+			if (i_buttonsLeft == 0) {
+				i_gaps = this.i_comboDistance[this.i_level - 1];
+				for (i = 0; i < i_gaps; i++) {
 					go = ((GameObject)UnityEngine.Object.Instantiate(this.go_nullArrow, new Vector3(0, 3, this.f_distance), Quaternion.identity));
 					go.SendMessage("SetComboId", ai_comboIdx);
 					list.Add(go);
@@ -324,7 +324,7 @@ public class rhythm
 	}
 	
 	public virtual string GetComboAnim (string as_type) {
-		string s = ((string)null);
+		string s = null;
 		if (this.s_type=="C") {
 			int i = this.i_level;
 			if (i==1) {
