@@ -15,12 +15,12 @@ public class questDerbySelect
 	private profile properties;
 
 	public virtual void Start () {
-		this.sc_story = ((story)this.go_story.GetComponent<story>());
+		this.sc_story = this.go_story.GetComponent<story>();
 		if (this.name== "DerbyMulti") {
 			this.go_levelLoader = GameObject.Find("LevelLoader");
 			this.prof = GameObject.Find("profile");
 			if (this.prof != null) {
-				this.properties = ((profile)this.prof.GetComponent<profile>());
+				this.properties = this.prof.GetComponent<profile>();
 			}
 		}
 	}
