@@ -67,16 +67,16 @@ public class mixingArrow : MonoBehaviour {
 		m_arrow = tr_childArrow.renderer.material;
 		m_arrow.SetColor("_Color", new Color(1f, 0f, 0f));
 		
-		float d;
+		float f_diameter;
 		if(global.f_screenDiameter >= 3.5f)
 			if(global.f_screenDiameter <= 10f)
-				d = global.f_screenDiameter;
+				f_diameter = global.f_screenDiameter;
 			else
-				d = 10f;
+				f_diameter = 10f;
 		else
-			d = 3.5f;
+			f_diameter = 3.5f;
 		
-		f_swipeRate = f_swipePhone + (f_swipePad - f_swipePhone) * ((d - 3.5f) / 6.5f);
+		f_swipeRate = f_swipePhone + (f_swipePad - f_swipePhone) * ((f_diameter - 3.5f) / 6.5f);
 		f_swipeIntervalH = Screen.width / f_swipeRate;
 		if(Application.isEditor)
 			f_swipeIntervalH = Screen.width / 15f;
@@ -206,19 +206,19 @@ public class mixingArrow : MonoBehaviour {
 			}
 			
 			tr_childArrow.Rotate(Vector3.up * f_rotateValue * Time.deltaTime);
-			float trX;
-			trX = tr_activator.position.y - tr_this.position.y;
+			float f_position;
+			f_position = tr_activator.position.y - tr_this.position.y;
 			
-			if(trX < f_percents[0])
-				m_arrow.SetColor("_Color", new Color(1f, trX / 0.2f, 0f));
-			else if(trX < f_percents[1])
-				m_arrow.SetColor("_Color", new Color(1f - (trX - 0.2f) / 0.2f, 1, 0f));
-			else if(trX < f_percents[2])
+			if(f_position < f_percents[0])
+				m_arrow.SetColor("_Color", new Color(1f, f_position / 0.2f, 0f));
+			else if(f_position < f_percents[1])
+				m_arrow.SetColor("_Color", new Color(1f - (f_position - 0.2f) / 0.2f, 1, 0f));
+			else if(f_position < f_percents[2])
 				m_arrow.SetColor("_Color", new Color(0f, 1, 0f));
-			else if(trX < f_percents[3])
-				m_arrow.SetColor("_Color", new Color((trX - 0.6f) / 0.2f, 1, 0f));
-			else if(trX < f_percents[4])
-				m_arrow.SetColor("_Color", new Color(1, 1 - (trX - 0.8f) / 0.2f, 0f));
+			else if(f_position < f_percents[3])
+				m_arrow.SetColor("_Color", new Color((f_position - 0.6f) / 0.2f, 1, 0f));
+			else if(f_position < f_percents[4])
+				m_arrow.SetColor("_Color", new Color(1, 1 - (f_position - 0.8f) / 0.2f, 0f));
 		}
 		#endregion
 
