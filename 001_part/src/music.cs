@@ -30,28 +30,28 @@ public class music : MonoBehaviour
         if(Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeEnabled))
         {
             if(Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeIn))
-                if(!(((Component) this).audio.volume >= profile.f_musicVolume))
-                    ((Component) this).audio.volume = ((Component) this).audio.volume + profile.f_musicVolume / 5 * Time.deltaTime;
+                if(!(audio.volume >= profile.f_musicVolume))
+                    audio.volume = audio.volume + profile.f_musicVolume / 5 * Time.deltaTime;
                 else
                     b_fadeIn = false;
 
             if(Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeOut))
-                if(!(((Component) this).audio.volume <= profile.f_musicVolume * 0.4f))
-                    ((Component) this).audio.volume = ((Component) this).audio.volume - profile.f_musicVolume / 5 * Time.deltaTime;
+                if(!(audio.volume <= profile.f_musicVolume * 0.4f))
+                    audio.volume = audio.volume - profile.f_musicVolume / 5 * Time.deltaTime;
                 else
                     b_fadeOut = false;
         }
         else
-            ((Component) this).audio.volume = ((Component) this).audio.volume - profile.f_musicVolume / 5 * Time.deltaTime;
+            audio.volume = audio.volume - profile.f_musicVolume / 5 * Time.deltaTime;
 
         if(!Boo.Lang.Runtime.RuntimeServices.ToBool(b_fade))
         {
-            if(((Component) this).audio.volume != profile.f_musicVolume && !Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeIn) && !Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeOut))
-                ((Component) this).audio.volume = profile.f_musicVolume;
+            if(audio.volume != profile.f_musicVolume && !Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeIn) && !Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeOut))
+                audio.volume = profile.f_musicVolume;
         }
         else
-            if(((Component) this).audio.volume != profile.f_musicVolume && !Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeIn) && !Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeOut))
-                ((Component) this).audio.volume = profile.f_musicVolume * 0.4f;
+            if(audio.volume != profile.f_musicVolume && !Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeIn) && !Boo.Lang.Runtime.RuntimeServices.ToBool(b_fadeOut))
+                audio.volume = profile.f_musicVolume * 0.4f;
     }
 
 
@@ -93,6 +93,6 @@ public class music : MonoBehaviour
 
     public void DeactivateSelf()
     {
-        ((Component) this).gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 }
