@@ -72,7 +72,7 @@ public class musicCenter : MonoBehaviour
     {
         int i_value = 0;
        
-        if(go_music != null && ((Object) go_music).name == "Training")
+        if(go_music != null && go_music.name == "Training")
             if(this.b_race || Application.loadedLevelName.Contains("Training"))
                 yield break;
 
@@ -88,9 +88,9 @@ public class musicCenter : MonoBehaviour
         else
             yield return new WaitForSeconds(5.2f);
             
-        for(int i = 0; i < ((System.Array)go_musics).Length; i++)
+        for(int i = 0; i < go_musics.Length; i++)
         {
-            if(((Object) go_musics[i]).name == as_name)
+            if(go_musics[i].name == as_name)
             {
                 go_musics[i].SetActive(true);
                 go_music = go_musics[i];
@@ -105,7 +105,7 @@ public class musicCenter : MonoBehaviour
 
     public void Fade()
     {
-        if(((Object) go_music).name != "Training" && !this.b_race && !Application.loadedLevelName.Contains("Training"))
+        if(go_music.name != "Training" && !this.b_race && !Application.loadedLevelName.Contains("Training"))
             go_music.SendMessage("Fade");
 
         int i_value = Random.Range(45, 121);
@@ -120,12 +120,12 @@ public class musicCenter : MonoBehaviour
         int i_count = 0;
         bool b_training = false;
 
-        for(i = 0; i < ((System.Array)go_musics).Length; i++)
+        for(i = 0; i < go_musics.Length; i++)
         {
             if(go_musics[i].activeInHierarchy)
             {
                 i_count ++;
-                if(((Object) go_musics[i]).name == "Training")
+                if(go_musics[i].name == "Training")
                     b_training = true;
             }
         }
@@ -133,9 +133,9 @@ public class musicCenter : MonoBehaviour
         if(i_count > 1)
             if(b_training)
             {
-                for(i = 0; i < ((System.Array)go_musics).Length; i++)
+                for(i = 0; i < go_musics.Length; i++)
                 {
-                    if(((Object) go_musics[i]).name != "Training" && go_musics[i].activeInHierarchy)
+                    if(go_musics[i].name != "Training" && go_musics[i].activeInHierarchy)
                         go_musics[i].SetActive(false);
                     else if(go_musics[i].activeInHierarchy)
                             go_music = go_musics[i];
