@@ -90,23 +90,23 @@ public class optionsMenu1 : MonoBehaviour
         if(go_grass)
             go_grass.SendMessage("SetRun", !(QualitySettings.GetQualityLevel() == UnityScript.Lang.UnityBuiltins.parseInt(0)), SendMessageOptions.DontRequireReceiver);
 
-        f_length = profile.PlayAudioClip("Button", ((Component) this).transform.position, profile.f_soundVolume);
+        f_length = profile.PlayAudioClip("Button", transform.position, profile.f_soundVolume);
         yield return new WaitForSeconds(f_length);
 
-        ((Component) this).gameObject.SendMessage("QuitMenu");
+        gameObject.SendMessage("QuitMenu");
     }
 
 
     public IEnumerator ButtonCancel()
     {
         float f_length = 0.0f;
-        f_length = profile.PlayAudioClip("Button", ((Component) this).transform.position, profile.f_soundVolume);
+        f_length = profile.PlayAudioClip("Button", transform.position, profile.f_soundVolume);
         yield return new WaitForSeconds(f_length);
 
         QualitySettings.SetQualityLevel(i_qualitySave);
         profile.f_brightness = f_brightnessSave;
         RenderSettings.ambientLight = c_ambientLightSave;
 
-        ((Component) this).gameObject.SendMessage("QuitMenu");
+        gameObject.SendMessage("QuitMenu");
     }
 }
