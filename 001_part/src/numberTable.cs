@@ -28,17 +28,15 @@ public class numberTable : MonoBehaviour
     public void Refresh(int ai_idx)
     {
         string[] s_id = null;
-        Transform v;
         
-        foreach(Transform v_loopVariable in ((Component) this).transform)
+        foreach(Transform tr_child in transform)
         {
-        	v = v_loopVariable;
-			s_id = ((Object) v).name.Split("_"[0]);
+			s_id = tr_child.name.Split("_"[0]);
 			if(UnityScript.Lang.UnityBuiltins.parseInt(s_id[1]) == ai_idx)
-				((Component) v).gameObject.SetActive(true);
+				tr_child.gameObject.SetActive(true);
 				
 			else
-				((Component) v).gameObject.SetActive(false);
+				tr_child.gameObject.SetActive(false);
 		}
 	}
 }
