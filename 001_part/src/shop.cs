@@ -90,14 +90,14 @@ public class shop : MonoBehaviour
             {
                 if (i_showType != 0)
                 {
-                    b_shop = GUI.Toggle(new Rect((i_width / 2) - (int) 64, (int) 0, (int) 128, (int) 128), b_shop, string.Empty, "toggleShop");
-                    GUI.Label(new Rect((i_width / 2) - (int) 98, (int) 2, (int) 200, (int) 128), s_shop, "labelYellow40Center");
-                    GUI.Label(new Rect((i_width / 2) - (int) 100, (int) 0, (int) 200, (int) 128), s_shop, "labelRed40Center");
+                    b_shop = GUI.Toggle(new Rect((i_width / 2) - 64, 0, 128, 128), b_shop, string.Empty, "toggleShop");
+                    GUI.Label(new Rect((i_width / 2) - 98, 2, 200, 128), s_shop, "labelYellow40Center");
+                    GUI.Label(new Rect((i_width / 2) - 100, 0, 200, 128), s_shop, "labelRed40Center");
                 }
                 else
                 {
-                    b_shop = GUI.Toggle(new Rect((i_width / 2) - (int) 128, (int) 7, (int) 256, (int) 80), b_shop, string.Empty, "toggleBuyColt");
-                    GUI.Label(new Rect((i_width / 2) - (int) 128, (int) 40, (int) 256, (int) 50), s_buyColt, "labelYellow40Center");
+                    b_shop = GUI.Toggle(new Rect((i_width / 2) - 128, 7, 256, 80), b_shop, string.Empty, "toggleBuyColt");
+                    GUI.Label(new Rect((i_width / 2) - 128, 40, 256, 50), s_buyColt, "labelYellow40Center");
                 }
                 global.b_shopOpen = b_shop;
             }
@@ -162,12 +162,12 @@ public class shop : MonoBehaviour
             }
             if (b_shop == false && profile.b_tutorial)
             {
-                if (new Rect((i_width / 2) - (int) 64, (int) 0, (int) 128, (int) 128).Contains(Event.current.mousePosition) && b_tooltip == false)
+                if (new Rect((i_width / 2) - 64, 0, 128, 128).Contains(Event.current.mousePosition) && b_tooltip == false)
                 {
                     mouseCursor.SetTooltip(true, s_tooltip);
                     b_tooltip = true;
                 }
-                if (new Rect((i_width / 2) - (int) 64, (int) 0, (int) 128, (int) 128).Contains(Event.current.mousePosition) == false && b_tooltip)
+                if (new Rect((i_width / 2) - 64, 0, 128, 128).Contains(Event.current.mousePosition) == false && b_tooltip)
                 {
                     mouseCursor.SetTooltip(false, string.Empty);
                     b_tooltip = false;
@@ -234,7 +234,7 @@ public class shop : MonoBehaviour
                     if (b_mixing == false)
                     {
                         GUI.enabled = i_iconIdx > 0;
-                        if (GUI.Button(new Rect(v_iconPosition[0].x + v_iconOffset.x, v_iconPosition[0].y + v_iconOffset.y, (int) 64, (int) 64), string.Empty, "buttonPrev"))
+                        if (GUI.Button(new Rect(v_iconPosition[0].x + v_iconOffset.x, v_iconPosition[0].y + v_iconOffset.y, 64, 64), string.Empty, "buttonPrev"))
                         {
                             i_iconIdx--;
                         }
@@ -246,11 +246,11 @@ public class shop : MonoBehaviour
                         {
                             if (b_mixing)
                             {
-                                r_icon = new Rect(v_iconPosition[i].x + v_iconOffset.x, v_iconPosition[i].y + v_iconOffset.y, (int) 128, (int) 128);
+                                r_icon = new Rect(v_iconPosition[i].x + v_iconOffset.x, v_iconPosition[i].y + v_iconOffset.y, 128, 128);
                             }
                             else
                             {
-                                r_icon = new Rect(v_iconPosition[i + 1].x + v_iconOffset.x, v_iconPosition[i + 1].y + v_iconOffset.y, (int) 64, (int) 64);
+                                r_icon = new Rect(v_iconPosition[i + 1].x + v_iconOffset.x, v_iconPosition[i + 1].y + v_iconOffset.y, 64, 64);
                             }
                             t_icon = r_icon.Contains(Event.current.mousePosition) ? o_shownItems[i + i_iconIdx].t_textureGlow : o_shownItems[i + i_iconIdx].t_texture;
                             if (t_icon == null)
@@ -287,11 +287,11 @@ public class shop : MonoBehaviour
                                 GetItemDescription(o_shownItems[i + i_iconIdx]);
                                 if (o_shownItems[i + i_iconIdx].type == "Colt")
                                 {
-                                    guiGlobal.InfoWindowHorse2(new Rect((i_width / 2) - (int) 183, (i_height / 2) - (int) 230, (int) 366, (int) 230), s_description, o_shownItems[i + i_iconIdx].t_texture);
+                                    guiGlobal.InfoWindowHorse2(new Rect((i_width / 2) - 183, (i_height / 2) - 230, 366, 230), s_description, o_shownItems[i + i_iconIdx].t_texture);
                                 }
                                 else
                                 {
-                                    guiGlobal.InfoWindow3(new Rect(i_width * 0.53f, (i_height * 0.17f) + 80, (int) 366, (int) 200), s_description);
+                                    guiGlobal.InfoWindow3(new Rect(i_width * 0.53f, (i_height * 0.17f) + 80, 366, 200), s_description);
                                 }
                             }
                         }
@@ -299,7 +299,7 @@ public class shop : MonoBehaviour
                     if (b_mixing == false)
                     {
                         GUI.enabled = i_iconIdx < (o_shownItems.Count - 3);
-                        if (GUI.Button(new Rect(v_iconPosition[4].x + v_iconOffset.x, v_iconPosition[4].y + v_iconOffset.y, (int) 64, (int) 64), string.Empty, "buttonNext"))
+                        if (GUI.Button(new Rect(v_iconPosition[4].x + v_iconOffset.x, v_iconPosition[4].y + v_iconOffset.y, 64, 64), string.Empty, "buttonNext"))
                         {
                             i_iconIdx++;
                         }
