@@ -440,7 +440,7 @@ public class shop : MonoBehaviour
         var s_inventory = properties.s_itemInventory;
         for (int i_idx = 0, i_count = s_inventory.Length; i_idx < i_count; i_idx++)
         {
-            string s_item = (string) s_inventory[i_idx];
+            string s_item = s_inventory[i_idx];
             s_temp = s_item.Split(new char[] {","[0]});
             if (s_temp[4] == profile.currentBuilding)
             {
@@ -485,10 +485,8 @@ public class shop : MonoBehaviour
             {
                 s_itemType = "Colt";
             }
-            Item o_itemTemp;
-            foreach (Item o_itemTemp_loopVariable in o_items)
+            foreach (Item o_itemTemp in o_items)
             {
-                o_itemTemp = o_itemTemp_loopVariable;
                 if (o_itemTemp.type == "Colt" && o_itemTemp.level == 1 || o_itemTemp.type == "Colt" && o_itemTemp.level == 2 && properties.stableLevel == 5)
                 {
                     o_shownItems.Add(o_itemTemp);
@@ -497,10 +495,8 @@ public class shop : MonoBehaviour
         }
         if (ai_type == 1)
         {
-            Item o_item;
-            foreach (Item o_item_loopVariable in o_items)
+            foreach (Item o_item in o_items)
             {
-                o_item = o_item_loopVariable;
                 s_itemTypeName = o_item.typeName;
                 if (o_item.type != "Colt" && profile.horsesProperties[properties.boxIdx].Contains(o_item.typeName) == false && o_type.Contains(s_itemTypeName.Substring(0, s_itemTypeName.Length - 2)))
                 {
@@ -510,10 +506,8 @@ public class shop : MonoBehaviour
         }
         if (ai_type == 2)
         {
-            Item o_item2;
-            foreach (Item o_item2_loopVariable in o_items)
+            foreach (Item o_item2 in o_items)
             {
-                o_item2 = o_item2_loopVariable;
                 s_itemTypeName = o_item2.typeName;
                 if (o_item2.type != "Colt" && profile.horsesProperties[properties.boxIdx].Contains(o_item2.typeName) == false && o_type.Contains(s_itemTypeName.Substring(0, s_itemTypeName.Length - 2)))
                 {
@@ -636,10 +630,8 @@ public class shop : MonoBehaviour
 
     public virtual void SetIconActiveFlag()
     {
-        Item o_item;
-        foreach (Item o_item_loopVariable in o_items)
+        foreach (Item o_item in o_items)
         {
-            o_item = o_item_loopVariable;
             o_item.b_active = profile.money >= o_item.gold;
         }
     }
