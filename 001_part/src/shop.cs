@@ -710,8 +710,8 @@ public class shop : MonoBehaviour
         f_step = (af_toAngle - af_fromAngle) / (ai_piece - 1);
         for (i = 0; i < ai_piece; i++)
         {
-            v_positions[i].x = Mathf.Cos(f_angle * 0.0174532925f) * af_radius;
-            v_positions[i].y = Mathf.Sin(f_angle * 0.0174532925f) * af_radius;
+            v_positions[i].x = Mathf.Cos(f_angle * Mathf.Deg2Rad) * af_radius;
+            v_positions[i].y = Mathf.Sin(f_angle * Mathf.Deg2Rad) * af_radius;
             f_angle += f_step;
         }
         return v_positions;
