@@ -433,25 +433,25 @@ public class shop : MonoBehaviour
 
     public virtual void LoadIcons()
     {
-        string[] s_temp = null;
-        Item o_temp = null;
-        string[] s_temp2 = null;
+        string[] s_fields = null;
+        Item o_item = null;
+        string[] s_items = null;
         o_items.Clear();
         var s_inventory = properties.s_itemInventory;
         for (int i_idx = 0, i_count = s_inventory.Length; i_idx < i_count; i_idx++)
         {
             string s_item = s_inventory[i_idx];
-            s_temp = s_item.Split(new char[] {","[0]});
-            if (s_temp[4] == profile.currentBuilding)
+            s_fields = s_item.Split(new char[] {","[0]});
+            if (s_fields[4] == profile.currentBuilding)
             {
-                o_temp = new Item();
-                o_temp.SetProperties(s_item);
-                o_temp.t_texture = Resources.Load("Icons/" + o_temp.icon + "_off") as Texture;
-                o_temp.t_textureGlow = Resources.Load("Icons/" + o_temp.icon + "_on") as Texture;
-                o_temp.b_active = profile.money >= o_temp.gold;
-                s_temp2 = s_temp[7].Split(new char[] {";"[0]});
-                o_temp.s_collider = s_temp2[0];
-                o_items.Add(o_temp);
+                o_item = new Item();
+                o_item.SetProperties(s_item);
+                o_item.t_texture = Resources.Load("Icons/" + o_item.icon + "_off") as Texture;
+                o_item.t_textureGlow = Resources.Load("Icons/" + o_item.icon + "_on") as Texture;
+                o_item.b_active = profile.money >= o_item.gold;
+                s_items = s_fields[7].Split(new char[] {";"[0]});
+                o_item.s_collider = s_items[0];
+                o_items.Add(o_item);
             }
         }
     }
