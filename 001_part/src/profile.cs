@@ -272,7 +272,7 @@ public class profile : MonoBehaviour
 	{
 		b_rainbowExist = b_cloverExist = false;
 		if (!Application.loadedLevelName.Contains("Farm")) return;
-		for (int i = 0; i < Mathf.Min(i_crystals, 5); i++)
+		for (int i = 0; i < Mathf.Min(i_crystals, i_allCrystals); i++)
 			GameObject.Find("Farm").SendMessage("ShowStone", i);
 		foreach (string s_type in new string[] { "Stable", "Gate", "Well", "Blacksmith", "Corral", "Granary" })
 		{
