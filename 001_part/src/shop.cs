@@ -90,14 +90,14 @@ public class shop : MonoBehaviour
             {
                 if (i_showType != 0)
                 {
-                    b_shop = GUI.Toggle(new Rect((i_width / 2) - (int) 64, (int) 0, (int) 128, (int) 128), b_shop, string.Empty, "toggleShop");
-                    GUI.Label(new Rect((i_width / 2) - (int) 98, (int) 2, (int) 200, (int) 128), s_shop, "labelYellow40Center");
-                    GUI.Label(new Rect((i_width / 2) - (int) 100, (int) 0, (int) 200, (int) 128), s_shop, "labelRed40Center");
+                    b_shop = GUI.Toggle(new Rect((i_width / 2) - 64, 0, 128, 128), b_shop, string.Empty, "toggleShop");
+                    GUI.Label(new Rect((i_width / 2) - 98, 2, 200, 128), s_shop, "labelYellow40Center");
+                    GUI.Label(new Rect((i_width / 2) - 100, 0, 200, 128), s_shop, "labelRed40Center");
                 }
                 else
                 {
-                    b_shop = GUI.Toggle(new Rect((i_width / 2) - (int) 128, (int) 7, (int) 256, (int) 80), b_shop, string.Empty, "toggleBuyColt");
-                    GUI.Label(new Rect((i_width / 2) - (int) 128, (int) 40, (int) 256, (int) 50), s_buyColt, "labelYellow40Center");
+                    b_shop = GUI.Toggle(new Rect((i_width / 2) - 128, 7, 256, 80), b_shop, string.Empty, "toggleBuyColt");
+                    GUI.Label(new Rect((i_width / 2) - 128, 40, 256, 50), s_buyColt, "labelYellow40Center");
                 }
                 global.b_shopOpen = b_shop;
             }
@@ -162,12 +162,12 @@ public class shop : MonoBehaviour
             }
             if (b_shop == false && profile.b_tutorial)
             {
-                if (new Rect((i_width / 2) - (int) 64, (int) 0, (int) 128, (int) 128).Contains(Event.current.mousePosition) && b_tooltip == false)
+                if (new Rect((i_width / 2) - 64, 0, 128, 128).Contains(Event.current.mousePosition) && b_tooltip == false)
                 {
                     mouseCursor.SetTooltip(true, s_tooltip);
                     b_tooltip = true;
                 }
-                if (new Rect((i_width / 2) - (int) 64, (int) 0, (int) 128, (int) 128).Contains(Event.current.mousePosition) == false && b_tooltip)
+                if (new Rect((i_width / 2) - 64, 0, 128, 128).Contains(Event.current.mousePosition) == false && b_tooltip)
                 {
                     mouseCursor.SetTooltip(false, string.Empty);
                     b_tooltip = false;
@@ -234,7 +234,7 @@ public class shop : MonoBehaviour
                     if (b_mixing == false)
                     {
                         GUI.enabled = i_iconIdx > 0;
-                        if (GUI.Button(new Rect(v_iconPosition[0].x + v_iconOffset.x, v_iconPosition[0].y + v_iconOffset.y, (int) 64, (int) 64), string.Empty, "buttonPrev"))
+                        if (GUI.Button(new Rect(v_iconPosition[0].x + v_iconOffset.x, v_iconPosition[0].y + v_iconOffset.y, 64, 64), string.Empty, "buttonPrev"))
                         {
                             i_iconIdx--;
                         }
@@ -246,11 +246,11 @@ public class shop : MonoBehaviour
                         {
                             if (b_mixing)
                             {
-                                r_icon = new Rect(v_iconPosition[i].x + v_iconOffset.x, v_iconPosition[i].y + v_iconOffset.y, (int) 128, (int) 128);
+                                r_icon = new Rect(v_iconPosition[i].x + v_iconOffset.x, v_iconPosition[i].y + v_iconOffset.y, 128, 128);
                             }
                             else
                             {
-                                r_icon = new Rect(v_iconPosition[i + 1].x + v_iconOffset.x, v_iconPosition[i + 1].y + v_iconOffset.y, (int) 64, (int) 64);
+                                r_icon = new Rect(v_iconPosition[i + 1].x + v_iconOffset.x, v_iconPosition[i + 1].y + v_iconOffset.y, 64, 64);
                             }
                             t_icon = r_icon.Contains(Event.current.mousePosition) ? o_shownItems[i + i_iconIdx].t_textureGlow : o_shownItems[i + i_iconIdx].t_texture;
                             if (t_icon == null)
@@ -287,11 +287,11 @@ public class shop : MonoBehaviour
                                 GetItemDescription(o_shownItems[i + i_iconIdx]);
                                 if (o_shownItems[i + i_iconIdx].type == "Colt")
                                 {
-                                    guiGlobal.InfoWindowHorse2(new Rect((i_width / 2) - (int) 183, (i_height / 2) - (int) 230, (int) 366, (int) 230), s_description, o_shownItems[i + i_iconIdx].t_texture);
+                                    guiGlobal.InfoWindowHorse2(new Rect((i_width / 2) - 183, (i_height / 2) - 230, 366, 230), s_description, o_shownItems[i + i_iconIdx].t_texture);
                                 }
                                 else
                                 {
-                                    guiGlobal.InfoWindow3(new Rect(i_width * 0.53f, (i_height * 0.17f) + 80, (int) 366, (int) 200), s_description);
+                                    guiGlobal.InfoWindow3(new Rect(i_width * 0.53f, (i_height * 0.17f) + 80, 366, 200), s_description);
                                 }
                             }
                         }
@@ -299,7 +299,7 @@ public class shop : MonoBehaviour
                     if (b_mixing == false)
                     {
                         GUI.enabled = i_iconIdx < (o_shownItems.Count - 3);
-                        if (GUI.Button(new Rect(v_iconPosition[4].x + v_iconOffset.x, v_iconPosition[4].y + v_iconOffset.y, (int) 64, (int) 64), string.Empty, "buttonNext"))
+                        if (GUI.Button(new Rect(v_iconPosition[4].x + v_iconOffset.x, v_iconPosition[4].y + v_iconOffset.y, 64, 64), string.Empty, "buttonNext"))
                         {
                             i_iconIdx++;
                         }
@@ -433,25 +433,25 @@ public class shop : MonoBehaviour
 
     public virtual void LoadIcons()
     {
-        string[] s_temp = null;
-        Item o_temp = null;
-        string[] s_temp2 = null;
+        string[] s_fields = null;
+        Item o_item = null;
+        string[] s_items = null;
         o_items.Clear();
         var s_inventory = properties.s_itemInventory;
         for (int i_idx = 0, i_count = s_inventory.Length; i_idx < i_count; i_idx++)
         {
-            string s_item = (string) s_inventory[i_idx];
-            s_temp = s_item.Split(new char[] {","[0]});
-            if (s_temp[4] == profile.currentBuilding)
+            string s_item = s_inventory[i_idx];
+            s_fields = s_item.Split(new char[] {","[0]});
+            if (s_fields[4] == profile.currentBuilding)
             {
-                o_temp = new Item();
-                o_temp.SetProperties(s_item);
-                o_temp.t_texture = Resources.Load("Icons/" + o_temp.icon + "_off") as Texture;
-                o_temp.t_textureGlow = Resources.Load("Icons/" + o_temp.icon + "_on") as Texture;
-                o_temp.b_active = profile.money >= o_temp.gold;
-                s_temp2 = s_temp[7].Split(new char[] {";"[0]});
-                o_temp.s_collider = s_temp2[0];
-                o_items.Add(o_temp);
+                o_item = new Item();
+                o_item.SetProperties(s_item);
+                o_item.t_texture = Resources.Load("Icons/" + o_item.icon + "_off") as Texture;
+                o_item.t_textureGlow = Resources.Load("Icons/" + o_item.icon + "_on") as Texture;
+                o_item.b_active = profile.money >= o_item.gold;
+                s_items = s_fields[7].Split(new char[] {";"[0]});
+                o_item.s_collider = s_items[0];
+                o_items.Add(o_item);
             }
         }
     }
@@ -485,10 +485,8 @@ public class shop : MonoBehaviour
             {
                 s_itemType = "Colt";
             }
-            Item o_itemTemp;
-            foreach (Item o_itemTemp_loopVariable in o_items)
+            foreach (Item o_itemTemp in o_items)
             {
-                o_itemTemp = o_itemTemp_loopVariable;
                 if (o_itemTemp.type == "Colt" && o_itemTemp.level == 1 || o_itemTemp.type == "Colt" && o_itemTemp.level == 2 && properties.stableLevel == 5)
                 {
                     o_shownItems.Add(o_itemTemp);
@@ -497,10 +495,8 @@ public class shop : MonoBehaviour
         }
         if (ai_type == 1)
         {
-            Item o_item;
-            foreach (Item o_item_loopVariable in o_items)
+            foreach (Item o_item in o_items)
             {
-                o_item = o_item_loopVariable;
                 s_itemTypeName = o_item.typeName;
                 if (o_item.type != "Colt" && profile.horsesProperties[properties.boxIdx].Contains(o_item.typeName) == false && o_type.Contains(s_itemTypeName.Substring(0, s_itemTypeName.Length - 2)))
                 {
@@ -510,10 +506,8 @@ public class shop : MonoBehaviour
         }
         if (ai_type == 2)
         {
-            Item o_item2;
-            foreach (Item o_item2_loopVariable in o_items)
+            foreach (Item o_item2 in o_items)
             {
-                o_item2 = o_item2_loopVariable;
                 s_itemTypeName = o_item2.typeName;
                 if (o_item2.type != "Colt" && profile.horsesProperties[properties.boxIdx].Contains(o_item2.typeName) == false && o_type.Contains(s_itemTypeName.Substring(0, s_itemTypeName.Length - 2)))
                 {
@@ -636,10 +630,8 @@ public class shop : MonoBehaviour
 
     public virtual void SetIconActiveFlag()
     {
-        Item o_item;
-        foreach (Item o_item_loopVariable in o_items)
+        foreach (Item o_item in o_items)
         {
-            o_item = o_item_loopVariable;
             o_item.b_active = profile.money >= o_item.gold;
         }
     }
@@ -718,8 +710,8 @@ public class shop : MonoBehaviour
         f_step = (af_toAngle - af_fromAngle) / (ai_piece - 1);
         for (i = 0; i < ai_piece; i++)
         {
-            v_positions[i].x = Mathf.Cos(f_angle * 0.0174532925f) * af_radius;
-            v_positions[i].y = Mathf.Sin(f_angle * 0.0174532925f) * af_radius;
+            v_positions[i].x = Mathf.Cos(f_angle * Mathf.Deg2Rad) * af_radius;
+            v_positions[i].y = Mathf.Sin(f_angle * Mathf.Deg2Rad) * af_radius;
             f_angle += f_step;
         }
         return v_positions;
