@@ -209,14 +209,13 @@ public class shop2 : MonoBehaviour
 		}
 		if (b_shop)
 		{
-			string text = s_itemType;
-			if (text == "Anvil")
+			if (s_itemType == "Anvil")
 			{
 				v_iconPosition = IconPositions(210f, 135f, 405f, 9);
 				i_maxIcon = 9;
 				b_mixing = true;
 			}
-			else if (text == "Mortar")
+			else if (s_itemType == "Mortar")
 			{
 				if (i_width < 1280)
 				{
@@ -416,15 +415,13 @@ public class shop2 : MonoBehaviour
 	{
 		ArrayList arrayList = new ArrayList();
 		bool flag = false;
-		int num = default(int);
 		Item item = null;
 		string text = null;
-		string text2 = s_itemType;
-		if (text2 == "Anvil")
+		if (s_itemType == "Anvil")
 		{
 			arrayList.Add("Metal");
 		}
-		else if (text2 == "Mortar")
+		else if (s_itemType == "Mortar")
 		{
 			arrayList.Add("Herb");
 		}
@@ -442,8 +439,7 @@ public class shop2 : MonoBehaviour
 				if (o_item.typeName == o_shownItem.typeName)
 				{
 					flag = true;
-					num = o_shownItem.i_piece;
-					o_shownItem.i_piece = num + 1;
+					o_shownItem.i_piece++;
 				}
 			}
 			if (flag)
@@ -468,7 +464,6 @@ public class shop2 : MonoBehaviour
 	public virtual bool BuyItem(Item ao_item)
 	{
 		bool result = false;
-		int num = default(int);
 		bool flag = false;
 		AudioClip clip = null;
 		if (ao_item.counter == 0 && !ao_item.typeName.StartsWith("Herb") && !ao_item.typeName.StartsWith("Metal"))
@@ -511,7 +506,7 @@ public class shop2 : MonoBehaviour
 			properties.RemoveInventoryItem(ao_item.typeName);
 			if (o_shownItems[i_itemIdx].i_piece > 1)
 			{
-				o_shownItems[i_itemIdx].i_piece = num = o_shownItems[i_itemIdx].i_piece - 1;
+				o_shownItems[i_itemIdx].i_piece--;
 				o_shownItems[i_itemIdx].b_enabled = false;
 			}
 			else
