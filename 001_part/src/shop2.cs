@@ -639,8 +639,8 @@ public class shop2 : MonoBehaviour
 		num2 = (af_toAngle - af_fromAngle) / (float)(ai_piece - 1);
 		for (int i = 0; i < ai_piece; i++)
 		{
-			array[i].x = Mathf.Cos(num * ((float)Math.PI / 180f)) * af_radius;
-			array[i].y = Mathf.Sin(num * ((float)Math.PI / 180f)) * af_radius;
+			array[i].x = Mathf.Cos(num * Mathf.Deg2Rad) * af_radius;
+			array[i].y = Mathf.Sin(num * Mathf.Deg2Rad) * af_radius;
 			num += num2;
 		}
 		return array;
