@@ -462,7 +462,7 @@ public class shop_ios : MonoBehaviour
 		string[] s_tmp;
 		Item item = null;
 		o_items.Clear();
-		string[] properties2;
+		string[] s_items;
 		foreach( string s in properties.s_itemInventory )
 		{
 			s_tmp = s.Split( ","[0] );
@@ -474,8 +474,8 @@ public class shop_ios : MonoBehaviour
 				item.t_textureGlow = Resources.Load( "Icons/" + item.icon + "_on" ) as Texture;
 				item.b_active = profile.money >= item.gold;
 				
-				properties2 = s_tmp[7].Split( ";"[0] );
-				item.s_collider = properties2[0];
+				s_items = s_tmp[7].Split( ";"[0] );
+				item.s_collider = s_items[0];
 			
 				o_items.Add( item );
 			}
@@ -626,22 +626,22 @@ public class shop_ios : MonoBehaviour
 		bool b_action = false;
 		int i_tmp;
 		string s_tmp = null;
-		string s_tmp2 = null;
+		string s_horseName = null;
 		if( ao_horse.gold <= profile.money )
 		{
 			i_tmp = Random.Range( 0, 30 );
 			s_tmp = "0" +  i_tmp;
 			s_tmp = s_tmp.Substring( s_tmp.Length - 2, 2 );
-			s_tmp2 = dictionary.GetWord( "HorseName" + s_tmp , profile.language, 2 );
-		    while( properties.GetSameHorseName( s_tmp2 ) )
+			s_horseName = dictionary.GetWord( "HorseName" + s_tmp , profile.language, 2 );
+		    while( properties.GetSameHorseName( s_horseName ) )
 			{
 				i_tmp = Random.Range( 0, 30 );
 				s_tmp = "0" +  i_tmp;
 				s_tmp = s_tmp.Substring( s_tmp.Length - 2, 2 );
-				s_tmp2 = dictionary.GetWord( "HorseName" + s_tmp , profile.language, 2 );
+				s_horseName = dictionary.GetWord( "HorseName" + s_tmp , profile.language, 2 );
 			}
 
-			ao_horse.typeName = s_tmp2;
+			ao_horse.typeName = s_horseName;
 			ao_horse.items = ao_horse.tempData + ";Blotter00;Feeder00;Bucket00;Lamp00;Sponge00;Groomer00;Heelbrush00;Manecomb00;Maneknife00;Henna00";
 			ao_horse.mood = Random.Range( 70, 91 ) * 100000;
 			ao_horse.tempData = string.Empty;
@@ -675,7 +675,7 @@ public class shop_ios : MonoBehaviour
 	
 	public virtual void Init()
 	{
-		string a_tmp;
+		string s_attention;
 
 		s_itemType = string.Empty;
 		if( properties.g_horse != null )
@@ -698,9 +698,9 @@ public class shop_ios : MonoBehaviour
 				ItemRefresh( "Mortar" );
 				if( o_shownItems.Count < 3 )
 				{
-					a_tmp = dictionary.GetWord( "M_Attention", profile.language, 2 ) + ";" + 
+					s_attention = dictionary.GetWord( "M_Attention", profile.language, 2 ) + ";" + 
 					dictionary.GetWord( "M_NotEnoughIngredients", profile.language, 3 );
-					go_tutorial.SendMessage( "InitAttention", a_tmp );
+					go_tutorial.SendMessage( "InitAttention", s_attention );
 					
 					SetShop( false );
 					if( go_manufacturer != null )
@@ -722,19 +722,19 @@ public class shop_ios : MonoBehaviour
 	public virtual Vector2[] IconPositions( float af_radius, float af_fromAngle, float af_toAngle, int ai_piece )
 	{
 		float f_start;
-		float f_differnce;
+		float f_difference;
 		
 		
 		Vector2[] v_tmp = null;
 		
 		v_tmp = new Vector2[ai_piece];
 		f_start = af_fromAngle;
-		f_differnce = ( af_toAngle - af_fromAngle ) / ( ai_piece - 1 );
+		f_difference = ( af_toAngle - af_fromAngle ) / ( ai_piece - 1 );
 		for( int i = 0; i < ai_piece; i++ )
 		{
 			v_tmp[i].x = Mathf.Cos( f_start * Mathf.Deg2Rad ) * af_radius;
 			v_tmp[i].y = Mathf.Sin( f_start * Mathf.Deg2Rad ) * af_radius;
-			f_start += f_differnce;
+			f_start += f_difference;
 		}
 		return v_tmp;
 	}
