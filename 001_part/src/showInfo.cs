@@ -124,8 +124,7 @@ public class showInfo : MonoBehaviour
 
 	public virtual void OnLevelWasLoaded(int ai_level)
 	{
-		showInfo showInfo = this;
-		showInfo.b_active = !Application.loadedLevelName.Contains("Training") && Application.loadedLevelName != "TitleMenu";
+		b_active = !Application.loadedLevelName.Contains("Training") && Application.loadedLevelName != "TitleMenu";
 		if (Application.loadedLevelName.Contains("Farm"))
 		{
 			s_gold = dictionary.GetWord("M_Gold", profile.language, 2);

@@ -16,8 +16,7 @@ public class sledParticle : MonoBehaviour
 
 	public virtual void Start()
 	{
-		string season = profile.s_season;
-		if (season == "Winter")
+		if (profile.s_season == "Winter")
 		{
 			s_particleName = "Snow";
 		}
