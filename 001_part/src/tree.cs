@@ -62,24 +62,23 @@ public class tree : MonoBehaviour
 		f_time = profile.i_seconds;
 		if (b_ios)
 		{
-			string switchVariable = s_season;
-			if (switchVariable == "Winter")
+			if (s_season == "Winter")
 			{
 				tr_treeTrunk.renderer.material.SetFloat("_Diff2Diff", 1);
 				tr_treeBranchA.renderer.material.SetTexture("_MainTex", t_Awinter);
 				tr_treeBranchB.gameObject.SetActive(false);
 			}
-			else if (switchVariable == "Spring")
+			else if (s_season == "Spring")
 			{
 				tr_treeBranchA.renderer.material.SetTexture("_MainTex", t_Aspring);
 				tr_treeBranchB.gameObject.SetActive(false);
 			}
-			else if (switchVariable == "Summer")
+			else if (s_season == "Summer")
 			{
 				tr_treeBranchA.gameObject.SetActive(false);
 				tr_treeBranchB.renderer.material.SetTexture("_MainTex", t_Bsummer);
 			}
-			else if (switchVariable == "Fall")
+			else if (s_season == "Fall")
 			{
 				tr_treeBranchA.gameObject.SetActive(false);
 				tr_treeBranchB.renderer.material.SetTexture("_MainTex", t_Bfall);
@@ -87,8 +86,7 @@ public class tree : MonoBehaviour
 		}
 		else
 		{
-			string switchVariable0 = s_season;
-			if (switchVariable0 == "Winter")
+			if (s_season == "Winter")
 			{
 				tr_treeTrunk.renderer.material.SetFloat("_Diff2Diff", 1);
 				Color branchAColor = tr_treeBranchA.renderer.material.color;
@@ -100,7 +98,7 @@ public class tree : MonoBehaviour
 				tr_treeBranchB.renderer.material.color = branchBColor;
 				tr_treeBranchB.gameObject.SetActive(false);
 			}
-			else if (switchVariable0 == "Spring")
+			else if (s_season == "Spring")
 			{
 				Color branchAColor = tr_treeBranchA.renderer.material.color;
 				branchAColor.a = 1;
@@ -111,7 +109,7 @@ public class tree : MonoBehaviour
 				tr_treeBranchB.renderer.material.color = branchBColor;
 				tr_treeBranchB.gameObject.SetActive(false);
 			}
-			else if (switchVariable0 == "Summer")
+			else if (s_season == "Summer")
 			{
 				Color branchAColor = tr_treeBranchA.renderer.material.color;
 				branchAColor.a = 0;
@@ -122,7 +120,7 @@ public class tree : MonoBehaviour
 				tr_treeBranchB.renderer.material.color = branchBColor;
 				tr_treeBranchB.renderer.material.SetFloat("_Diff2Diff", 0);
 			}
-			else if (switchVariable0 == "Fall")
+			else if (s_season == "Fall")
 			{
 				Color branchAColor = tr_treeBranchA.renderer.material.color;
 				branchAColor.a = 0;
@@ -316,32 +314,31 @@ public class tree : MonoBehaviour
 	public virtual string GetWeatherAnim(string as_weather)
 	{
 		string weatherAnim = null;
-		string switchVariable = as_weather;
-		if (switchVariable == "Sunny")
+		if (as_weather == "Sunny")
 		{
 			weatherAnim = "Wind";
 		}
-		else if (switchVariable == "Fog")
+		else if (as_weather == "Fog")
 		{
 			weatherAnim = "Wind";
 		}
-		else if (switchVariable == "Rainbow")
+		else if (as_weather == "Rainbow")
 		{
 			weatherAnim = "Wind";
 		}
-		else if (switchVariable == "Rain")
+		else if (as_weather == "Rain")
 		{
 			weatherAnim = "Wind";
 		}
-		else if (switchVariable == "Snow")
+		else if (as_weather == "Snow")
 		{
 			weatherAnim = "Wind";
 		}
-		else if (switchVariable == "Storm")
+		else if (as_weather == "Storm")
 		{
 			weatherAnim = "Storm";
 		}
-		else if (switchVariable == "Blizzard")
+		else if (as_weather == "Blizzard")
 		{
 			weatherAnim = "Storm";
 		}
