@@ -8,16 +8,16 @@ public class treePlaceing : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject prof = null;
+		GameObject go_tree = null;
 		foreach (Transform dummy in this.transform)
 		{
 			if (dummy.name == "TreeDummy")
 			{
-				prof = (GameObject)GameObject.Instantiate(go_treePrefab);
-				prof.transform.parent = dummy;
-				prof.transform.localPosition = new Vector3(0, 0, 0);
-				prof.transform.localRotation = Quaternion.identity;
-				prof.transform.localScale = new Vector3(1, 1, 1);
+				go_tree = (GameObject)GameObject.Instantiate(go_treePrefab);
+				go_tree.transform.parent = dummy;
+				go_tree.transform.localPosition = new Vector3(0, 0, 0);
+				go_tree.transform.localRotation = Quaternion.identity;
+				go_tree.transform.localScale = new Vector3(1, 1, 1);
 			}
 		}
 	}

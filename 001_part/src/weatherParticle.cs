@@ -17,9 +17,9 @@ public class weatherParticle : MonoBehaviour
     // Use this for initialization
     public void Start()
     {
-        foreach (Transform T in transform)
+        foreach (Transform tr_child in transform)
         {
-            go_particle = T.gameObject;
+            go_particle = tr_child.gameObject;
         }
     }
 
