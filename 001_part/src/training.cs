@@ -204,18 +204,18 @@ public class training : MonoBehaviour {
 		if(profile.currentTraining != string.Empty)
 		{
 			
-			int i_idx2 = -1;
+			int i_lastIdx = -1;
 			int i_idx = -1;
 		
 			// GROUND
 			for( int i=0; i < 18; i++ )
 			{
-				while(i_idx == i_idx2)
+				while(i_idx == i_lastIdx)
 					i_idx = Random.Range(0,4);
 			
 				GameObject go_ground = Instantiate(Resources.Load("Training/"+s_grounds[i_idx])) as GameObject;
 				Vector3 v_groundPos = go_ground.transform.position; v_groundPos.z = i*24-12; go_ground.transform.position = v_groundPos;
-				i_idx2 = i_idx;
+				i_lastIdx = i_idx;
 			}
 
 			string[] s_horse_var = profile.horsesProperties[properties.boxIdx].Split(","[0]);
@@ -440,9 +440,9 @@ public class training : MonoBehaviour {
 			if(i_bonusFadeDirection == -1)
 				f_bonusAlpha = guiGlobal.Fade(i_bonusFadeDirection, 0, f_bonusAlpha, 1.5f);
 		
-			int i_labelLenght = (int)GUI.skin.GetStyle("label40YellowTraining").CalcSize(new GUIContent("     "+s_getReady+"     ")).x;
+			int i_labelLength = (int)GUI.skin.GetStyle("label40YellowTraining").CalcSize(new GUIContent("     "+s_getReady+"     ")).x;
 		
-			GUI.Label( new Rect(i_width/2-i_labelLenght/2, i_height / 2 - 200, i_labelLenght, 75), s_getReady, "label40YellowTraining");
+			GUI.Label( new Rect(i_width/2-i_labelLength/2, i_height / 2 - 200, i_labelLength, 75), s_getReady, "label40YellowTraining");
 			
 			guiGlobal.AlphaRestore(f_alphaSave);
 		}
@@ -494,9 +494,9 @@ public class training : MonoBehaviour {
 			if(i_bonusFadeDirection == -1)
 				f_bonusAlpha = guiGlobal.Fade(i_bonusFadeDirection, 0, f_bonusAlpha, 1);
 		
-			int i_labelLenght = (int)GUI.skin.GetStyle("label40YellowTraining").CalcSize(new GUIContent("     "+s_finish+"     ")).x;
+			int i_labelLength = (int)GUI.skin.GetStyle("label40YellowTraining").CalcSize(new GUIContent("     "+s_finish+"     ")).x;
 		
-			GUI.Label( new Rect(i_width/2-i_labelLenght/2, i_height / 2 - 200, i_labelLenght, 75), s_finish, "label40YellowTraining");
+			GUI.Label( new Rect(i_width/2-i_labelLength/2, i_height / 2 - 200, i_labelLength, 75), s_finish, "label40YellowTraining");
 			
 			guiGlobal.AlphaRestore(f_alphaSave);
 		}
@@ -684,9 +684,9 @@ public class training : MonoBehaviour {
 		
 		// Last block
 		
-		Component[] i_childs = gameObject.GetComponentsInChildren(typeof(iconTick));
+		Component[] o_iconTicks = gameObject.GetComponentsInChildren(typeof(iconTick));
 		
-		i_keyNumber += i_childs.Length;
+		i_keyNumber += o_iconTicks.Length;
 		
 		i_comboIdx = Random.Range(0,2);
 
