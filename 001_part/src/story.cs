@@ -143,9 +143,7 @@ public partial class story : MonoBehaviour {
                 Graphics.DrawTexture(new Rect(355,86,128,128),t_resultIcon);
             }
             
-            String a=(string) s_eventsText[3];
-            
-            GUI.Label(new Rect(65,240,670,90),a,"labelUpgrade40YellowCenter");
+            GUI.Label(new Rect(65,240,670,90),(string) s_eventsText[3],"labelUpgrade40YellowCenter");
             if (GUI.Button(new Rect(368,360,64,64),String.Empty,"buttonOK")){
                     profile.PlayAudioClip("Button",transform.position,profile.f_soundVolume);
                 b_showDerbyDescription=false;
@@ -196,7 +194,6 @@ public partial class story : MonoBehaviour {
 	public virtual String[] LoadDerby (){
 		String[] s_properties=null;
 		Array s_stories=new Array();
-		String[] s_itemishProperties=null;
 		int i_numberRace;
 		String cs_race;
 		s_properties=profile.horsesProperties[properties.boxIdx].Split(',');
@@ -214,8 +211,7 @@ public partial class story : MonoBehaviour {
 				s_stories.Push(s_properties[5]);
 			}
 		}
-		s_itemishProperties=(String[])s_stories.ToBuiltin(typeof(String));
-		return s_itemishProperties;
+		return (String[])s_stories.ToBuiltin(typeof(String));
 	}
 	//Quest
 	public virtual String[] LoadQuest (){
