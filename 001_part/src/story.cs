@@ -308,7 +308,7 @@ public partial class story : MonoBehaviour {
 	
 	//
 	public virtual bool ApplyEnabled (){
-		bool ab_aplyEnabled=false;
+		bool b_applyEnabled=false;
 		String[] s_properties=null;
 		
 		s_properties=profile.horsesProperties[properties.boxIdx].Split(',');
@@ -320,7 +320,7 @@ public partial class story : MonoBehaviour {
 				if (s_properties[8]!= String.Empty){
 					go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotHealthy",profile.language,3));
 				}
-				ab_aplyEnabled=(int.Parse(s_properties[13])>=int.Parse(s_stories[i_idx*7+4])*-1) && s_properties[8]== String.Empty;
+				b_applyEnabled=(int.Parse(s_properties[13])>=int.Parse(s_stories[i_idx*7+4])*-1) && s_properties[8]== String.Empty;
 			}
 			if (profile.currentBuilding=="Gate"){
 				if (b_questDerby){
@@ -328,38 +328,38 @@ public partial class story : MonoBehaviour {
 						if (int.Parse(s_properties[13])<int.Parse(s_stories[i_idx*7+4])*-1){
 							go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotRelaxed",profile.language,3));
 						}
-						ab_aplyEnabled=int.Parse(s_properties[13])>=int.Parse(s_stories[i_idx*7+4])*-1;
+						b_applyEnabled=int.Parse(s_properties[13])>=int.Parse(s_stories[i_idx*7+4])*-1;
 					} else {
 						if (int.Parse(s_properties[13])<int.Parse(s_stories[i_idx*7+4])*-1){
 							go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotRelaxed",profile.language,3));
-							ab_aplyEnabled=false; 
+							b_applyEnabled=false; 
 						} else {
 							if (properties.GetItemProperty(s_stories[i_idx*7],"level")=="5" && properties.GetItemProperty(s_stories[i_idx*7],"superHorseType")!= String.Empty){
 								if (properties.GetHorseTrainedPercent(properties.boxIdx)<100){
-									ab_aplyEnabled=false;
+									b_applyEnabled=false;
 									go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotTrained",profile.language,3));
 								} else {
-									ab_aplyEnabled=true;
+									b_applyEnabled=true;
 								}
 							} else {
-								ab_aplyEnabled=true; 
+								b_applyEnabled=true; 
 							}
 						}
 					}
 				} else {
 					if (s_properties[8]!= String.Empty){
 						go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotHealthy",profile.language,3));
-						ab_aplyEnabled=false;
+						b_applyEnabled=false;
 					} else if (int.Parse(s_properties[13])<int.Parse(s_stories[i_idx*7+4])*-1){
 						go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotRelaxed",profile.language,3));
-						ab_aplyEnabled=false;
+						b_applyEnabled=false;
 					} else {
-						ab_aplyEnabled=true;
+						b_applyEnabled=true;
 					}
 				}
 			}
 		}
-		return ab_aplyEnabled;
+		return b_applyEnabled;
 	}
 	
 	//Derby - Quest - Training
@@ -413,7 +413,7 @@ public partial class story : MonoBehaviour {
 		int i=0;
 		String result=String.Empty;
 		
-		float[] particepationBonus=new float[]{2f,1.8f,1.6f,1.2f};
+		float[] participationBonus=new float[]{2f,1.8f,1.6f,1.2f};
 		
 		profile.b_ready=false;
 		horseProperties=profile.horsesProperties[ai_horseIdx].Split(',');
@@ -422,10 +422,10 @@ public partial class story : MonoBehaviour {
 		if (itemProperties[0]=="Derby"){
 			result= String.Empty;
 			
-			if (o_competitors[0].i_realResult==1 && o_competitors[0].i_bet1Place==1 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*particepationBonus[0]);
-			if (o_competitors[0].i_realResult==2 && o_competitors[0].i_bet1Place==2 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*particepationBonus[1]);
-			if (o_competitors[0].i_realResult==3 && o_competitors[0].i_bet1Place==3 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*particepationBonus[2]);
-			if (o_competitors[0].i_realResult<=3 && o_competitors[0].i_bet2>0) result+=";"+o_competitors[0].s_name+";"+"Hely;"+(int)(o_competitors[0].i_bet2*particepationBonus[3]);
+			if (o_competitors[0].i_realResult==1 && o_competitors[0].i_bet1Place==1 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*participationBonus[0]);
+			if (o_competitors[0].i_realResult==2 && o_competitors[0].i_bet1Place==2 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*participationBonus[1]);
+			if (o_competitors[0].i_realResult==3 && o_competitors[0].i_bet1Place==3 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*participationBonus[2]);
+			if (o_competitors[0].i_realResult<=3 && o_competitors[0].i_bet2>0) result+=";"+o_competitors[0].s_name+";"+"Hely;"+(int)(o_competitors[0].i_bet2*participationBonus[3]);
 			
 			if (o_competitors[0].i_realResult<=3){
 				s_itemProperties= properties.GetItemProperty(a_name,"items");
@@ -437,9 +437,9 @@ public partial class story : MonoBehaviour {
 			if (itemProperties[24]=="HorseDelete" && profile.b_autoSave){
 				properties.DoAutoSave();
 			}
-			String[] as_drugs= ((String)horseProperties[7]).Split(';');
-			while (b_check&&i<as_drugs.Length){
-				if (as_drugs[i]=="Drug00"){
+			String[] s_drugs= ((String)horseProperties[7]).Split(';');
+			while (b_check&&i<s_drugs.Length){
+				if (s_drugs[i]=="Drug00"){
 					horseProperties[24]="Immune";
 					b_check=false;
 				}
@@ -567,7 +567,7 @@ public partial class story : MonoBehaviour {
 	
 	//Derby
 	public virtual IEnumerator  ApplyRandomEvents (){
-		int ri2=0;
+		int i_pos=0;
 		int i_eventsNr=0;
 		String[] s_event=null;
 		String s_eventText=null;
@@ -606,9 +606,9 @@ public partial class story : MonoBehaviour {
 				}
 			}
 			while (arr1.length>0){
-				ri2= UnityEngine.Random.Range(0,arr1.length);//choose one random
-				arr2.Add(arr1[ri2]);
-				arr1.RemoveAt(ri2);
+				i_pos= UnityEngine.Random.Range(0,arr1.length);//choose one random
+				arr2.Add(arr1[i_pos]);
+				arr1.RemoveAt(i_pos);
 			}
 		}
 		
@@ -645,10 +645,10 @@ public partial class story : MonoBehaviour {
 		//Weather suited to the horse: one place forward
 		s_horse= profile.horsesProperties[properties.boxIdx];
 		horseProperties= s_horse.Split(',');
-		String s_st= horseProperties[1];
-		String s_widthered= properties.GetItemProperty(s_derbyWeather,"superHorseType");
+		String s_horseType= horseProperties[1];
+		String s_weatherHorseType= properties.GetItemProperty(s_derbyWeather,"superHorseType");
 		
-		if (s_st==s_widthered){
+		if (s_horseType==s_weatherHorseType){
 			if (o_competitors[0].i_realResult>1){
 				int i_horseID= this.FindCompetitor((int)o_competitors[0].i_realResult-1);
 				this.SwapCompetitors(0,i_horseID);
@@ -665,8 +665,8 @@ public partial class story : MonoBehaviour {
 											String.Empty};
 	
 		//Draw events
-		foreach (String s_rrr in s_derbyEvents){
-			s_event= s_rrr.Split(',');
+		foreach (String s_derbyEvent in s_derbyEvents){
+			s_event= s_derbyEvent.Split(',');
 			if (int.Parse(s_event[1])==0  && b_showDerbyDescription){
 				if (b_showDerbyDescription){
 					yield return new WaitForSeconds(2);//Let read it
@@ -675,10 +675,10 @@ public partial class story : MonoBehaviour {
 				s_randomEvent= s_stories[i_idx*7].Substring(0,(s_stories[i_idx*7]).Length-2);
 				s_eventText= dictionary.GetWord("E"+s_randomEvent+"Temp0"+UnityEngine.Random.Range(0,5),profile.language,3);
 				s_playerName=o_competitors[0].s_name;
-				ri2= s_eventText.IndexOf("&");
-				if (ri2>-1){
-					s_eventText= s_eventText.Substring(0,ri2) + s_playerName 
-								+ s_eventText.Substring(ri2+3,s_eventText.Length-ri2-3);
+				i_pos= s_eventText.IndexOf("&");
+				if (i_pos>-1){
+					s_eventText= s_eventText.Substring(0,i_pos) + s_playerName 
+								+ s_eventText.Substring(i_pos+3,s_eventText.Length-i_pos-3);
 				}
 				
 				s_lineEvents.Shift();
@@ -691,17 +691,17 @@ public partial class story : MonoBehaviour {
 					i_derbyProgress+=i_pixelDifference;//Progress of horse
 				}
 				
-				ri2= s_eventText.IndexOf("&H1");
-				if (ri2>-1){
-					s_eventText= s_eventText.Substring(0,ri2) + s_playerName 
-								+ s_eventText.Substring(ri2+3,s_eventText.Length-ri2-3);
+				i_pos= s_eventText.IndexOf("&H1");
+				if (i_pos>-1){
+					s_eventText= s_eventText.Substring(0,i_pos) + s_playerName 
+								+ s_eventText.Substring(i_pos+3,s_eventText.Length-i_pos-3);
 				}
 				
 				if (s_event.Length==3){
-					ri2= s_eventText.IndexOf("&");
-					if (ri2>-1){
-						s_eventText= s_eventText.Substring(0,ri2) + s_event[2] 
-									+ s_eventText.Substring(ri2+3,s_eventText.Length-ri2-3);
+					i_pos= s_eventText.IndexOf("&");
+					if (i_pos>-1){
+						s_eventText= s_eventText.Substring(0,i_pos) + s_event[2] 
+									+ s_eventText.Substring(i_pos+3,s_eventText.Length-i_pos-3);
 					}
 				}
 				
@@ -865,7 +865,7 @@ public partial class story : MonoBehaviour {
 	
 	//
 	public virtual void  ShowWindow (String as_type){
-		String a=String.Empty;
+		String s_text=String.Empty;
 		bool b_success=default(bool);
 		
 		if (properties.g_horse!=null && s_stories.Length>0 && !b_selected){
@@ -875,26 +875,26 @@ public partial class story : MonoBehaviour {
 					if (!properties.GetDefaultCompletedQuest(s_stories[i_idx*7])){
 						b_success=properties.GetCompletedQuest(s_stories[i_idx*7]);
 					};
-					a=dictionary.GetWord("M_Quest",profile.language,2)+";";
-					a=a +s_stories[i_idx*7+2]+";"+s_stories[i_idx*7+3] + ";" + b_success + ";" + s_stories[i_idx*7+6] + ";" + s_stories[i_idx*7+1];
+					s_text=dictionary.GetWord("M_Quest",profile.language,2)+";";
+					s_text=s_text +s_stories[i_idx*7+2]+";"+s_stories[i_idx*7+3] + ";" + b_success + ";" + s_stories[i_idx*7+6] + ";" + s_stories[i_idx*7+1];
 						
-					go_tutorial.SendMessage("InitSelectQuest",a);
+					go_tutorial.SendMessage("InitSelectQuest",s_text);
 					go_tutorial.SendMessage("RegisterCaller",this.gameObject);
 					break;
 				case "SelectDerby":
 					GenerateCompetitors(s_stories[i_idx*7]);
 					go_tutorial.SendMessage("RegisterCompetitors",o_competitors);
-					a=dictionary.GetWord("M_Derby",profile.language,2)+";";
-					a=a +s_stories[i_idx*7+2]+";"+s_stories[i_idx*7+3];
+					s_text=dictionary.GetWord("M_Derby",profile.language,2)+";";
+					s_text=s_text +s_stories[i_idx*7+2]+";"+s_stories[i_idx*7+3];
 					
-					go_tutorial.SendMessage("InitSelectDerby",a);
+					go_tutorial.SendMessage("InitSelectDerby",s_text);
 					go_tutorial.SendMessage("RegisterCaller",this.gameObject);
 					break;
 				case "SelectTraining":
-					a=dictionary.GetWord("M_Training",profile.language,2)+";";
-					a=a +dictionary.GetWord("M_"+s_stories[i_idx*7],profile.language,2)+";";
-					a=a +s_stories[i_idx*7+3];
-					go_tutorial.SendMessage("InitSelectTraining",a);
+					s_text=dictionary.GetWord("M_Training",profile.language,2)+";";
+					s_text=s_text +dictionary.GetWord("M_"+s_stories[i_idx*7],profile.language,2)+";";
+					s_text=s_text +s_stories[i_idx*7+3];
+					go_tutorial.SendMessage("InitSelectTraining",s_text);
 					go_tutorial.SendMessage("RegisterCaller",this.gameObject);
 					break;
 			}
@@ -904,18 +904,18 @@ public partial class story : MonoBehaviour {
 	
 	//Find competitor between from and to
 	public virtual bool SearchCompetitorBetween (int ai_horseID, int ai_from, int ai_to){
-		bool ab_found=false;
+		bool b_found=false;
 		for (int i=0;i<10;i++){
 			if (i!=ai_horseID){
 				if (!(o_competitors[i].f_summary>=ai_from)){
 					if (!(o_competitors[i].f_summary<=ai_to)){
 						s_secondHorseName=o_competitors[i].s_name;
-						ab_found=true;
+						b_found=true;
 					}
 				}
 			}
 		}
-		return ab_found;
+		return b_found;
 	}
 	
 	//Competition
