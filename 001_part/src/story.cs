@@ -636,7 +636,7 @@ public partial class story : MonoBehaviour {
 		if (profile.b_clover){
 			profile.b_clover=false;
 			if (o_competitors[0].i_realResult>1){
-				int i_horseID= this.FindCompetitor((int)o_competitors[0].i_realResult-1);
+				int i_horseID= this.FindCompetitor(o_competitors[0].i_realResult-1);
 				this.SwapCompetitors(0,i_horseID);
 				s_derbyEvents.Add(String.Concat("EClover,",0));
 				i_playerEvents+=1;
@@ -650,7 +650,7 @@ public partial class story : MonoBehaviour {
 		
 		if (s_horseType==s_weatherHorseType){
 			if (o_competitors[0].i_realResult>1){
-				int i_horseID= this.FindCompetitor((int)o_competitors[0].i_realResult-1);
+				int i_horseID= this.FindCompetitor(o_competitors[0].i_realResult-1);
 				this.SwapCompetitors(0,i_horseID);
 				s_derbyEvents.Add(String.Concat("EWeather,",0));
 				i_playerEvents+=1;
@@ -790,7 +790,7 @@ public partial class story : MonoBehaviour {
 		i_randomHorseID=ai_horseID;
 		s_event=s_allDerbyEvents[i_eventID].Split(',');
 		i_modifier=int.Parse(s_event[1]);
-		f_tempSummary=(float)(o_competitors[i_randomHorseID].f_summary + i_modifier);
+		f_tempSummary=o_competitors[i_randomHorseID].f_summary + i_modifier;
 		i_min=(int)(f_tempSummary<=o_competitors[i_randomHorseID].f_summary?o_competitors[i_randomHorseID].f_summary:f_tempSummary);
 		i_max=(int)(f_tempSummary<=o_competitors[i_randomHorseID].f_summary?f_tempSummary:o_competitors[i_randomHorseID].f_summary);
 		
