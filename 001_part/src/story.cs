@@ -773,7 +773,6 @@ public partial class story : MonoBehaviour {
 	//
 	public virtual void  RandomDerbyEvent (int ai_horseID){
 		int i_eventID=0;
-		int i_randomHorseID=0;
 		String []s_event=null;
 		int i_modifier=0;
 		float f_tempSummary=0;
@@ -787,21 +786,20 @@ public partial class story : MonoBehaviour {
 		}
 		
 		o_competitors[ai_horseID].i_lastEventID=i_eventID;
-		i_randomHorseID=ai_horseID;
 		s_event=s_allDerbyEvents[i_eventID].Split(',');
 		i_modifier=int.Parse(s_event[1]);
-		f_tempSummary=o_competitors[i_randomHorseID].f_summary + i_modifier;
-		i_min=(int)(f_tempSummary<=o_competitors[i_randomHorseID].f_summary?o_competitors[i_randomHorseID].f_summary:f_tempSummary);
-		i_max=(int)(f_tempSummary<=o_competitors[i_randomHorseID].f_summary?f_tempSummary:o_competitors[i_randomHorseID].f_summary);
+		f_tempSummary=o_competitors[ai_horseID].f_summary + i_modifier;
+		i_min=(int)(f_tempSummary<=o_competitors[ai_horseID].f_summary?o_competitors[ai_horseID].f_summary:f_tempSummary);
+		i_max=(int)(f_tempSummary<=o_competitors[ai_horseID].f_summary?f_tempSummary:o_competitors[ai_horseID].f_summary);
 		
-		o_competitors[i_randomHorseID].f_summary+=i_modifier;
+		o_competitors[ai_horseID].f_summary+=i_modifier;
 		s_lastEventTemp= s_stories[i_idx*7].Substring(0,(s_stories[i_idx*7]).Length-2);
-		s_derbyEvents.Add(String.Concat("E",i_eventID.ToString(),s_lastEventTemp,s_event[1],",",Convert.ToString(i_randomHorseID)));
+		s_derbyEvents.Add(String.Concat("E",i_eventID.ToString(),s_lastEventTemp,s_event[1],",",Convert.ToString(ai_horseID)));
 			
-		if (i_randomHorseID==0){
+		if (ai_horseID==0){
 			i_playerEvents+=1;
 		}
-		if (SearchCompetitorBetween(i_randomHorseID,i_min,i_max)){
+		if (SearchCompetitorBetween(ai_horseID,i_min,i_max)){
 			if (int.Parse(s_event[1])<0){
 				s_derbyEvents.Add("E" + s_lastEventTemp + "Forward,0," + s_secondHorseName);
 				i_playerEvents+=1;
