@@ -459,14 +459,14 @@ public partial class story : MonoBehaviour {
 		Array horseProperties=new Array();
 		String[] heroProperties=null;
 		String[] derbyProperties=null;
-		int i_HorseType;
+		int i_derbyLevel;
 		float f_maxSummary=0;
 		
 		horseProperties=profile.horsesProperties[properties.boxIdx].Split(',');
 		heroProperties=(string[])horseProperties.ToBuiltin(typeof(String));
 		heroProperties=properties.GetHorsePropertiesWithItems(heroProperties);
 		derbyProperties=properties.GetItemProperties(as_derbyName);
-		i_HorseType= int.Parse(derbyProperties[11]);
+		i_derbyLevel= int.Parse(derbyProperties[11]);
 		
 		o_competitors.Clear();
 		
@@ -516,11 +516,11 @@ public partial class story : MonoBehaviour {
 			
 			o_competitors[i].i_relax=10000000;
 			o_competitors[i].i_mood=10000000;
-			o_competitors[i].f_strength=(i_HorseType-1)*100 + UnityEngine.Random.Range(20,101);
-			o_competitors[i].f_speed=(i_HorseType-1)*100 + UnityEngine.Random.Range(20,101);
-			o_competitors[i].f_stamina=(i_HorseType-1)*100 + UnityEngine.Random.Range(20,101);
-			o_competitors[i].f_dexterity=(i_HorseType-1)*100 + UnityEngine.Random.Range(20,101);
-			o_competitors[i].f_reflex=(i_HorseType-1)*100 + UnityEngine.Random.Range(20,101);
+			o_competitors[i].f_strength=(i_derbyLevel-1)*100 + UnityEngine.Random.Range(20,101);
+			o_competitors[i].f_speed=(i_derbyLevel-1)*100 + UnityEngine.Random.Range(20,101);
+			o_competitors[i].f_stamina=(i_derbyLevel-1)*100 + UnityEngine.Random.Range(20,101);
+			o_competitors[i].f_dexterity=(i_derbyLevel-1)*100 + UnityEngine.Random.Range(20,101);
+			o_competitors[i].f_reflex=(i_derbyLevel-1)*100 + UnityEngine.Random.Range(20,101);
 			o_competitors[i].f_itemsModifier=UnityEngine.Random.Range(1f,1.1f);
 			o_competitors[i].f_summary=0;
 			o_competitors[i].i_bet1=0;
@@ -822,10 +822,10 @@ public partial class story : MonoBehaviour {
 	
 	//
 	public virtual void  SwapCompetitors (int ai_idx1, int ai_idx2){
-		int i_oldCompetitor;
-		i_oldCompetitor=o_competitors[ai_idx1].i_realResult;
+		int i_oldResult;
+		i_oldResult=o_competitors[ai_idx1].i_realResult;
 		o_competitors[ai_idx1].i_realResult=o_competitors[ai_idx2].i_realResult;
-		o_competitors[ai_idx2].i_realResult=i_oldCompetitor;
+		o_competitors[ai_idx2].i_realResult=i_oldResult;
 	}
 
 	public virtual int  FindCompetitor (int ai_place){
