@@ -143,9 +143,7 @@ public partial class story : MonoBehaviour {
                 Graphics.DrawTexture(new Rect(355,86,128,128),t_resultIcon);
             }
             
-            String a=(string) s_eventsText[3];
-            
-            GUI.Label(new Rect(65,240,670,90),a,"labelUpgrade40YellowCenter");
+            GUI.Label(new Rect(65,240,670,90),(string) s_eventsText[3],"labelUpgrade40YellowCenter");
             if (GUI.Button(new Rect(368,360,64,64),String.Empty,"buttonOK")){
                     profile.PlayAudioClip("Button",transform.position,profile.f_soundVolume);
                 b_showDerbyDescription=false;
@@ -196,7 +194,6 @@ public partial class story : MonoBehaviour {
 	public virtual String[] LoadDerby (){
 		String[] s_properties=null;
 		Array s_stories=new Array();
-		String[] s_itemishProperties=null;
 		int i_numberRace;
 		String cs_race;
 		s_properties=profile.horsesProperties[properties.boxIdx].Split(',');
@@ -214,8 +211,7 @@ public partial class story : MonoBehaviour {
 				s_stories.Push(s_properties[5]);
 			}
 		}
-		s_itemishProperties=(String[])s_stories.ToBuiltin(typeof(String));
-		return s_itemishProperties;
+		return (String[])s_stories.ToBuiltin(typeof(String));
 	}
 	//Quest
 	public virtual String[] LoadQuest (){
@@ -312,7 +308,7 @@ public partial class story : MonoBehaviour {
 	
 	//
 	public virtual bool ApplyEnabled (){
-		bool ab_aplyEnabled=false;
+		bool b_applyEnabled=false;
 		String[] s_properties=null;
 		
 		s_properties=profile.horsesProperties[properties.boxIdx].Split(',');
@@ -324,7 +320,7 @@ public partial class story : MonoBehaviour {
 				if (s_properties[8]!= String.Empty){
 					go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotHealthy",profile.language,3));
 				}
-				ab_aplyEnabled=(int.Parse(s_properties[13])>=int.Parse(s_stories[i_idx*7+4])*-1) && s_properties[8]== String.Empty;
+				b_applyEnabled=(int.Parse(s_properties[13])>=int.Parse(s_stories[i_idx*7+4])*-1) && s_properties[8]== String.Empty;
 			}
 			if (profile.currentBuilding=="Gate"){
 				if (b_questDerby){
@@ -332,38 +328,38 @@ public partial class story : MonoBehaviour {
 						if (int.Parse(s_properties[13])<int.Parse(s_stories[i_idx*7+4])*-1){
 							go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotRelaxed",profile.language,3));
 						}
-						ab_aplyEnabled=int.Parse(s_properties[13])>=int.Parse(s_stories[i_idx*7+4])*-1;
+						b_applyEnabled=int.Parse(s_properties[13])>=int.Parse(s_stories[i_idx*7+4])*-1;
 					} else {
 						if (int.Parse(s_properties[13])<int.Parse(s_stories[i_idx*7+4])*-1){
 							go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotRelaxed",profile.language,3));
-							ab_aplyEnabled=false; 
+							b_applyEnabled=false; 
 						} else {
 							if (properties.GetItemProperty(s_stories[i_idx*7],"level")=="5" && properties.GetItemProperty(s_stories[i_idx*7],"superHorseType")!= String.Empty){
 								if (properties.GetHorseTrainedPercent(properties.boxIdx)<100){
-									ab_aplyEnabled=false;
+									b_applyEnabled=false;
 									go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotTrained",profile.language,3));
 								} else {
-									ab_aplyEnabled=true;
+									b_applyEnabled=true;
 								}
 							} else {
-								ab_aplyEnabled=true; 
+								b_applyEnabled=true; 
 							}
 						}
 					}
 				} else {
 					if (s_properties[8]!= String.Empty){
 						go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotHealthy",profile.language,3));
-						ab_aplyEnabled=false;
+						b_applyEnabled=false;
 					} else if (int.Parse(s_properties[13])<int.Parse(s_stories[i_idx*7+4])*-1){
 						go_tutorial.SendMessage("InitAttention",dictionary.GetWord("M_Attention",profile.language,2)+";"+dictionary.GetWord("M_HorseNotRelaxed",profile.language,3));
-						ab_aplyEnabled=false;
+						b_applyEnabled=false;
 					} else {
-						ab_aplyEnabled=true;
+						b_applyEnabled=true;
 					}
 				}
 			}
 		}
-		return ab_aplyEnabled;
+		return b_applyEnabled;
 	}
 	
 	//Derby - Quest - Training
@@ -417,7 +413,7 @@ public partial class story : MonoBehaviour {
 		int i=0;
 		String result=String.Empty;
 		
-		float[] particepationBonus=new float[]{2f,1.8f,1.6f,1.2f};
+		float[] participationBonus=new float[]{2f,1.8f,1.6f,1.2f};
 		
 		profile.b_ready=false;
 		horseProperties=profile.horsesProperties[ai_horseIdx].Split(',');
@@ -426,10 +422,10 @@ public partial class story : MonoBehaviour {
 		if (itemProperties[0]=="Derby"){
 			result= String.Empty;
 			
-			if (o_competitors[0].i_realResult==1 && o_competitors[0].i_bet1Place==1 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*particepationBonus[0]);
-			if (o_competitors[0].i_realResult==2 && o_competitors[0].i_bet1Place==2 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*particepationBonus[1]);
-			if (o_competitors[0].i_realResult==3 && o_competitors[0].i_bet1Place==3 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*particepationBonus[2]);
-			if (o_competitors[0].i_realResult<=3 && o_competitors[0].i_bet2>0) result+=";"+o_competitors[0].s_name+";"+"Hely;"+(int)(o_competitors[0].i_bet2*particepationBonus[3]);
+			if (o_competitors[0].i_realResult==1 && o_competitors[0].i_bet1Place==1 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*participationBonus[0]);
+			if (o_competitors[0].i_realResult==2 && o_competitors[0].i_bet1Place==2 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*participationBonus[1]);
+			if (o_competitors[0].i_realResult==3 && o_competitors[0].i_bet1Place==3 && o_competitors[0].i_bet1>0) result+=";"+o_competitors[0].s_name+";"+"Tet;"+(int)(o_competitors[0].i_bet1*participationBonus[2]);
+			if (o_competitors[0].i_realResult<=3 && o_competitors[0].i_bet2>0) result+=";"+o_competitors[0].s_name+";"+"Hely;"+(int)(o_competitors[0].i_bet2*participationBonus[3]);
 			
 			if (o_competitors[0].i_realResult<=3){
 				s_itemProperties= properties.GetItemProperty(a_name,"items");
@@ -441,9 +437,9 @@ public partial class story : MonoBehaviour {
 			if (itemProperties[24]=="HorseDelete" && profile.b_autoSave){
 				properties.DoAutoSave();
 			}
-			String[] as_drugs= ((String)horseProperties[7]).Split(';');
-			while (b_check&&i<as_drugs.Length){
-				if (as_drugs[i]=="Drug00"){
+			String[] s_drugs= ((String)horseProperties[7]).Split(';');
+			while (b_check&&i<s_drugs.Length){
+				if (s_drugs[i]=="Drug00"){
 					horseProperties[24]="Immune";
 					b_check=false;
 				}
@@ -463,14 +459,14 @@ public partial class story : MonoBehaviour {
 		Array horseProperties=new Array();
 		String[] heroProperties=null;
 		String[] derbyProperties=null;
-		int i_HorseType;
+		int i_derbyLevel;
 		float f_maxSummary=0;
 		
 		horseProperties=profile.horsesProperties[properties.boxIdx].Split(',');
 		heroProperties=(string[])horseProperties.ToBuiltin(typeof(String));
 		heroProperties=properties.GetHorsePropertiesWithItems(heroProperties);
 		derbyProperties=properties.GetItemProperties(as_derbyName);
-		i_HorseType= int.Parse(derbyProperties[11]);
+		i_derbyLevel= int.Parse(derbyProperties[11]);
 		
 		o_competitors.Clear();
 		
@@ -520,11 +516,11 @@ public partial class story : MonoBehaviour {
 			
 			o_competitors[i].i_relax=10000000;
 			o_competitors[i].i_mood=10000000;
-			o_competitors[i].f_strength=(i_HorseType-1)*100 + UnityEngine.Random.Range(20,101);
-			o_competitors[i].f_speed=(i_HorseType-1)*100 + UnityEngine.Random.Range(20,101);
-			o_competitors[i].f_stamina=(i_HorseType-1)*100 + UnityEngine.Random.Range(20,101);
-			o_competitors[i].f_dexterity=(i_HorseType-1)*100 + UnityEngine.Random.Range(20,101);
-			o_competitors[i].f_reflex=(i_HorseType-1)*100 + UnityEngine.Random.Range(20,101);
+			o_competitors[i].f_strength=(i_derbyLevel-1)*100 + UnityEngine.Random.Range(20,101);
+			o_competitors[i].f_speed=(i_derbyLevel-1)*100 + UnityEngine.Random.Range(20,101);
+			o_competitors[i].f_stamina=(i_derbyLevel-1)*100 + UnityEngine.Random.Range(20,101);
+			o_competitors[i].f_dexterity=(i_derbyLevel-1)*100 + UnityEngine.Random.Range(20,101);
+			o_competitors[i].f_reflex=(i_derbyLevel-1)*100 + UnityEngine.Random.Range(20,101);
 			o_competitors[i].f_itemsModifier=UnityEngine.Random.Range(1f,1.1f);
 			o_competitors[i].f_summary=0;
 			o_competitors[i].i_bet1=0;
@@ -571,7 +567,7 @@ public partial class story : MonoBehaviour {
 	
 	//Derby
 	public virtual IEnumerator  ApplyRandomEvents (){
-		int ri2=0;
+		int i_pos=0;
 		int i_eventsNr=0;
 		String[] s_event=null;
 		String s_eventText=null;
@@ -610,9 +606,9 @@ public partial class story : MonoBehaviour {
 				}
 			}
 			while (arr1.length>0){
-				ri2= UnityEngine.Random.Range(0,arr1.length);//choose one random
-				arr2.Add(arr1[ri2]);
-				arr1.RemoveAt(ri2);
+				i_pos= UnityEngine.Random.Range(0,arr1.length);//choose one random
+				arr2.Add(arr1[i_pos]);
+				arr1.RemoveAt(i_pos);
 			}
 		}
 		
@@ -640,7 +636,7 @@ public partial class story : MonoBehaviour {
 		if (profile.b_clover){
 			profile.b_clover=false;
 			if (o_competitors[0].i_realResult>1){
-				int i_horseID= this.FindCompetitor((int)o_competitors[0].i_realResult-1);
+				int i_horseID= this.FindCompetitor(o_competitors[0].i_realResult-1);
 				this.SwapCompetitors(0,i_horseID);
 				s_derbyEvents.Add(String.Concat("EClover,",0));
 				i_playerEvents+=1;
@@ -649,12 +645,12 @@ public partial class story : MonoBehaviour {
 		//Weather suited to the horse: one place forward
 		s_horse= profile.horsesProperties[properties.boxIdx];
 		horseProperties= s_horse.Split(',');
-		String s_st= horseProperties[1];
-		String s_widthered= properties.GetItemProperty(s_derbyWeather,"superHorseType");
+		String s_horseType= horseProperties[1];
+		String s_weatherHorseType= properties.GetItemProperty(s_derbyWeather,"superHorseType");
 		
-		if (s_st==s_widthered){
+		if (s_horseType==s_weatherHorseType){
 			if (o_competitors[0].i_realResult>1){
-				int i_horseID= this.FindCompetitor((int)o_competitors[0].i_realResult-1);
+				int i_horseID= this.FindCompetitor(o_competitors[0].i_realResult-1);
 				this.SwapCompetitors(0,i_horseID);
 				s_derbyEvents.Add(String.Concat("EWeather,",0));
 				i_playerEvents+=1;
@@ -669,8 +665,8 @@ public partial class story : MonoBehaviour {
 											String.Empty};
 	
 		//Draw events
-		foreach (String s_rrr in s_derbyEvents){
-			s_event= s_rrr.Split(',');
+		foreach (String s_derbyEvent in s_derbyEvents){
+			s_event= s_derbyEvent.Split(',');
 			if (int.Parse(s_event[1])==0  && b_showDerbyDescription){
 				if (b_showDerbyDescription){
 					yield return new WaitForSeconds(2);//Let read it
@@ -679,10 +675,10 @@ public partial class story : MonoBehaviour {
 				s_randomEvent= s_stories[i_idx*7].Substring(0,(s_stories[i_idx*7]).Length-2);
 				s_eventText= dictionary.GetWord("E"+s_randomEvent+"Temp0"+UnityEngine.Random.Range(0,5),profile.language,3);
 				s_playerName=o_competitors[0].s_name;
-				ri2= s_eventText.IndexOf("&");
-				if (ri2>-1){
-					s_eventText= s_eventText.Substring(0,ri2) + s_playerName 
-								+ s_eventText.Substring(ri2+3,s_eventText.Length-ri2-3);
+				i_pos= s_eventText.IndexOf("&");
+				if (i_pos>-1){
+					s_eventText= s_eventText.Substring(0,i_pos) + s_playerName 
+								+ s_eventText.Substring(i_pos+3,s_eventText.Length-i_pos-3);
 				}
 				
 				s_lineEvents.Shift();
@@ -695,17 +691,17 @@ public partial class story : MonoBehaviour {
 					i_derbyProgress+=i_pixelDifference;//Progress of horse
 				}
 				
-				ri2= s_eventText.IndexOf("&H1");
-				if (ri2>-1){
-					s_eventText= s_eventText.Substring(0,ri2) + s_playerName 
-								+ s_eventText.Substring(ri2+3,s_eventText.Length-ri2-3);
+				i_pos= s_eventText.IndexOf("&H1");
+				if (i_pos>-1){
+					s_eventText= s_eventText.Substring(0,i_pos) + s_playerName 
+								+ s_eventText.Substring(i_pos+3,s_eventText.Length-i_pos-3);
 				}
 				
 				if (s_event.Length==3){
-					ri2= s_eventText.IndexOf("&");
-					if (ri2>-1){
-						s_eventText= s_eventText.Substring(0,ri2) + s_event[2] 
-									+ s_eventText.Substring(ri2+3,s_eventText.Length-ri2-3);
+					i_pos= s_eventText.IndexOf("&");
+					if (i_pos>-1){
+						s_eventText= s_eventText.Substring(0,i_pos) + s_event[2] 
+									+ s_eventText.Substring(i_pos+3,s_eventText.Length-i_pos-3);
 					}
 				}
 				
@@ -777,7 +773,6 @@ public partial class story : MonoBehaviour {
 	//
 	public virtual void  RandomDerbyEvent (int ai_horseID){
 		int i_eventID=0;
-		int i_randomHorseID=0;
 		String []s_event=null;
 		int i_modifier=0;
 		float f_tempSummary=0;
@@ -791,21 +786,20 @@ public partial class story : MonoBehaviour {
 		}
 		
 		o_competitors[ai_horseID].i_lastEventID=i_eventID;
-		i_randomHorseID=ai_horseID;
 		s_event=s_allDerbyEvents[i_eventID].Split(',');
 		i_modifier=int.Parse(s_event[1]);
-		f_tempSummary=(float)(o_competitors[i_randomHorseID].f_summary + i_modifier);
-		i_min=(int)(f_tempSummary<=o_competitors[i_randomHorseID].f_summary?o_competitors[i_randomHorseID].f_summary:f_tempSummary);
-		i_max=(int)(f_tempSummary<=o_competitors[i_randomHorseID].f_summary?f_tempSummary:o_competitors[i_randomHorseID].f_summary);
+		f_tempSummary=o_competitors[ai_horseID].f_summary + i_modifier;
+		i_min=(int)(f_tempSummary<=o_competitors[ai_horseID].f_summary?o_competitors[ai_horseID].f_summary:f_tempSummary);
+		i_max=(int)(f_tempSummary<=o_competitors[ai_horseID].f_summary?f_tempSummary:o_competitors[ai_horseID].f_summary);
 		
-		o_competitors[i_randomHorseID].f_summary+=i_modifier;
+		o_competitors[ai_horseID].f_summary+=i_modifier;
 		s_lastEventTemp= s_stories[i_idx*7].Substring(0,(s_stories[i_idx*7]).Length-2);
-		s_derbyEvents.Add(String.Concat("E",i_eventID.ToString(),s_lastEventTemp,s_event[1],",",Convert.ToString(i_randomHorseID)));
+		s_derbyEvents.Add(String.Concat("E",i_eventID.ToString(),s_lastEventTemp,s_event[1],",",Convert.ToString(ai_horseID)));
 			
-		if (i_randomHorseID==0){
+		if (ai_horseID==0){
 			i_playerEvents+=1;
 		}
-		if (SearchCompetitorBetween(i_randomHorseID,i_min,i_max)){
+		if (SearchCompetitorBetween(ai_horseID,i_min,i_max)){
 			if (int.Parse(s_event[1])<0){
 				s_derbyEvents.Add("E" + s_lastEventTemp + "Forward,0," + s_secondHorseName);
 				i_playerEvents+=1;
@@ -828,10 +822,10 @@ public partial class story : MonoBehaviour {
 	
 	//
 	public virtual void  SwapCompetitors (int ai_idx1, int ai_idx2){
-		int i_oldCompetitor;
-		i_oldCompetitor=o_competitors[ai_idx1].i_realResult;
+		int i_oldResult;
+		i_oldResult=o_competitors[ai_idx1].i_realResult;
 		o_competitors[ai_idx1].i_realResult=o_competitors[ai_idx2].i_realResult;
-		o_competitors[ai_idx2].i_realResult=i_oldCompetitor;
+		o_competitors[ai_idx2].i_realResult=i_oldResult;
 	}
 
 	public virtual int  FindCompetitor (int ai_place){
@@ -869,7 +863,7 @@ public partial class story : MonoBehaviour {
 	
 	//
 	public virtual void  ShowWindow (String as_type){
-		String a=String.Empty;
+		String s_text=String.Empty;
 		bool b_success=default(bool);
 		
 		if (properties.g_horse!=null && s_stories.Length>0 && !b_selected){
@@ -879,26 +873,26 @@ public partial class story : MonoBehaviour {
 					if (!properties.GetDefaultCompletedQuest(s_stories[i_idx*7])){
 						b_success=properties.GetCompletedQuest(s_stories[i_idx*7]);
 					};
-					a=dictionary.GetWord("M_Quest",profile.language,2)+";";
-					a=a +s_stories[i_idx*7+2]+";"+s_stories[i_idx*7+3] + ";" + b_success + ";" + s_stories[i_idx*7+6] + ";" + s_stories[i_idx*7+1];
+					s_text=dictionary.GetWord("M_Quest",profile.language,2)+";";
+					s_text=s_text +s_stories[i_idx*7+2]+";"+s_stories[i_idx*7+3] + ";" + b_success + ";" + s_stories[i_idx*7+6] + ";" + s_stories[i_idx*7+1];
 						
-					go_tutorial.SendMessage("InitSelectQuest",a);
+					go_tutorial.SendMessage("InitSelectQuest",s_text);
 					go_tutorial.SendMessage("RegisterCaller",this.gameObject);
 					break;
 				case "SelectDerby":
 					GenerateCompetitors(s_stories[i_idx*7]);
 					go_tutorial.SendMessage("RegisterCompetitors",o_competitors);
-					a=dictionary.GetWord("M_Derby",profile.language,2)+";";
-					a=a +s_stories[i_idx*7+2]+";"+s_stories[i_idx*7+3];
+					s_text=dictionary.GetWord("M_Derby",profile.language,2)+";";
+					s_text=s_text +s_stories[i_idx*7+2]+";"+s_stories[i_idx*7+3];
 					
-					go_tutorial.SendMessage("InitSelectDerby",a);
+					go_tutorial.SendMessage("InitSelectDerby",s_text);
 					go_tutorial.SendMessage("RegisterCaller",this.gameObject);
 					break;
 				case "SelectTraining":
-					a=dictionary.GetWord("M_Training",profile.language,2)+";";
-					a=a +dictionary.GetWord("M_"+s_stories[i_idx*7],profile.language,2)+";";
-					a=a +s_stories[i_idx*7+3];
-					go_tutorial.SendMessage("InitSelectTraining",a);
+					s_text=dictionary.GetWord("M_Training",profile.language,2)+";";
+					s_text=s_text +dictionary.GetWord("M_"+s_stories[i_idx*7],profile.language,2)+";";
+					s_text=s_text +s_stories[i_idx*7+3];
+					go_tutorial.SendMessage("InitSelectTraining",s_text);
 					go_tutorial.SendMessage("RegisterCaller",this.gameObject);
 					break;
 			}
@@ -908,18 +902,18 @@ public partial class story : MonoBehaviour {
 	
 	//Find competitor between from and to
 	public virtual bool SearchCompetitorBetween (int ai_horseID, int ai_from, int ai_to){
-		bool ab_found=false;
+		bool b_found=false;
 		for (int i=0;i<10;i++){
 			if (i!=ai_horseID){
 				if (!(o_competitors[i].f_summary>=ai_from)){
 					if (!(o_competitors[i].f_summary<=ai_to)){
 						s_secondHorseName=o_competitors[i].s_name;
-						ab_found=true;
+						b_found=true;
 					}
 				}
 			}
 		}
-		return ab_found;
+		return b_found;
 	}
 	
 	//Competition
