@@ -8,7 +8,7 @@ public class AutoRotate : MonoBehaviour {
 
 	private Transform tr;
 	private Vector3 v_lastPosition;
-	private float f_c;
+	private float f_circumference;
 	private float f_traveled;
 
 	void Start () {
@@ -16,12 +16,12 @@ public class AutoRotate : MonoBehaviour {
 		tr.position = tr_wheel.position;
 		v_lastPosition = tr.position;
 		Renderer r = tr_wheel.GetComponentInChildren<Renderer>();
-		f_c = r.bounds.size.y * Mathf.PI;
+		f_circumference = r.bounds.size.y * Mathf.PI;
 	}
 
 	void Update () {
 		f_traveled = tr.InverseTransformPoint(v_lastPosition).y;
-		tr_wheel.Rotate(f_traveled / f_c * 360, 0, 0);
+		tr_wheel.Rotate(f_traveled / f_circumference * 360, 0, 0);
 		v_lastPosition = tr.position;
 	}
 }
