@@ -233,7 +233,7 @@ public class AINetwork : Photon.MonoBehaviour
     if (IsLocalAI)
     {
       o_playerSetup.chrControl.CrystalEffect();
-      o_playerSetup.puParticle.AddNewParticle(7, o_playerSetup.chrControl.crystalTime);
+      o_playerSetup.puParticle.AddNewParticle((int)PowerupType.Crystal, o_playerSetup.chrControl.crystalTime);
     }
     else
     {
@@ -247,7 +247,7 @@ public class AINetwork : Photon.MonoBehaviour
     if (IsLocalAI)
     {
       o_playerSetup.chrControl.CrystalEffect();
-      o_playerSetup.puParticle.AddNewParticle(7, o_playerSetup.chrControl.crystalTime);
+      o_playerSetup.puParticle.AddNewParticle((int)PowerupType.Crystal, o_playerSetup.chrControl.crystalTime);
     }
   }
 
