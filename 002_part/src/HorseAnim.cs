@@ -51,9 +51,9 @@ public class HorseAnim : MonoBehaviour {
 		lastRot = tr.rotation.eulerAngles;
 
 		//Get BodyCollider
-		foreach( Transform t_child in transform.parent ) {
-			if( t_child.name == "Collider_Body" ) {
-				tr_bodyCollider = t_child;
+		foreach( Transform tr_child in transform.parent ) {
+			if( tr_child.name == "Collider_Body" ) {
+				tr_bodyCollider = tr_child;
 				break;
 			}
 		}
