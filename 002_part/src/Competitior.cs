@@ -148,9 +148,9 @@ public class Competitior : MonoBehaviour {
 		ar_rect.x += 100;
 		ar_rect.width -= 100;
 		
-		float ld = 1f / (float)Track.Instance.laps;
+		float f_lapShare = 1f / Track.Instance.laps;
 		for (int i = 0; i < Track.Instance.laps; i++) {
-			GUI.Box(new Rect(ar_rect.x + i * ar_rect.width * ld, ar_rect.y, ar_rect.width * ld, ar_rect.height), lapTimes[i] > 0 ? FmtTime(lapTimes[i]) : string.Empty);
+			GUI.Box(new Rect(ar_rect.x + i * ar_rect.width * f_lapShare, ar_rect.y, ar_rect.width * f_lapShare, ar_rect.height), lapTimes[i] > 0 ? FmtTime(lapTimes[i]) : string.Empty);
 		}
 		GUI.Box(new Rect(ar_rect.x, ar_rect.y, ar_rect.width * RaceProgress(), ar_rect.height), string.Empty);
 	}
