@@ -132,9 +132,9 @@ public class FacebookHandler : MonoBehaviour
 	}
 	
 	
-	void loginFailedEvent( P31Error s_error )
+	void loginFailedEvent( P31Error ao_error )
 	{
-		Debug.Log("FB -- login failed" + s_error);
+		Debug.Log("FB -- login failed" + ao_error);
 		en_actionFB = FacebookActions.None;
 	}
 	
