@@ -297,9 +297,7 @@ public class GameNetworkMgr : Photon.MonoBehaviour
 
   public bool PlayerIsReady(PhotonPlayer pl)
   {
-    bool compare = true;
-
-    if (pl.customProperties.ContainsKey("ready") && (bool)pl.customProperties["ready"] == compare)
+    if (pl.customProperties.ContainsKey("ready") && (bool)pl.customProperties["ready"] == true)
     {
       return true;
     }
