@@ -163,13 +163,13 @@ public class FacebookHandler : MonoBehaviour
 		switch(en_actionFB)
 		{
 			case FacebookActions.PostAchievement:
-				string s_caption = h_post["caption"] + "\n" + h_post["description"];
+				string s_message = h_post["caption"] + "\n" + h_post["description"];
 				string s_url = "http://www.amazon.com/gp/mas/dl/android/com.examplegames.smc";
 				string s_title = "Secret of the Magic Crystals";
 				string s_image = "http://www.studio.example/facebook/logos/SMC-post.png";
-				string s_caption2 = "Download from the Amazon Store!";
+				string s_caption = "Download from the Amazon Store!";
 				
-				Facebook.instance.postMessageWithLinkAndLinkToImage( s_caption, s_url, s_title, s_image, s_caption2, completionHandler );
+				Facebook.instance.postMessageWithLinkAndLinkToImage( s_message, s_url, s_title, s_image, s_caption, completionHandler );
 				break;
 			case FacebookActions.GetLikes:
 				Facebook.instance.graphRequest("me/likes", HTTPVerb.GET, delegate( string error, object obj )
