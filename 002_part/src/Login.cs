@@ -61,9 +61,9 @@ public class Login : MonoBehaviour {
 
 		key = "fillUpWithAI";
 		if (!PlayerPrefs.HasKey(key)) {
-			PlayerPrefs.SetInt(key, (int)1);
+			PlayerPrefs.SetInt(key, 1);
 		}
-		b_fillUpWithAI = PlayerPrefs.GetInt(key) == (int)1 ? true : false;
+		b_fillUpWithAI = PlayerPrefs.GetInt(key) == 1 ? true : false;
 
 		roomName = "myRoom_" + Random.Range(1,1000);
 
