@@ -220,7 +220,7 @@ public class PlayerNetwork : Photon.MonoBehaviour {
 		if (IsLocalPlayer) {
 			//the local player gets slowed directly
 			o_playerSetup.chrControl.CrystalEffect();
-			o_playerSetup.puParticle.AddNewParticle(7, o_playerSetup.chrControl.crystalTime);
+			o_playerSetup.puParticle.AddNewParticle((int)PowerupType.Crystal, o_playerSetup.chrControl.crystalTime);
 		} else {
 			//the owner of this player has to be told
 			photonView.RPC("EventSlowedByCrystal", PhotonTargets.Others);
@@ -231,7 +231,7 @@ public class PlayerNetwork : Photon.MonoBehaviour {
 	public void EventSlowedByCrystal() {
 		if (IsLocalPlayer) {
 			o_playerSetup.chrControl.CrystalEffect();
-			o_playerSetup.puParticle.AddNewParticle(7, o_playerSetup.chrControl.crystalTime);
+			o_playerSetup.puParticle.AddNewParticle((int)PowerupType.Crystal, o_playerSetup.chrControl.crystalTime);
 		}
 	}
 
