@@ -50,7 +50,7 @@ public class PowerupParticle : MonoBehaviour
 			}
 			else
 			{
-				if(ai_type == 4)
+				if(ai_type == (int)PowerupType.Horseshoe)
 				{
 					Destroy(go_currParticle.transform.Find("mover_smallSine/speedupFX").gameObject);
 				}
@@ -63,7 +63,7 @@ public class PowerupParticle : MonoBehaviour
 				o_playerSetup.aiNetwork.EventCreatePUParticle(ai_type, af_time);
 			}
 			
-			if(ai_type == 4)
+			if(ai_type == (int)PowerupType.Horseshoe)
 			{
 				Destroy(go_currParticle.transform.Find("mover_smallSine/speedupFX").gameObject);
 			}
