@@ -299,16 +299,16 @@ public class HorseScreenshot : MonoBehaviour
 		Debug.Log("HScr -- save to card");
 		byte[] bytes = screenShot.EncodeToPNG();
 		Destroy( screenShot );
-		string directoryName = "Screenshots";
+		string s_countKey = "Screenshots";
 		
-		if(!PlayerPrefs.HasKey(directoryName))
+		if(!PlayerPrefs.HasKey(s_countKey))
 		{
-			PlayerPrefs.SetInt(directoryName, 1);
+			PlayerPrefs.SetInt(s_countKey, 1);
 		}	
 		
-		int screenshotsCount = PlayerPrefs.GetInt(directoryName);
+		int screenshotsCount = PlayerPrefs.GetInt(s_countKey);
 		
-		PlayerPrefs.SetInt(directoryName, screenshotsCount + 1);
+		PlayerPrefs.SetInt(s_countKey, screenshotsCount + 1);
 		
 		string filePath = Path.Combine(Application.persistentDataPath, "SMC_screenshot_" + screenshotsCount + ".png");
 		
