@@ -6,7 +6,7 @@ public class SmoothFollowMulti : MonoBehaviour
 	private float currentFOV;
 	private float wantedRotationAngle;
 	private float currentRotationAngle;
-	private float curHeight;
+	private float f_heightAboveTarget;
 	private float wantedHeight;
 	private float currentHeight;
 	
@@ -86,16 +86,16 @@ public class SmoothFollowMulti : MonoBehaviour
 			Setup();
 		}
 		
-		curHeight = maxHeight - (myController.SpeedPercentRunning * (maxHeight - minHeight));
+		f_heightAboveTarget = maxHeight - (myController.SpeedPercentRunning * (maxHeight - minHeight));
 
 		RaycastHit hit;
-		if(Physics.Raycast(target.position, Vector3.up, out hit, curHeight))
+		if(Physics.Raycast(target.position, Vector3.up, out hit, f_heightAboveTarget))
 		{
-			curHeight = hit.distance * 0.9f;
+			f_heightAboveTarget = hit.distance * 0.9f;
 		}
 		
 		wantedRotationAngle = target.eulerAngles.y;
-		wantedHeight = target.position.y + curHeight;
+		wantedHeight = target.position.y + f_heightAboveTarget;
 
 		currentRotationAngle = tr_this.eulerAngles.y;
 		currentHeight = tr_this.position.y;
