@@ -34,9 +34,9 @@ public class UIPanelManager : MonoBehaviour
     {
       if (child.GetComponent<UIPanel>() != null)
       {
-        ChildPanel aux = new ChildPanel(child.gameObject.name, Convert.ToInt16(child.gameObject.name.Substring(0,2)), child.gameObject);
-        l_panels.Add(aux); 
-        aux.go_root.SetActive(false);
+        ChildPanel o_panel = new ChildPanel(child.gameObject.name, Convert.ToInt16(child.gameObject.name.Substring(0,2)), child.gameObject);
+        l_panels.Add(o_panel); 
+        o_panel.go_root.SetActive(false);
       }
     }
   }
