@@ -49,7 +49,7 @@ public class StoreMenu : MonoBehaviour {
 				GUIUtility.ScaleAroundPivot(new Vector2(@global.f_screenScale, @global.f_screenScale), new Vector2(0,0));
         	
         	GUI.skin = skin;
-			GUI2.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, "", "windowEmpty");
+			GUI.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, "", "windowEmpty");
 			GUI.BringWindowToFront(10);
         }
 	}

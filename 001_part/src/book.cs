@@ -113,7 +113,7 @@ public class book : MonoBehaviour
 			
 			GUI.skin = skin;
 			GUI.depth = 1;
-			GUI2.Window(1, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty);
+			GUI.Window(1, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty);
 		}
 	}
 	

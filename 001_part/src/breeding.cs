@@ -120,7 +120,7 @@ public class breeding : MonoBehaviour
 	        if (b_otherHorses && (GetBreedingNumber() < 2)) b_otherHorses = false;
 	        
 	        //choose another horse
-			if (b_otherHorses) GUI2.Window(0, new Rect(0, 0, Screen.width, Screen.height), WindowFunction, string.Empty, "windowNull");
+			if (b_otherHorses) GUI.Window(0, new Rect(0, 0, Screen.width, Screen.height), WindowFunction, string.Empty, "windowNull");
 		}
 	}
 	

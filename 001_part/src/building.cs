@@ -142,7 +142,7 @@ public class building : MonoBehaviour
 			Color c = GUI.color;
 			c.a = f_scale;			
 			GUI.color = c;			
-			GUI2.Window(i_windowID, r_size, WindowFunction, string.Empty, "windowEmpty");			
+			GUI.Window(i_windowID, r_size, WindowFunction, string.Empty, "windowEmpty");			
 			if (GUI.Button(new Rect(0, 0, i_width, i_height), string.Empty, "buttonNull")) {
 				global.b_panelOpen = false;
 				SetGUI(false);

@@ -53,7 +53,7 @@ public class farmMenu : MonoBehaviour
         if(b_gui)
         {
             GUI.skin = skin;
-            GUI2.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty, "windowEmpty");
+            GUI.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty, "windowEmpty");
             GUI.BringWindowToFront(10);
         }
 

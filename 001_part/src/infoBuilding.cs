@@ -143,7 +143,7 @@ public class infoBuilding : UnityEngine.MonoBehaviour
 				UnityEngine.GUIUtility.ScaleAroundPivot(new UnityEngine.Vector2((float)global.f_screenScale,(float)global.f_screenScale),new UnityEngine.Vector2((float)0,(float)0));
 			
 			UnityEngine.GUI.skin = skin;
-			GUI2.Window(((int)6),((UnityEngine.Rect)new UnityEngine.Rect((float)0,(float)0,(float)i_width,(float)i_height)),((UnityEngine.GUI.WindowFunction)WindowFunction),("")!=null? ("") : System.String.Empty);
+			UnityEngine.GUI.Window(((int)6),((UnityEngine.Rect)new UnityEngine.Rect((float)0,(float)0,(float)i_width,(float)i_height)),((UnityEngine.GUI.WindowFunction)WindowFunction),("")!=null? ("") : System.String.Empty);
 		}
 	}
 	

@@ -145,7 +145,7 @@ public class insideBuildingMenu : UnityEngine.MonoBehaviour
 			
 			UnityEngine.GUI.EndGroup();
 			if(b_activated)
-				GUI2.Window(((int)10),((UnityEngine.Rect)new UnityEngine.Rect((float)0,(float)0,(float)i_width,(float)i_height)),((UnityEngine.GUI.WindowFunction)WindowFunction),("")!=null? ("") : System.String.Empty,((UnityEngine.GUIStyle)"windowNull"));
+				UnityEngine.GUI.Window(((int)10),((UnityEngine.Rect)new UnityEngine.Rect((float)0,(float)0,(float)i_width,(float)i_height)),((UnityEngine.GUI.WindowFunction)WindowFunction),("")!=null? ("") : System.String.Empty,((UnityEngine.GUIStyle)"windowNull"));
 		}
 	}
 	

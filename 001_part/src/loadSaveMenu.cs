@@ -63,7 +63,7 @@ public class loadSaveMenu : MonoBehaviour
 		if(global.b_screenScaleMod) GUIUtility.ScaleAroundPivot(new Vector2(global.f_screenScale, global.f_screenScale), new Vector2(0, 0)); //собственно само масштабирование кнопок
 		GUI.skin = skin; //подключаем скин
 		
-		GUI2.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty, "windowEmpty"); //настройка окна
+		GUI.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty, "windowEmpty"); //настройка окна
 		GUI.BringWindowToFront(10); //окно в переднем плане
 		
 		if(b_clicked == true && i_loadSaveIdx < 6 && !b_newGame) //выбран слот, и это не новая игра

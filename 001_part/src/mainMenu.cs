@@ -119,7 +119,7 @@ public class mainMenu : MonoBehaviour
 		}
 		
 		 //определяем окно для графических интерфейсных действий объекта с координатами и задаем пустой буфер
-		GUI2.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty, "windowEmpty");
+		GUI.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty, "windowEmpty");
 	}
 	
 	public void OnEnable()

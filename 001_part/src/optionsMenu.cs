@@ -54,7 +54,7 @@ public class optionsMenu : MonoBehaviour
 		}
 		GUI.skin = skin;
 		Rect rect = new Rect(0f, 0f, (float)i_width, (float)i_height);
-		GUI2.Window(10, rect, WindowFunction, string.Empty, "windowEmpty");
+		GUI.Window(10, rect, WindowFunction, string.Empty, "windowEmpty");
 		GUI.BringWindowToFront(10);
 	}
 	/**

@@ -44,7 +44,7 @@ public class optionsMenu1 : MonoBehaviour
 		    GUIUtility.ScaleAroundPivot(new Vector2(@global.f_screenScale, @global.f_screenScale), new Vector2(0, 0));
 
         GUI.skin = skin;
-        GUI2.Window(10, new Rect(0, 0, this.i_width, this.i_height), WindowFunction, string.Empty);                
+        GUI.Window(10, new Rect(0, 0, this.i_width, this.i_height), WindowFunction, string.Empty);                
         GUI.BringWindowToFront(10);
 
         if(GUI.changed)

@@ -43,7 +43,7 @@ public class optionsMenu2 : MonoBehaviour
 		if (global.b_screenScaleMod) GUIUtility.ScaleAroundPivot (new Vector2(global.f_screenScale, global.f_screenScale), new Vector2(0, 0));
 		
 		GUI.skin = skin;
-		GUI2.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty);
+		GUI.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty);
 		GUI.BringWindowToFront(10);
 		
 		if (GUI.changed) SetFXVolume("SoundFX", profile.f_soundVolume);

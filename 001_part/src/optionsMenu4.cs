@@ -85,7 +85,7 @@ public class optionsMenu4 : MonoBehaviour {
 		GUI.skin	=	skin;
 			
 		
-		GUI2.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty);
+		GUI.Window(10, new Rect(0, 0, i_width, i_height), WindowFunction, string.Empty);
 		
 		GUI.BringWindowToFront(10);
 	}

@@ -125,7 +125,7 @@ public partial class story : MonoBehaviour {
             if (global.b_screenScaleMod) {
                 GUIUtility.ScaleAroundPivot(new Vector2(global.f_screenScale,global.f_screenScale),new Vector2(0,0));
             }
-            GUI2.Window(0,new Rect(0,0,i_width,i_height),WindowFunctionDerbyEvents,String.Empty);
+            GUI.Window(0,new Rect(0,0,i_width,i_height),WindowFunctionDerbyEvents,String.Empty);
         }
 	}
 	
