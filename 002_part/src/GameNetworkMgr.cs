@@ -297,7 +297,7 @@ public class GameNetworkMgr : Photon.MonoBehaviour
 
   public bool PlayerIsReady(PhotonPlayer pl)
   {
-    if (pl.customProperties.ContainsKey("ready") && (bool)pl.customProperties["ready"] == true)
+    if (pl.customProperties.ContainsKey("ready") && (bool)pl.customProperties["ready"])
     {
       return true;
     }
