@@ -12,7 +12,7 @@ namespace Tests
 	{
 		sealed class Context : AssemblyLoadContext
 		{
-			public Context() : base(isCollectible: true) { }
+			public Context() : base(isCollectible: false) { }
 
 			protected override Assembly Load(AssemblyName name)
 			{
